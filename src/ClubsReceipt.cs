@@ -1,0 +1,7 @@
+using UnityEngine;
+using pririto.storage;
+
+/// <summary>
+/// Empty receipt component with no behavior.
+/// </summary>
+public class ClubsReceipt : MonoBehaviour {}

@@ -1,0 +1,85 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+using Soomla;
+using p31;
+
+public class MoreGamesWindow : MonoBehaviour
+{
+	
+	public UIGrid grid;
+	public GameObject itemPrefab;
+
+	private List<Dictionary<string, object>> data;
+	
+	// Use this for initialization
+	void Start ()
+	{
+		// Expects the nested path otherCampaigns["promotions"]["data"]. Every promotion shares the
+		// asset given by the first entry.
+		Dictionary<string, object> finalData = (Dictionary<string, object>)StoreConfig.otherCampaigns;
+
+		Dictionary<string, object> dataPromise = (Dictionary<string, object>)finalData ["promotions"];
+
+		data = dataPromise ["data"] as List<Dictionary<string, object>>;
+		
+		Dictionary<string, object> assetData = (Dictionary<string, object>)data [0] ["asset"];
+		Dictionary<string, string> assetPath = (Dictionary<string, string>)assetData ["en"];
+		Dictionary<string, string> assetVersion = (Dictionary<string, string>)assetData ["version"];
+
+		loadRemoteAsset(assetPath ["android"],assetVersion ["android"]);
+	}
+
+	private void loadRemoteAsset(string assetPath,string versionNumber){
+		Debug.Log ("loadRemoteAsset from "+assetPath + " Version number "+versionNumber);
+		// The version string must parse as an integer. It keys the bundle cache, so changing it
+		// forces a fresh download.
+		StartCoroutine (asyncAssetLoad (assetPath,Convert.ToInt32(versionNumber)));
+	}
+
+	IEnumerator asyncAssetLoad(string url,int version)
+	{
+		// Wait for the Caching system to be ready
+		while (!Caching.ready)
+		{
+			yield return null;
+		}
+		
+		// Load the AssetBundle file from Cache if it exists with the same version or download and store it in the cache
+		WWW www = WWW.LoadFromCacheOrDownload(url, version);
+		// Yields until the download finishes or the cache read completes.
+		yield return www;  
+
+		// If no bundle loads, the grid stays empty.
+		if (www.assetBundle == null)  
+		{  
+			yield break;
+		}
+
+		Texture2D promotionSprite = (Texture2D)www.assetBundle.mainAsset;  
+
+		// This is ceiling division. For example, 5 promotions with rows of 4 give 2 rows.
+		int totalRows = (data.Count + CrosspromoItem.ROW_LENGTH - 1)/CrosspromoItem.ROW_LENGTH;
+	
+		foreach(Dictionary<string, object> promotion in data) 
+		{
+			GameObject newItem = NGUITools.AddChild(grid.gameObject,itemPrefab);
+
+			newItem.GetComponent<CrosspromoItem>().init(
+				promotion["tag"].ToString(),
+            	data.IndexOf(promotion),
+            	totalRows,
+            	promotionSprite,
+            	promotion["urls"] as Dictionary<string, string>,
+            	OnItemClick);
+		};
+
+		grid.repositionNow = true;
+	}
+
+	private void OnItemClick() {
+		NGUITools.SetActive(this.gameObject,false);
+	}
+}

@@ -1,0 +1,683 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Globalization;
+using pririto.storage;
+using UnityEngine;
+
+/// <summary>
+/// Static store catalogue. Each package is a string-keyed dictionary, and every lookup goes through
+/// GetListToUseForGame by package type.
+/// </summary>
+public class PackagesManager
+{
+	/// <summary>
+	/// Package types are compared by exact string in GetListToUseForGame, and InferPackageKind
+	/// returns the same literals, so a changed value must change in both places.
+	/// </summary>
+	public const string CREDITS = "credits";
+
+	public const string KEYS = "keys";
+
+	public const string POWERUPS = "powerups";
+
+	public const string EGGS = "eggs";
+
+	public const string BUNDLES = "bundles";
+
+	public const string SPECIAL = "special";
+
+	public const string PRICE = "sale_price";
+
+	private readonly static List<Dictionary<string, object>> SpecialPackages;
+
+	private readonly static List<Dictionary<string, object>> CreditPackages;
+
+	private readonly static List<Dictionary<string, object>> Bundles;
+
+	private readonly static List<Dictionary<string, object>> KeyPackages;
+
+	private readonly static List<Dictionary<string, object>> EggPackages;
+
+	private readonly static List<Dictionary<string, object>> PowerupPackages;
+
+	private static Dictionary<string, int> cachedAmounts;
+
+	static PackagesManager()
+	{
+		// These entries are matched by "id" and priced from "sale_price" in
+		// GetPriceForSpecialPurchase.
+		List<Dictionary<string, object>> dictionaries = new List<Dictionary<string, object>>()
+		{
+			new Dictionary<string, object>()
+			{
+				{ "id", "removeads" },
+				{
+					"credits",
+					0
+				},
+				{ "regular_price", "2.99" },
+				{ "on_sale", false },
+				{ "sale_price", "2.99" }
+			},
+			new Dictionary<string, object>()
+			{
+				{ "id", "moreballs" },
+				{
+					"credits",
+					0
+				},
+				{ "regular_price", "0.99" },
+				{ "on_sale", false },
+				{ "sale_price", "0.99" }
+			}
+		};
+		PackagesManager.SpecialPackages = dictionaries;
+		// Bonus is a whole percent from 0 to 99 added on top of amount. For example, 14000 with 25
+		// gives 17500.
+		List<Dictionary<string, object>> dictionaries1 = new List<Dictionary<string, object>>()
+		{
+			new Dictionary<string, object>()
+			{
+				{ "tag", "big_two_credits1" },
+				{
+					"amount",
+					(object)1000
+				},
+				{
+					"bonus",
+					(object)0
+				},
+				{ "price", "1.99" }
+			},
+			new Dictionary<string, object>()
+			{
+				{ "tag", "big_two_credits2" },
+				{
+					"amount",
+					(object)2500
+				},
+				{
+					"bonus",
+					(object)0
+				},
+				{ "price", "4.99" }
+			},
+			new Dictionary<string, object>()
+			{
+				{ "tag", "big_two_credits3" },
+				{
+					"amount",
+					(object)5000
+				},
+				{
+					"bonus",
+					(object)20
+				},
+				{ "price", "9.99" }
+			},
+			new Dictionary<string, object>()
+			{
+				{ "tag", "big_two_credits4" },
+				{
+					"amount",
+					(object)14000
+				},
+				{
+					"bonus",
+					(object)25
+				},
+				{ "price", "19.99" }
+			},
+			new Dictionary<string, object>()
+			{
+				{ "tag", "big_two_credits5" },
+				{
+					"amount",
+					(object)50000
+				},
+				{
+					"bonus",
+					(object)20
+				},
+				{ "price", "49.99" }
+			},
+			new Dictionary<string, object>()
+			{
+				{ "tag", "big_two_credits6" },
+				{
+					"amount",
+					(object)125000
+				},
+				{
+					"bonus",
+					(object)20
+				},
+				{ "price", "99.99" }
+			},
+			new Dictionary<string, object>()
+			{
+				{ "tag", "big_two_credits7" },
+				{
+					"amount",
+					(object)272000
+				},
+				{
+					"bonus",
+					(object)25
+				},
+				{ "price", "199.99" }
+			}
+		};
+		PackagesManager.CreditPackages = dictionaries1;
+		// Bundle entries carry "id" rather than "tag", and their price is a number rather than a
+		// string.
+		List<Dictionary<string, object>> dictionaries2 = new List<Dictionary<string, object>>()
+		{
+			new Dictionary<string, object>()
+			{
+				{ "id", "slots_credits1" },
+				{
+					"reward",
+					(object)new Dictionary<string, int>()
+					{
+						{ "credits", 1000 },
+						{ "keys", 1 },
+						{ "powerups", 0 },
+						{ "egss", 0 }
+					}
+				},
+				{ "price", 0d }
+			},
+			new Dictionary<string, object>()
+			{
+				{ "id", "slots_credits2" },
+				{
+					"reward",
+					(object)new Dictionary<string, int>()
+					{
+						{ "credits", 3000 },
+						{ "keys", 3 },
+						{ "powerups", 0 },
+						{ "egss", 1 }
+					}
+				},
+				{ "price", 4.99 }
+			},
+			new Dictionary<string, object>()
+			{
+				{ "id", "slots_credits3" },
+				{
+					"reward",
+					(object)new Dictionary<string, int>()
+					{
+						{ "credits", 10000 },
+						{ "keys", 6 },
+						{ "powerups", 0 },
+						{ "egss", 2 }
+					}
+				},
+				{ "price", 9.99 }
+			},
+			new Dictionary<string, object>()
+			{
+				{ "id", "slots_credits4" },
+				{
+					"reward",
+					(object)new Dictionary<string, int>()
+					{
+						{ "credits", 25000 },
+						{ "keys", 12 },
+						{ "powerups", 0 },
+						{ "egss", 3 }
+					}
+				},
+				{ "price", 19.99 }
+			},
+			new Dictionary<string, object>()
+			{
+				{ "id", "slots_credits5" },
+				{
+					"reward",
+					(object)new Dictionary<string, int>()
+					{
+						{ "credits", 70000 },
+						{ "keys", 24 },
+						{ "powerups", 0 },
+						{ "egss", 4 }
+					}
+				},
+				{ "price", 49.99 }
+			}
+		};
+		PackagesManager.Bundles = dictionaries2;
+		List<Dictionary<string, object>> dictionaries3 = new List<Dictionary<string, object>>()
+		{
+			new Dictionary<string, object>()
+			{
+				{ "tag", "slots_keys1" },
+				{
+					"amount",
+					(object)3
+				},
+				{
+					"bonus",
+					(object)0
+				},
+				{ "price", "0.99" }
+			},
+			new Dictionary<string, object>()
+			{
+				{ "tag", "slots_keys2" },
+				{
+					"amount",
+					(object)16
+				},
+				{
+					"bonus",
+					(object)0
+				},
+				{ "price", "4.99" }
+			},
+			new Dictionary<string, object>()
+			{
+				{ "tag", "slots_keys3" },
+				{
+					"amount",
+					(object)30
+				},
+				{
+					"bonus",
+					(object)18
+				},
+				{ "price", "9.99" }
+			},
+			new Dictionary<string, object>()
+			{
+				{ "tag", "slots_keys4" },
+				{
+					"amount",
+					(object)80
+				},
+				{
+					"bonus",
+					(object)25
+				},
+				{ "price", "19.99" }
+			},
+			new Dictionary<string, object>()
+			{
+				{ "tag", "slots_keys5" },
+				{
+					"amount",
+					(object)240
+				},
+				{
+					"bonus",
+					(object)25
+				},
+				{ "price", "49.99" }
+			}
+		};
+		PackagesManager.KeyPackages = dictionaries3;
+		List<Dictionary<string, object>> dictionaries4 = new List<Dictionary<string, object>>()
+		{
+			new Dictionary<string, object>()
+			{
+				{ "tag", "slots_eggs2" },
+				{
+					"amount",
+					(object)3
+				},
+				{
+					"bonus",
+					(object)0
+				},
+				{ "price", "4.99" }
+			},
+			new Dictionary<string, object>()
+			{
+				{ "tag", "slots_eggs3" },
+				{
+					"amount",
+					(object)6
+				},
+				{
+					"bonus",
+					(object)0
+				},
+				{ "price", "9.99" }
+			},
+			new Dictionary<string, object>()
+			{
+				{ "tag", "slots_eggs4" },
+				{
+					"amount",
+					(object)13
+				},
+				{
+					"bonus",
+					(object)15
+				},
+				{ "price", "19.99" }
+			},
+			new Dictionary<string, object>()
+			{
+				{ "tag", "slots_eggs5" },
+				{
+					"amount",
+					(object)40
+				},
+				{
+					"bonus",
+					(object)25
+				},
+				{ "price", "49.99" }
+			}
+		};
+		PackagesManager.EggPackages = dictionaries4;
+		List<Dictionary<string, object>> dictionaries5 = new List<Dictionary<string, object>>()
+		{
+			new Dictionary<string, object>()
+			{
+				{ "tag", "slots_powerups1" },
+				{
+					"amount",
+					(object)10
+				},
+				{
+					"bonus",
+					(object)0
+				},
+				{ "price", "1.99" }
+			},
+			new Dictionary<string, object>()
+			{
+				{ "tag", "slots_powerups2" },
+				{
+					"amount",
+					(object)55
+				},
+				{
+					"bonus",
+					(object)0
+				},
+				{ "price", "9.99" }
+			},
+			new Dictionary<string, object>()
+			{
+				{ "tag", "slots_powerups3" },
+				{
+					"amount",
+					(object)100
+				},
+				{
+					"bonus",
+					(object)15
+				},
+				{ "price", "19.99" }
+			},
+			new Dictionary<string, object>()
+			{
+				{ "tag", "slots_powerups4" },
+				{
+					"amount",
+					(object)240
+				},
+				{
+					"bonus",
+					(object)25
+				},
+				{ "price", "49.99" }
+			},
+			new Dictionary<string, object>()
+			{
+				{ "tag", "slots_powerups5" },
+				{
+					"amount",
+					(object)480
+				},
+				{
+					"bonus",
+					(object)25
+				},
+				{ "price", "99.99" }
+			}
+		};
+		PackagesManager.PowerupPackages = dictionaries5;
+	}
+
+	public PackagesManager()
+	{
+	}
+
+	/// <summary>
+	/// Rate is taken from the first entry of the credits list only.
+	/// </summary>
+	public static float GetAmountPerUnitSpent()
+	{
+		List<Dictionary<string, object>> listToUseForGame = PackagesManager.GetListToUseForGame("credits");
+		JsonDictionary jsonDictionary = new JsonDictionary(listToUseForGame[0]);
+		float single = jsonDictionary.getFloat("sale_price", 0f);
+		int single1 = jsonDictionary.getInt("credits", 0);
+		return (float)single1 / single;
+	}
+
+	public static JsonDictionary GetBundleByIndex(int index)
+	{
+		return new JsonDictionary(PackagesManager.GetListToUseForGame("bundles")[index]);
+	}
+
+	public static JsonDictionary GetBundleById(string bundleId)
+	{
+		foreach (Dictionary<string, object> listToUseForGame in PackagesManager.GetListToUseForGame("bundles"))
+		{
+			if (listToUseForGame["id"].ToString() != bundleId)
+			{
+				continue;
+			}
+			return new JsonDictionary(listToUseForGame);
+		}
+		return null;
+	}
+
+	/// <summary>
+	/// Yields 0 rather than throwing when there is no list for bundles.
+	/// </summary>
+	public static int GetBundlesCount()
+	{
+		List<Dictionary<string, object>> listToUseForGame = PackagesManager.GetListToUseForGame("bundles");
+		if (listToUseForGame != null)
+		{
+			return listToUseForGame.Count;
+		}
+		return 0;
+	}
+
+	/// <summary>
+	/// Only credits and unrecognised types get a list. Keys, powerups, eggs and bundles yield null,
+	/// and "special" or any other string falls through to the credits list.
+	/// </summary>
+	private static List<Dictionary<string, object>> GetListToUseForGame(string packageType)
+	{
+		switch (packageType)
+		{
+			case KEYS:
+				return null;
+			case POWERUPS:
+				return null;
+			case EGGS:
+				return null;
+			case BUNDLES:
+				return null;
+			case CREDITS:
+			default:
+				return PackagesManager.CreditPackages;
+		}
+	}
+
+	public static int GetCreditsAmountByIndex(string packageType, int packageIndex)
+	{
+		List<Dictionary<string, object>> listToUseForGame = PackagesManager.GetListToUseForGame(packageType);
+		return PackagesManager.GetTotalAmountByPackage(listToUseForGame[packageIndex]);
+	}
+
+	/// <summary>
+	/// Reads the same "price" key as GetPriceByIndex, and gives 1 when the key is absent.
+	/// </summary>
+	public static float GetSalePriceByIndex(string packageType, int index)
+	{
+		List<Dictionary<string, object>> listToUseForGame = PackagesManager.GetListToUseForGame(packageType);
+		JsonDictionary jsonDictionary = new JsonDictionary(listToUseForGame[index]);
+		return jsonDictionary.getFloat("price", 1f);
+	}
+
+	public static float GetPriceByIndex(string packageType, int index)
+	{
+		List<Dictionary<string, object>> listToUseForGame = PackagesManager.GetListToUseForGame(packageType);
+		JsonDictionary jsonDictionary = new JsonDictionary(listToUseForGame[index]);
+		return jsonDictionary.getFloat("price", 1f);
+	}
+
+	public static JsonDictionary GetPackageByIndex(string packageType, int index)
+	{
+		List<Dictionary<string, object>> listToUseForGame = PackagesManager.GetListToUseForGame(packageType);
+		return new JsonDictionary(listToUseForGame[index]);
+	}
+
+	public static int GetTotalAmountByPackage(IDictionary thePack)
+	{
+		return PackagesManager.GetTotalAmountByPackage(new JsonDictionary(thePack));
+	}
+
+	/// <summary>
+	/// Bonus must be non-negative digits from 0 to 99. It is padded to two digits and appended to
+	/// "1.", so 5 gives 1.05, 20 gives 1.20 and 0 gives 1.00. A missing bonus counts as 0 and a
+	/// missing amount as 100.
+	/// </summary>
+	public static int GetTotalAmountByPackage(JsonDictionary thePack)
+	{
+		string str = thePack.getString("bonus", "0");
+		if (str.Length == 1)
+		{
+			str = string.Concat("0", str);
+		}
+		// Invariant culture keeps "." as the decimal separator on devices whose locale uses a
+		// comma. A sign or letter in bonus makes float.Parse throw FormatException.
+		float single = float.Parse(string.Concat("1.", str), CultureInfo.InvariantCulture);
+		// Math.Round absorbs float error in the multiplier: 5000 × 1.20f lands just above 6000 and
+		// rounds to exactly 6000. Exact halves round to even.
+		return (int)Math.Round((double)((float)thePack.getInt("amount", 100) * single));
+	}
+
+	/// <summary>
+	/// Computes the same value as the overload without currencyType.
+	/// </summary>
+	public static int GetTotalAmountByPackage(JsonDictionary thePack, string currencyType)
+	{
+		string str = thePack.getString("bonus", "0");
+		if (str.Length == 1)
+		{
+			str = string.Concat("0", str);
+		}
+		float single = float.Parse(string.Concat("1.", str), CultureInfo.InvariantCulture);
+		return (int)Math.Round((double)((float)thePack.getInt("amount", 100) * single));
+	}
+
+	/// <summary>
+	/// Reads "tag", so it works only on lists whose entries carry that key.
+	/// </summary>
+	public static string GetIdByIndex(string packageType, int packageIndex)
+	{
+		return PackagesManager.GetListToUseForGame(packageType)[packageIndex]["tag"].ToString();
+	}
+
+	/// <summary>
+	/// Same list as GetPackagesByType, typed as IList, and null when the type has no list.
+	/// </summary>
+	public static IList GetPackages(string packageType)
+	{
+		return PackagesManager.GetPackagesByType(packageType);
+	}
+
+	public static List<JsonDictionary> GetPackagesByType(string packageType)
+	{
+		List<Dictionary<string, object>> listToUseForGame = PackagesManager.GetListToUseForGame(packageType);
+		List<JsonDictionary> jsonDictionaries = new List<JsonDictionary>();
+		// A type without a list yields null, not an empty list, so callers must test for null.
+		if (listToUseForGame != null)
+		{
+			for (int i = 0; i < listToUseForGame.Count; i++)
+			{
+				jsonDictionaries.Add(new JsonDictionary(listToUseForGame[i]));
+			}
+			return jsonDictionaries;
+		}
+		return null;
+	}
+
+	public static float GetPriceForSpecialPurchase(string packageId)
+	{
+		// Matching is by substring, so any id that merely contains an entry's "id" matches, and
+		// the first entry in list order wins. packageId must not be null.
+		foreach (Dictionary<string, object> specialPackage in PackagesManager.SpecialPackages)
+		{
+			if (!packageId.Contains(specialPackage["id"].ToString()))
+			{
+				continue;
+			}
+			// NumberStyles.Any with invariant culture reads "2.99" the same whatever the device
+			// locale.
+			return float.Parse(specialPackage["sale_price"].ToString(), NumberStyles.Any, CultureInfo.InvariantCulture);
+		}
+		// An unlisted id logs an error and falls back to 0.99 rather than throwing.
+		Debug.LogError(string.Concat("PackagesManager :: Purchase ", packageId, " needs to be added to special packages."));
+		return 0.99f;
+	}
+
+	public static JsonDictionary GetPackageById(string packageId)
+	{
+		string str = PackagesManager.InferPackageKind(packageId);
+		List<Dictionary<string, object>> listToUseForGame = PackagesManager.GetListToUseForGame(str);
+		foreach (Dictionary<string, object> dictionaries in listToUseForGame)
+		{
+			// Exact, case-sensitive match on "tag". No match logs an error and returns null.
+			if (dictionaries["tag"].ToString() != packageId)
+			{
+				continue;
+			}
+			return new JsonDictionary(dictionaries);
+		}
+		Debug.LogError(string.Concat("No package found for id ", packageId));
+		return null;
+	}
+
+	/// <summary>
+	/// Checks run in this order, so an id containing both "credits" and "keys" counts as credits.
+	/// Only ids containing "bundle" map to bundles, and anything unmatched is special.
+	/// </summary>
+	private static string InferPackageKind(string packageId)
+	{
+		if (packageId.LastIndexOf("credits") > -1)
+		{
+			return "credits";
+		}
+		if (packageId.LastIndexOf("keys") > -1)
+		{
+			return "keys";
+		}
+		if (packageId.LastIndexOf("powerups") > -1)
+		{
+			return "powerups";
+		}
+		if (packageId.LastIndexOf("eggs") > -1)
+		{
+			return "eggs";
+		}
+		if (packageId.LastIndexOf("bundle") <= -1)
+		{
+			return "special";
+		}
+		return "bundles";
+	}
+}

@@ -1,0 +1,49 @@
+using pririto.storage;
+using pririto.storage.utils;
+using pririto.extensions;
+using UnityEngine;
+
+using pririto.view;
+
+using data = pririto.utils.DataUtilities;
+using storage = pririto.storage.PlayerPrefs;
+using obj = pririto.utils.TGUtils;
+
+public class UIDataBinding
+{
+	/// <summary>
+	/// Returns display text for each data type; unknown types give "No Data".
+	/// </summary>
+	public static string BindData(DefaultDataType type)
+	{
+		string bindedData;
+		
+		switch (type)
+		{
+		case DefaultDataType.SUPPORT_ID:
+			bindedData = App.Player.support;
+			break;
+		case DefaultDataType.VERSION:
+			bindedData = DeviceIdPlugin.GetClientVersion();
+			break;
+		case DefaultDataType.EMAIL:
+			// Throws FormatException when the total has a fractional part, since int.Parse rejects
+			// "12.5".
+			bindedData = App.Config.GetSupportEmail(int.Parse(App.Player.ActualTotalPurchase.ToString()));
+			break;
+		case DefaultDataType.PLAYER_CREDITS:
+			// Same limit: credits must format as a whole number within the int range.
+			bindedData = int.Parse(App.Player.credits.ToString()).ToString();
+			break;
+		case DefaultDataType.PLAYER_LEVEL:
+			bindedData = App.Player.level.ToString();
+			break;
+
+		default:
+			bindedData = "No Data";
+			break;
+		}
+		
+		return bindedData;
+	}
+}
