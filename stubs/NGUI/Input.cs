@@ -1,0 +1,212 @@
+// Stand-in for NGUI's input side: UICamera (whose messages the host sends), EventDelegate, UIButton,
+// UIButtonMessage, UIButtonActivate, UIEventListener, UIToggle, UIProgressBar/UISlider/UIScrollBar
+// and UIPopupList. Each reacts to the Unity messages NGUI's camera sends (OnClick, OnPress, ...).
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class UICamera : MonoBehaviour
+{
+	public enum ClickNotification { None, Always, BasedOnDelta }
+
+	public class MouseOrTouch
+	{
+		public ClickNotification clickNotification = ClickNotification.Always;
+	}
+
+	public static MouseOrTouch currentTouch = new MouseOrTouch();
+}
+
+[Serializable]
+public class EventDelegate
+{
+	public delegate void Callback();
+
+	public MonoBehaviour target;
+	public string methodName;
+	Callback mCallback;
+
+	public EventDelegate() { }
+	public EventDelegate(Callback call) { mCallback = call; }
+	public EventDelegate(MonoBehaviour target, string methodName) { this.target = target; this.methodName = methodName; }
+
+	public void Execute()
+	{
+		if (mCallback != null) mCallback();
+		else if (target != null && !string.IsNullOrEmpty(methodName)) target.SendMessage(methodName, SendMessageOptions.DontRequireReceiver);
+	}
+
+	public static void Execute(List<EventDelegate> list)
+	{
+		if (list == null) return;
+		foreach (EventDelegate del in list.ToArray()) del.Execute();
+	}
+
+	public static void Add(List<EventDelegate> list, Callback callback) { list.Add(new EventDelegate(callback)); }
+	public static void Set(List<EventDelegate> list, Callback callback) { list.Clear(); Add(list, callback); }
+}
+
+public class UIButton : MonoBehaviour
+{
+	public static UIButton current;
+	public List<EventDelegate> onClick = new List<EventDelegate>();
+	[SerializeField] bool mEnabled = true;
+
+	/// <summary>A disabled button gets no input, as its collider is off in NGUI.</summary>
+	public bool isEnabled
+	{
+		get { return mEnabled && enabled; }
+		set { mEnabled = value; }
+	}
+
+	protected virtual void OnPress(bool isPressed) { }
+
+	protected virtual void OnClick()
+	{
+		if (!isEnabled) return;
+		current = this;
+		EventDelegate.Execute(onClick);
+		current = null;
+	}
+}
+
+public class UIButtonMessage : MonoBehaviour
+{
+	public GameObject target;
+	public string functionName;
+	public bool includeChildren = false;
+
+	void OnClick()
+	{
+		if (string.IsNullOrEmpty(functionName)) return;
+		GameObject to = target != null ? target : gameObject;
+		if (includeChildren) to.BroadcastMessage(functionName, gameObject, SendMessageOptions.DontRequireReceiver);
+		else to.SendMessage(functionName, gameObject, SendMessageOptions.DontRequireReceiver);
+	}
+}
+
+public class UIButtonActivate : MonoBehaviour
+{
+	public GameObject target;
+	public bool state = true;
+
+	void OnClick() { if (target != null) NGUITools.SetActive(target, state); }
+}
+
+public class UIEventListener : MonoBehaviour
+{
+	public delegate void VoidDelegate(GameObject go);
+	public delegate void BoolDelegate(GameObject go, bool state);
+	public delegate void VectorDelegate(GameObject go, Vector2 delta);
+
+	public VoidDelegate onClick, onDoubleClick;
+	public BoolDelegate onPress;
+	public VectorDelegate onDrag;
+
+	void OnClick() { if (onClick != null) onClick(gameObject); }
+	void OnDoubleClick() { if (onDoubleClick != null) onDoubleClick(gameObject); }
+	void OnPress(bool isPressed) { if (onPress != null) onPress(gameObject, isPressed); }
+	void OnDrag(Vector2 delta) { if (onDrag != null) onDrag(gameObject, delta); }
+
+	public static UIEventListener Get(GameObject go)
+	{
+		UIEventListener listener = go.GetComponent<UIEventListener>();
+		return listener != null ? listener : go.AddComponent<UIEventListener>();
+	}
+}
+
+/// <summary>A checkbox; toggles in the same group are radio buttons (one on at a time).</summary>
+public class UIToggle : MonoBehaviour
+{
+	public static UIToggle current;
+	public int group = 0;
+	public bool startsActive = false;
+	public List<EventDelegate> onChange = new List<EventDelegate>();
+	bool mIsActive;
+	bool mStarted;
+
+	void Start()
+	{
+		if (!mStarted) { mStarted = true; mIsActive = startsActive; }
+	}
+
+	public bool value
+	{
+		get { return mStarted ? mIsActive : startsActive; }
+		set
+		{
+			if (!mStarted) { mStarted = true; }
+			if (mIsActive == value) return;
+			if (group != 0 && value)
+				foreach (UIToggle other in FindObjectsOfType(typeof(UIToggle)))
+					if (other != this && other.group == group) other.value = false;
+			mIsActive = value;
+			UIToggle previous = current;
+			current = this;
+			EventDelegate.Execute(onChange);
+			current = previous;
+		}
+	}
+
+	public bool isChecked { get { return value; } set { this.value = value; } }
+
+	void OnClick()
+	{
+		if (group != 0 && value) return;
+		value = !value;
+	}
+}
+
+public class UIProgressBar : MonoBehaviour
+{
+	public static UIProgressBar current;
+	public UIWidget foregroundWidget;
+	public List<EventDelegate> onChange = new List<EventDelegate>();
+	[SerializeField] float mValue = 1f;
+
+	public float value
+	{
+		get { return mValue; }
+		set
+		{
+			float v = Mathf.Clamp01(value);
+			if (mValue == v) return;
+			mValue = v;
+			UIProgressBar previous = current;
+			current = this;
+			EventDelegate.Execute(onChange);
+			current = previous;
+		}
+	}
+}
+
+public class UISlider : UIProgressBar
+{
+	public float sliderValue { get { return value; } set { this.value = value; } }
+}
+
+public class UIScrollBar : UISlider
+{
+	public float scrollValue { get { return value; } set { this.value = value; } }
+}
+
+public class UIPopupList : MonoBehaviour
+{
+	public static UIPopupList current;
+	public List<string> items = new List<string>();
+	public List<EventDelegate> onChange = new List<EventDelegate>();
+	[SerializeField] string mSelectedItem;
+
+	public string value
+	{
+		get { return mSelectedItem; }
+		set
+		{
+			if (mSelectedItem == value) return;
+			mSelectedItem = value;
+			current = this;
+			EventDelegate.Execute(onChange);
+			current = null;
+		}
+	}
+}

@@ -1,0 +1,178 @@
+// Stand-in for NGUI's tweens (UITweener and TweenAlpha/Position/Scale/Rotation): they run over the
+// frames after their delay, sample the eased factor, and when done disable themselves and call their
+// finish callbacks (onFinished, eventReceiver + callWhenFinished).
+using System.Collections.Generic;
+using UnityEngine;
+
+public abstract class UITweener : MonoBehaviour
+{
+	public enum Method { Linear, EaseIn, EaseOut, EaseInOut, BounceIn, BounceOut }
+	public enum Style { Once, Loop, PingPong }
+
+	public static UITweener current;
+	public Method method = Method.Linear;
+	public Style style = Style.Once;
+	public float delay = 0f;
+	public float duration = 1f;
+	public int tweenGroup = 0;
+	public GameObject eventReceiver;
+	public string callWhenFinished;
+	public List<EventDelegate> onFinished = new List<EventDelegate>();
+
+	bool mStarted;
+	float mStartTime, mDuration, mAmountPerDelta = 1000f, mFactor;
+
+	public float amountPerDelta
+	{
+		get
+		{
+			if (mDuration != duration)
+			{
+				mDuration = duration;
+				mAmountPerDelta = Mathf.Abs(duration > 0f ? 1f / duration : 1000f) * (mAmountPerDelta < 0f ? -1f : 1f);
+			}
+			return mAmountPerDelta;
+		}
+	}
+
+	public float tweenFactor { get { return mFactor; } }
+
+	void Update()
+	{
+		if (!mStarted) { mStarted = true; mStartTime = Time.time + delay; }
+		if (Time.time < mStartTime) return;
+		mFactor += amountPerDelta * Time.deltaTime;
+		if (style == Style.Loop && mFactor > 1f) mFactor -= Mathf.Floor(mFactor);
+		else if (style == Style.PingPong && (mFactor > 1f || mFactor < 0f))
+		{
+			mFactor = mFactor > 1f ? 2f - mFactor : -mFactor;
+			mAmountPerDelta = -mAmountPerDelta;
+		}
+		if (style == Style.Once && (duration == 0f || mFactor > 1f || mFactor < 0f))
+		{
+			mFactor = Mathf.Clamp01(mFactor);
+			Sample(mFactor, true);
+			enabled = false;
+			UITweener previous = current;
+			current = this;
+			EventDelegate.Execute(onFinished);
+			if (eventReceiver != null && !string.IsNullOrEmpty(callWhenFinished))
+				eventReceiver.SendMessage(callWhenFinished, this, SendMessageOptions.DontRequireReceiver);
+			current = previous;
+		}
+		else Sample(mFactor, false);
+	}
+
+	public void Sample(float factor, bool isFinished)
+	{
+		float val = Mathf.Clamp01(factor);
+		if (method == Method.EaseIn) val = 1f - Mathf.Sin(0.5f * Mathf.PI * (1f - val));
+		else if (method == Method.EaseOut) val = Mathf.Sin(0.5f * Mathf.PI * val);
+		else if (method == Method.EaseInOut) val = val - Mathf.Sin(val * 2f * Mathf.PI) / (2f * Mathf.PI);
+		OnUpdate(val, isFinished);
+	}
+
+	public void Play(bool forward)
+	{
+		mAmountPerDelta = Mathf.Abs(amountPerDelta) * (forward ? 1f : -1f);
+		enabled = true;
+		Update();
+	}
+
+	public void PlayForward() { Play(true); }
+	public void PlayReverse() { Play(false); }
+
+	public void ResetToBeginning()
+	{
+		mStarted = false;
+		mFactor = amountPerDelta < 0f ? 1f : 0f;
+		Sample(mFactor, false);
+	}
+
+	protected abstract void OnUpdate(float factor, bool isFinished);
+
+	public static T Begin<T>(GameObject go, float duration) where T : UITweener
+	{
+		T comp = go.GetComponent<T>();
+		if (comp == null) comp = go.AddComponent<T>();
+		comp.mStarted = false;
+		comp.duration = duration;
+		comp.mFactor = 0f;
+		comp.mAmountPerDelta = Mathf.Abs(comp.amountPerDelta);
+		comp.style = Style.Once;
+		comp.enabled = true;
+		if (duration <= 0f) { comp.Sample(1f, true); comp.enabled = false; }
+		return comp;
+	}
+}
+
+public class TweenAlpha : UITweener
+{
+	public float from = 1f;
+	public float to = 1f;
+
+	public float value
+	{
+		get { UIWidget w = GetComponent<UIWidget>(); return w != null ? w.alpha : GetComponent<UIPanel>() != null ? GetComponent<UIPanel>().alpha : 1f; }
+		set
+		{
+			UIWidget w = GetComponent<UIWidget>();
+			if (w != null) w.alpha = value;
+			UIPanel p = GetComponent<UIPanel>();
+			if (p != null) p.alpha = value;
+		}
+	}
+
+	protected override void OnUpdate(float factor, bool isFinished) { value = Mathf.Lerp(from, to, factor); }
+
+	public static TweenAlpha Begin(GameObject go, float duration, float alpha)
+	{
+		TweenAlpha comp = Begin<TweenAlpha>(go, duration);
+		comp.from = comp.value;
+		comp.to = alpha;
+		if (duration <= 0f) comp.value = alpha;
+		return comp;
+	}
+}
+
+public class TweenPosition : UITweener
+{
+	public Vector3 from, to;
+
+	protected override void OnUpdate(float factor, bool isFinished) { transform.localPosition = from * (1f - factor) + to * factor; }
+
+	public static TweenPosition Begin(GameObject go, float duration, Vector3 pos)
+	{
+		TweenPosition comp = Begin<TweenPosition>(go, duration);
+		comp.from = go.transform.localPosition;
+		comp.to = pos;
+		if (duration <= 0f) go.transform.localPosition = pos;
+		return comp;
+	}
+}
+
+public class TweenScale : UITweener
+{
+	public Vector3 from = Vector3.one, to = Vector3.one;
+
+	protected override void OnUpdate(float factor, bool isFinished) { transform.localScale = from * (1f - factor) + to * factor; }
+
+	public static TweenScale Begin(GameObject go, float duration, Vector3 scale)
+	{
+		TweenScale comp = Begin<TweenScale>(go, duration);
+		comp.from = go.transform.localScale;
+		comp.to = scale;
+		if (duration <= 0f) go.transform.localScale = scale;
+		return comp;
+	}
+}
+
+public class TweenRotation : UITweener
+{
+	public Vector3 from, to;
+
+	protected override void OnUpdate(float factor, bool isFinished)
+	{
+		transform.localRotation = Quaternion.Euler(from * (1f - factor) + to * factor);
+	}
+}
