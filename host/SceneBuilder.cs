@@ -52,15 +52,83 @@ public static class SceneBuilder
 		Add<SoundButtonManager>(Obj("SoundButtonManager", managers)).soundButton = sound;
 		Add<SoundManager>(Obj("SoundManager", managers));
 		Add<WindowsManager>(Obj("WindowsManager", managers));
+		Add<App>(Obj("App", managers));
 		Add<Localization>(Obj("Localization", managers));
 
 		Add<ErrorPopup>(Window("ErrorPopup", windows));
 		Add<NoInternetConnectionMessage>(Window("NoInternetConnectionMessage", windows));
 		Add<NoContactsFoundPopup>(Window("NoContactsFoundPopup", windows));
 
-		foreach (GameObject root in roots) Fill(root);
+		Table(assets, managers);
+
+		// Prefab fields are set by hand or at run time.
+		foreach (GameObject root in roots) if (root != assets) Fill(root);
 		foreach (GameObject root in roots) if (root != assets) root.SetActive(true);
 		Step.Frame();
+	}
+
+	/// <summary>The table: the pile, the human's seat and three AI seats in turn order, the score panel.</summary>
+	static void Table(GameObject assets, GameObject managers)
+	{
+		GameObject table = Root("Table");
+		GameObject card = CardPrefab(assets);
+		GameObject pile = Obj("MiddlePile", table);
+		Seat(Add<PlayerMiddle>(pile), pile, card);
+		PlayerAI[] seats = new PlayerAI[4];
+		string[] names = { "playerAI1HandParent", "playerAI2HandParent", "playerAI3HandParent", "playerHandParent" };
+		PlayerAI.Character[] characters = { PlayerAI.Character.LADY, PlayerAI.Character.RICH_MAN, PlayerAI.Character.MAN, PlayerAI.Character.LADY };
+		for (int i = 0; i < seats.Length; i++)
+		{
+			seats[i] = Add<PlayerAI>(Obj(names[i], table));
+			Seat(seats[i], pile, card);
+			seats[i].character = characters[i];
+			seats[i].isAI = i < 3;
+		}
+		for (int i = 0; i < seats.Length; i++)
+			seats[i].opponents = new[] { seats[(i + 1) % 4], seats[(i + 2) % 4], seats[(i + 3) % 4] };
+
+		GameObject panel = Obj("scoresPanel", table);
+		panel.SetActive(false);
+		ScoreScreen score = Add<ScoreScreen>(panel);
+		score.columnsSprites = Widgets<UISprite>(panel, "columnsSprites");
+		score.avatarsSprites = Widgets<UISprite>(panel, "avatarsSprites");
+		score.avatarsLabels = Widgets<UILabel>(panel, "avatarsLabels");
+		score.medalsSprites = Widgets<UISprite>(panel, "medalsSprites");
+		score.noOfCardsLeftLabels = Widgets<UILabel>(panel, "noOfCardsLeftLabels");
+		score.betAmtLabels = Widgets<UILabel>(panel, "betAmtLabels");
+		score.amtBeforeLabels = Widgets<UILabel>(panel, "amtBeforeLabels");
+		score.amtDiffLabels = Widgets<UILabel>(panel, "amtDiffLabels");
+		score.amtAfterLabels = Widgets<UILabel>(panel, "amtAfterLabels");
+		score.penaltyLabels = Widgets<UILabel>(panel, "penaltyLabels");
+		score.penaltyObjects = Array.ConvertAll(Widgets<Transform>(panel, "penaltyObjects"), t => t.gameObject);
+	}
+
+	static void Seat(BigTwoPlayer seat, GameObject pile, GameObject card)
+	{
+		seat._parent = seat.gameObject;
+		seat._middlePile = pile;
+		seat.pokerCardPrefab = card;
+	}
+
+	/// <summary>One widget a player, children named field0..field3.</summary>
+	static T[] Widgets<T>(GameObject parent, string field) where T : Component
+	{
+		T[] widgets = new T[4];
+		for (int i = 0; i < widgets.Length; i++) widgets[i] = Add<T>(Obj(field + i, parent));
+		return widgets;
+	}
+
+	/// <summary>The card: a button with the gesture, its Background, shadow and face.</summary>
+	static GameObject CardPrefab(GameObject assets)
+	{
+		GameObject card = Obj("Card", assets);
+		card.AddComponent<UIButton>();
+		card.AddComponent<GestureCardObject>();
+		card.AddComponent<PokerCardAttached>();
+		Add<UISprite>(Obj("Background", card)).spriteName = "card_back";
+		Add<UISprite>(Obj("SpriteShadow2", card)).spriteName = "card_shadow";
+		Add<UILabel>(Obj("Face", card));
+		return card;
 	}
 
 	static GameObject AvatarSlotPrefab(GameObject assets)

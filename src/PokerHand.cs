@@ -537,7 +537,9 @@ public class PokerHand
                                     currFiveCardsSet = FiveCardsSet.STRAIGHT;
                                 return true;
                             }
-                            return false;
+                            // A lower straight may still be a straight flush, which the chain
+                            // below answers.
+                            break;
                         }
                     }
                     // The goto chain lets a higher set type answer a lower one. A flush, full
@@ -566,7 +568,8 @@ public class PokerHand
                                     currFiveCardsSet = FiveCardsSet.FLUSH;
                                 return true;
                             }
-                            return false;
+                            // A lower flush may still be a straight flush.
+                            break;
                         }
                     }
                     goto case FiveCardsSet.FULL_HOUSE;
@@ -655,8 +658,14 @@ public class PokerHand
 
         if (noOfCards == 1)
         {
-            // The hand is kept sorted ascending, so the last card is the highest single.
+            // The highest single, wherever the sort (by numbers or by suits) put it.
             int backIndex = _numCards - 1;
+            for (int i = 0; i < _numCards; i++)
+            {
+                if (_cards[i].faceValueBig2 > _cards[backIndex].faceValueBig2 ||
+                (_cards[i].faceValueBig2 == _cards[backIndex].faceValueBig2 && (int)_cards[i].suit > (int)_cards[backIndex].suit))
+                    backIndex = i;
+            }
             if (_cards[backIndex].faceValueBig2 > hand.cards[0].faceValueBig2 ||
             (_cards[backIndex].faceValueBig2 == hand.cards[0].faceValueBig2 && (int)_cards[backIndex].suit > (int)hand.cards[0].suit))
             {

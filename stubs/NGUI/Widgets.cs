@@ -7,6 +7,7 @@ using UnityEngine;
 public class UIWidget : MonoBehaviour
 {
 	public Color color = Color.white;
+	public int depth;
 
 	public float alpha
 	{

@@ -1,0 +1,53 @@
+/// <summary>
+/// The game's economy. setLevel loads the values of a level from the tables below; a table
+/// shorter than the level goes on with the step of its last two entries.
+/// </summary>
+public static class Economy
+{
+	// Experience to reach the next level, by level.
+	private static readonly int[] XP_TABLE = { 100, 250, 450, 700, 1000 };
+	// Credits paid on reaching a level that does not raise the maximum bet.
+	private static readonly int[] LEVEL_CREDITS_TABLE = { 500, 750, 1000, 1250 };
+	// The stakes, lowest first; a level unlocks more of them.
+	private static readonly int[] STAKES = { 5, 10, 25, 50, 100, 250, 500, 1000, 2500, 5000 };
+	// The levels that raise the maximum bet by one stake.
+	private static readonly int[] MAX_BET_LEVELS = { 3, 6, 10, 15, 20, 30 };
+	private const int FIRST_STAKES = 4;
+	private const int SECRET_GIFT_EVERY = 5;
+	private const int SECRET_GIFT_CREDITS_PER_STEP = 2000;
+
+	public static int initialCoins = 10;
+	public static int initialKeys = 10;
+	public static int periodicIntervalSeconds = 3 * 60 * 60;
+
+	public static int xpNeeded;
+	public static int[] betListDefaultBigTwo;
+	public static bool incMaxBet;
+	public static int levelCreditBonus;
+	public static int nextSecretGiftCreditsLevel;
+	public static int secretGiftCredits;
+
+	static Economy()
+	{
+		setLevel(1);
+	}
+
+	public static void setLevel(int level)
+	{
+		xpNeeded = Utility.ExtendedIndexTable(XP_TABLE, level - 1);
+		levelCreditBonus = Utility.ExtendedIndexTable(LEVEL_CREDITS_TABLE, level - 1);
+		int stakes = FIRST_STAKES;
+		incMaxBet = false;
+		foreach (int raise in MAX_BET_LEVELS)
+		{
+			if (raise <= level)
+				stakes++;
+			if (raise == level)
+				incMaxBet = true;
+		}
+		betListDefaultBigTwo = new int[System.Math.Min(stakes, STAKES.Length)];
+		System.Array.Copy(STAKES, betListDefaultBigTwo, betListDefaultBigTwo.Length);
+		nextSecretGiftCreditsLevel = (level + SECRET_GIFT_EVERY - 1) / SECRET_GIFT_EVERY * SECRET_GIFT_EVERY;
+		secretGiftCredits = nextSecretGiftCreditsLevel / SECRET_GIFT_EVERY * SECRET_GIFT_CREDITS_PER_STEP;
+	}
+}

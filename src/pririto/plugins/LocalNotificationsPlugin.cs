@@ -1,0 +1,43 @@
+using System;
+using UnityEngine;
+
+namespace pririto.plugins
+{
+	public enum NotificationType
+	{
+		ALL,
+		BONUS_CREDITS,
+		BRIBE_CYCLE,
+		COUPON_EXPIRATION,
+		DAILYSPINREADY,
+		DAILY_REMINDER,
+		EGG_HATCH,
+		HAPPY_HOUR,
+		NEW_SCRAPBOOK
+	}
+
+	/// <summary>
+	/// Local notifications: each type can be switched off (the switches are saved); a posted
+	/// notification of a type that is on is handed to the device to show at its time.
+	/// </summary>
+	public class LocalNotificationsPlugin
+	{
+		private static string Key(NotificationType type) { return "local_notification_" + type; }
+
+		public static bool IsNotificationEnabled(NotificationType type)
+		{
+			return PlayerPrefs.GetInt(Key(NotificationType.ALL), 1) == 1 && PlayerPrefs.GetInt(Key(type), 1) == 1;
+		}
+
+		public static void PostNotification(NotificationType type, DateTime when, string title = null, string message = null)
+		{
+			if (!IsNotificationEnabled(type))
+				return;
+			using (AndroidJavaClass plugin = new AndroidJavaClass("com.pririto.plugins.localnotifications.LocalNotificationsPlugin"))
+			{
+				long seconds = (long)(when - DateTime.UtcNow).TotalSeconds;
+				plugin.CallStatic("postNotification", type.ToString(), seconds, title ?? "", message ?? "");
+			}
+		}
+	}
+}
