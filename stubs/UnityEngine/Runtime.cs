@@ -112,7 +112,12 @@ namespace UnityEngine
 					return null;
 				}
 				Type pt = ps[0].ParameterType;
-				args[0] = arg == null || pt.IsInstanceOfType(arg) ? arg : pt.IsEnum ? Enum.ToObject(pt, arg) : Convert.ChangeType(arg, pt);
+				try { args[0] = arg == null || pt.IsInstanceOfType(arg) ? arg : pt.IsEnum ? Enum.ToObject(pt, arg) : Convert.ChangeType(arg, pt); }
+				catch (Exception e) when (e is InvalidCastException || e is FormatException || e is ArgumentException)
+				{
+					Debug.LogError("Failed to call function " + name + " of class " + target.GetType().Name + ": " + e.Message);
+					return null;
+				}
 			}
 			try
 			{
@@ -425,7 +430,7 @@ namespace UnityEngine
 				foreach (object item in (IList)value) copy.Add(CopyValue(item, map));
 				return copy;
 			}
-			if (type.IsSerializable && !typeof(Delegate).IsAssignableFrom(type))
+			if (type.IsDefined(typeof(SerializableAttribute), false) && !typeof(Delegate).IsAssignableFrom(type))
 			{
 				object copy = Activator.CreateInstance(type, true);
 				CopyFields(value, copy, map);
