@@ -151,6 +151,7 @@ public class TableTests : SceneTest
 		Assert.Equal(80m, App.Player.Properties.creditsAI2);
 		Assert.Equal(-390m, App.Player.Properties.creditsAI3);
 		Assert.Equal("medal_trophy", Obj("Table/scoresPanel/medalsSprites0").GetComponent<UISprite>().spriteName);
+		Assert.Equal("You", Obj("Table/scoresPanel/avatarsLabels0").GetComponent<UILabel>().text);
 
 		Restart();
 		Assert.Equal(before + won, App.Player.credits);
