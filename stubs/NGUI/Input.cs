@@ -43,7 +43,6 @@ public class EventDelegate
 	}
 
 	public static void Add(List<EventDelegate> list, Callback callback) { list.Add(new EventDelegate(callback)); }
-	public static void Set(List<EventDelegate> list, Callback callback) { list.Clear(); Add(list, callback); }
 }
 
 public class UIButton : MonoBehaviour

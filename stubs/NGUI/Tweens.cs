@@ -35,8 +35,6 @@ public abstract class UITweener : MonoBehaviour
 		}
 	}
 
-	public float tweenFactor { get { return mFactor; } }
-
 	void Update()
 	{
 		if (!mStarted) { mStarted = true; mStartTime = Time.time + delay; }
@@ -78,9 +76,6 @@ public abstract class UITweener : MonoBehaviour
 		enabled = true;
 		Update();
 	}
-
-	public void PlayForward() { Play(true); }
-	public void PlayReverse() { Play(false); }
 
 	public void ResetToBeginning()
 	{

@@ -12,7 +12,6 @@ namespace UnityEngine
 	{
 		public static int frameCount { get; internal set; }
 		public static float time { get { return frameCount / 60f; } }
-		public static float realtimeSinceStartup { get { return time; } }
 		public static float deltaTime { get { return 1f / 60f; } }
 		public static float timeScale = 1f;
 	}
@@ -57,7 +56,6 @@ namespace UnityEngine
 
 		public static bool HasKey(string key) { return Data.ints.ContainsKey(key) || Data.floats.ContainsKey(key) || Data.strings.ContainsKey(key); }
 		public static void DeleteKey(string key) { Data.ints.Remove(key); Data.floats.Remove(key); Data.strings.Remove(key); dirty = true; }
-		public static void DeleteAll() { store = new Store(); dirty = true; }
 
 		public static int GetInt(string key, int defaultValue = 0) { int v; return Data.ints.TryGetValue(key, out v) ? v : defaultValue; }
 		public static float GetFloat(string key, float defaultValue = 0f) { float v; return Data.floats.TryGetValue(key, out v) ? v : defaultValue; }

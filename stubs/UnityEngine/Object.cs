@@ -154,11 +154,6 @@ namespace UnityEngine
 				if (go.activeInHierarchy && (go.name == name || Runtime.PathOf(go) == name.TrimStart('/'))) return go;
 			return null;
 		}
-		public static GameObject FindWithTag(string tag)
-		{
-			foreach (GameObject go in Runtime.all.ToArray()) if (go.activeInHierarchy && go.tag == tag) return go;
-			return null;
-		}
 	}
 
 	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
@@ -175,7 +170,6 @@ namespace UnityEngine
 		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
 		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
 		public Animation animation { get { return GetComponent<Animation>(); } }
-		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
 
 		public Component GetComponent(Type type) { return owner.GetComponent(type); }
 		public T GetComponent<T>() { return owner.GetComponent<T>(); }
@@ -208,7 +202,6 @@ namespace UnityEngine
 				if (awoken && owner.activeInHierarchy) Runtime.Message(this, value ? "OnEnable" : "OnDisable");
 			}
 		}
-		public bool isActiveAndEnabled { get { return enabledField && owner.activeInHierarchy; } }
 	}
 
 	public class MonoBehaviour : Behaviour
@@ -221,8 +214,6 @@ namespace UnityEngine
 		public void InvokeRepeating(string methodName, float time, float repeatRate) { Runtime.AddInvoke(this, methodName, time, repeatRate); }
 		public void CancelInvoke() { Runtime.invokes.RemoveAll(i => i.target == this); }
 		public void CancelInvoke(string methodName) { Runtime.invokes.RemoveAll(i => i.target == this && i.method == methodName); }
-		public bool IsInvoking(string methodName) { return Runtime.invokes.Exists(i => i.target == this && i.method == methodName); }
-		public bool IsInvoking() { return Runtime.invokes.Exists(i => i.target == this); }
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return Runtime.StartCoroutine(this, routine, null); }
 		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
@@ -231,9 +222,6 @@ namespace UnityEngine
 			object routine = Runtime.Invoke(this, methodName, value, value != null);
 			return routine is IEnumerator ? Runtime.StartCoroutine(this, (IEnumerator)routine, methodName) : null;
 		}
-		public void StopCoroutine(string methodName) { Runtime.coroutines.RemoveAll(c => c.owner == this && c.methodName == methodName); }
-		public void StopCoroutine(IEnumerator routine) { Runtime.coroutines.RemoveAll(c => c.owner == this && c.stack.Contains(routine)); }
-		public void StopCoroutine(Coroutine routine) { Runtime.coroutines.Remove(routine); }
 		public void StopAllCoroutines() { Runtime.coroutines.RemoveAll(c => c.owner == this); }
 	}
 
@@ -257,5 +245,4 @@ namespace UnityEngine
 	}
 
 	public sealed class WaitForEndOfFrame : YieldInstruction { }
-	public sealed class WaitForFixedUpdate : YieldInstruction { }
 }

@@ -33,7 +33,6 @@ namespace UnityEngine
 			if (was != gameObject.activeInHierarchy) Runtime.ActivationChanged(gameObject, !was);
 		}
 
-		public Transform root { get { return parentField == null ? this : parentField.root; } }
 		public int childCount { get { return children.Count; } }
 		public int GetChildCount() { return children.Count; }
 		public Transform GetChild(int index) { return children[index]; }
@@ -51,12 +50,6 @@ namespace UnityEngine
 			return t;
 		}
 		public Transform FindChild(string name) { return Find(name); }
-
-		public bool IsChildOf(Transform other)
-		{
-			for (Transform t = this; t != null; t = t.parentField) if (t == other) return true;
-			return false;
-		}
 
 		internal IEnumerable<Transform> SelfAndDescendants()
 		{
