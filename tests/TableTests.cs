@@ -114,6 +114,21 @@ public class TableTests : SceneTest
 	}
 
 	[Fact]
+	public void CardsAreSelectedByTapAndDragAndASwipeUpAsksToPlay()
+	{
+		PlayerAI human = Seat(3);
+		foreach (string c in new[] { "3D", "5C", "8H", "KS" }) human.addCard(Card(c), false);
+		human.rearrangeCardsInNumbers();
+		Do("click Table/playerHandParent/#4");
+		Assert.True(human.getHand().cards[3].isMoveUp);
+		Do("drag Table/playerHandParent/#1 60 0");
+		Assert.Equal(new[] { true, true, false, true }, human.getHand().cards.ConvertAll(c => c.isMoveUp).ToArray());
+		Do("drag Table/playerHandParent/#3 0 80");
+		Assert.True(human.flickCards);
+		Assert.False(human.getHand().cards[2].isMoveUp);
+	}
+
+	[Fact]
 	public void AIFollowsWithABeatingSetOfThePilesSizeOrPasses()
 	{
 		Give(3, "4D", "4S", "JH");
