@@ -47,7 +47,6 @@ public class EventDelegate
 
 public class UIButton : MonoBehaviour
 {
-	public static UIButton current;
 	public List<EventDelegate> onClick = new List<EventDelegate>();
 	[SerializeField] bool mEnabled = true;
 
@@ -63,9 +62,7 @@ public class UIButton : MonoBehaviour
 	protected virtual void OnClick()
 	{
 		if (!isEnabled) return;
-		current = this;
 		EventDelegate.Execute(onClick);
-		current = null;
 	}
 }
 
@@ -158,7 +155,6 @@ public class UIToggle : MonoBehaviour
 
 public class UIProgressBar : MonoBehaviour
 {
-	public static UIProgressBar current;
 	public UIWidget foregroundWidget;
 	public List<EventDelegate> onChange = new List<EventDelegate>();
 	[SerializeField] float mValue = 1f;
@@ -171,10 +167,7 @@ public class UIProgressBar : MonoBehaviour
 			float v = Mathf.Clamp01(value);
 			if (mValue == v) return;
 			mValue = v;
-			UIProgressBar previous = current;
-			current = this;
 			EventDelegate.Execute(onChange);
-			current = previous;
 		}
 	}
 }

@@ -9,7 +9,6 @@ public abstract class UITweener : MonoBehaviour
 	public enum Method { Linear, EaseIn, EaseOut, EaseInOut, BounceIn, BounceOut }
 	public enum Style { Once, Loop, PingPong }
 
-	public static UITweener current;
 	public Method method = Method.Linear;
 	public Style style = Style.Once;
 	public float delay = 0f;
@@ -51,12 +50,9 @@ public abstract class UITweener : MonoBehaviour
 			mFactor = Mathf.Clamp01(mFactor);
 			Sample(mFactor, true);
 			enabled = false;
-			UITweener previous = current;
-			current = this;
 			EventDelegate.Execute(onFinished);
 			if (eventReceiver != null && !string.IsNullOrEmpty(callWhenFinished))
 				eventReceiver.SendMessage(callWhenFinished, this, SendMessageOptions.DontRequireReceiver);
-			current = previous;
 		}
 		else Sample(mFactor, false);
 	}
@@ -106,27 +102,13 @@ public class TweenAlpha : UITweener
 	public float from = 1f;
 	public float to = 1f;
 
-	public float value
+	protected override void OnUpdate(float factor, bool isFinished)
 	{
-		get { UIWidget w = GetComponent<UIWidget>(); return w != null ? w.alpha : GetComponent<UIPanel>() != null ? GetComponent<UIPanel>().alpha : 1f; }
-		set
-		{
-			UIWidget w = GetComponent<UIWidget>();
-			if (w != null) w.alpha = value;
-			UIPanel p = GetComponent<UIPanel>();
-			if (p != null) p.alpha = value;
-		}
-	}
-
-	protected override void OnUpdate(float factor, bool isFinished) { value = Mathf.Lerp(from, to, factor); }
-
-	public static TweenAlpha Begin(GameObject go, float duration, float alpha)
-	{
-		TweenAlpha comp = Begin<TweenAlpha>(go, duration);
-		comp.from = comp.value;
-		comp.to = alpha;
-		if (duration <= 0f) comp.value = alpha;
-		return comp;
+		float value = Mathf.Lerp(from, to, factor);
+		UIWidget w = GetComponent<UIWidget>();
+		if (w != null) w.alpha = value;
+		UIPanel p = GetComponent<UIPanel>();
+		if (p != null) p.alpha = value;
 	}
 }
 
