@@ -53,6 +53,7 @@ public static class SceneBuilder
 		Add<SoundManager>(Obj("SoundManager", managers));
 		Add<WindowsManager>(Obj("WindowsManager", managers));
 		Add<App>(Obj("App", managers));
+		Add<AuditTracker>(Obj("AuditTracker", managers));
 		Add<Localization>(Obj("Localization", managers));
 
 		Add<ErrorPopup>(Window("ErrorPopup", windows));

@@ -21,8 +21,8 @@ public class Shell
 		{
 			switch (cmd)
 			{
-				case "wait": Step.Seconds(Number(args[1])); return "";
-				case "frames": Step.Frames((int)Number(args[1])); return "";
+				case "wait": Frames(Mathf.CeilToInt(Number(args[1]) * 60f)); return "";
+				case "frames": Frames((int)Number(args[1])); return "";
 				case "show": return Show();
 				case "key": Step.Key((KeyCode)Enum.Parse(typeof(KeyCode), args[1], true)); return "";
 				case "pause":
@@ -31,6 +31,11 @@ public class Shell
 			}
 			if (args.Count < 2) return "usage: " + cmd + " PATH";
 			GameObject go = Find(args[1]);
+			if (go == null && cmd == "click" && Array.IndexOf(Step.GuiLines, "[" + args[1] + "]") >= 0)
+			{
+				Step.ClickGui(args[1]);
+				return "";
+			}
 			if (go == null) return "no active object " + args[1];
 			switch (cmd)
 			{
@@ -66,6 +71,16 @@ public class Shell
 		catch (Exception e) when (e is ArgumentException || e is FormatException || e is ArgumentOutOfRangeException)
 		{
 			return "bad command: " + line;
+		}
+	}
+
+	/// <summary>Frames at the pace of a device, 60 a second, so the server's answers come in between.</summary>
+	static void Frames(int n)
+	{
+		for (int i = 0; i < n; i++)
+		{
+			Step.Frame();
+			System.Threading.Thread.Sleep(16);
 		}
 	}
 

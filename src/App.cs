@@ -1,20 +1,97 @@
+using System.Collections;
+using System.Collections.Generic;
 using UnityEngine;
+using pririto.components;
+using pririto.net;
+using pririto.storage;
 
 /// <summary>
-/// The scene's App object: it loads the player on Awake and holds the app-wide services
-/// reached through its static side.
+/// The scene's App object. Awake loads the settings, the storage and the player and builds the
+/// app components; Start tells every listener the data is ready ("OnDataReady") and syncs with the
+/// server. Each sync sends the player up, applies the server's diff and awards, and posts
+/// "OnPlayerDataUpdate".
 /// </summary>
 public class App : MonoBehaviour
 {
 	private static Player _player;
 	private static TrackingHub _tracker = new TrackingHub();
+	private static AppConfig _config;
+	private static Storage _storage;
+	private static ApiRequester _apiRequester = new ApiRequester();
+
+	private List<AppComponent> _components = new List<AppComponent>();
+	private bool _synced;
 
 	public static Player Player { get { return _player; } }
 	public static TrackingHub Tracker { get { return _tracker; } }
+	public static AppConfig Config { get { return _config; } }
+	public static Storage Storage { get { return _storage; } }
+	public static ApiRequester ApiRequester { get { return _apiRequester; } }
+
+	public List<AppComponent> Components { get { return _components; } }
 
 	void Awake()
 	{
+		_config = new AppConfig();
+		_storage = new Storage();
 		_tracker = new TrackingHub();
+		_apiRequester = new ApiRequester();
 		_player = new Player();
+		ServerHandler.Instance.SetAwards(null);
+
+		_components.Add(new BigTwoTrackingComponent(_config.gameName, gameObject.name));
+		foreach (AppComponent component in _components)
+			component.onStartApp();
+	}
+
+	void Start()
+	{
+		foreach (AppComponent component in _components)
+		{
+			if (component.RunInMainThread)
+				component.initializeOnMainThread();
+		}
+		NotificationCenter.DefaultCenter.PostNotification(this, "OnDataReady");
+		SyncWithServer();
+	}
+
+	void Update()
+	{
+		_apiRequester.Update();
+	}
+
+	void OnApplicationPause(bool pauseStatus)
+	{
+		foreach (AppComponent component in _components)
+			component.onApplicationPause(pauseStatus);
+		if (!pauseStatus)
+			SyncWithServer();
+	}
+
+	private void SyncWithServer()
+	{
+		_apiRequester.DoPost("/api/player", _player.Encode(), OnServerData, 10, true);
+	}
+
+	private void OnServerData(string method, Dictionary<string, object> response)
+	{
+		if (response == null)
+			return;
+		IDictionary diff = response.ContainsKey("diff") ? response["diff"] as IDictionary : null;
+		if (diff != null)
+		{
+			_player.Properties.Update(diff);
+			_player.SaveState();
+		}
+		ServerHandler.Instance.SetAwards(response.ContainsKey("awards") ? response["awards"] as IList : null);
+		NotificationCenter.DefaultCenter.PostNotification(this, "OnPlayerDataUpdate");
+		foreach (AppComponent component in _components)
+		{
+			if (_synced)
+				component.onServerUpdate();
+			else
+				component.onInitialServerUpdate();
+		}
+		_synced = true;
 	}
 }

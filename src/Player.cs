@@ -15,6 +15,8 @@ public class Player
 	public bool isNew;
 	public string id;
 	public string uuid;
+	// The A/B group of the player, from its install id.
+	public string playerBucket;
 
 	private decimal _credits;
 	private PlayerProperties _properties;
@@ -38,6 +40,7 @@ public class Player
 			uuid = PlayerPrefs.GetString("player_uuid", Guid.NewGuid().ToString("N"));
 			id = PlayerPrefs.GetString("player_id", uuid);
 		}
+		playerBucket = System.Convert.ToInt32(uuid.Substring(0, 1), 16) % 2 == 0 ? "A" : "B";
 		_properties = new PlayerProperties(isNew);
 		if (isNew)
 			SaveState();
@@ -58,6 +61,19 @@ public class Player
 	public void AddCredits(decimal amount)
 	{
 		credits = _credits + amount;
+	}
+
+	/// <summary>The player as the server takes it.</summary>
+	public Dictionary<string, object> Encode()
+	{
+		Dictionary<string, object> json = new Dictionary<string, object>();
+		json.Add("id", id);
+		json.Add("uuid", uuid);
+		json.Add("level", level);
+		json.Add("experience", experience);
+		json.Add("credits", _credits);
+		_properties.Encode(ref json);
+		return json;
 	}
 
 	public void SaveState()

@@ -9,6 +9,9 @@ public class StoreConfig : ScriptableObject
     public Consumable[] availablePurchases = new Consumable[1];
     public StoreCurrencySprites mainCurrencyType = StoreCurrencySprites.Coins;
     public bool awardsCoupons = true;
+
+    // The other games' promotions, as the server sends them ("promotions" -> "data").
+    public static Dictionary<string, object> otherCampaigns = new Dictionary<string, object>();
 	[SerializeField]
     public string[] couponIds = { "slots_first_time_coupon1","slots_first_time_coupon2","slots_first_time_coupon3","slots_bogo_coupon2","slots_bogo_coupon3","slots_bogo_coupon4","slots_bogo_coupon5","slots_bogo_coupon6","slots_bonus_coupon2","slots_bonus_coupon3","slots_bonus_coupon4","slots_bonus_coupon5","slots_bonus_coupon6","slots_discount_coupon2","slots_discount_coupon3","slots_discount_coupon4","slots_discount_coupon5","slots_discount_coupon6","slots_special_coupon1"};
 

@@ -1,20 +1,41 @@
 using System;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
 using UnityEngine;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>Each test gets its own data folder and the scene as the host builds it.</summary>
-public abstract class SceneTest
+/// <summary>
+/// Each test gets its own data folder, its own game server on a free port, and the scene as the
+/// host builds it.
+/// </summary>
+public abstract class SceneTest : IDisposable
 {
 	protected readonly Shell shell = new Shell();
+	protected readonly GameServer.Server server;
 
 	protected SceneTest()
 	{
 		string dir = Path.Combine(Path.GetTempPath(), "bigtwo-tests", Guid.NewGuid().ToString("N"));
 		Environment.SetEnvironmentVariable("GAME_DATA_DIR", dir);
+		int port = FreePort();
+		server = GameServer.Server.Start(port);
+		Environment.SetEnvironmentVariable("GAME_SERVER_URL", "http://127.0.0.1:" + port);
 		Restart();
+	}
+
+	public void Dispose() { server.Stop(); }
+
+	protected static int FreePort()
+	{
+		TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+		probe.Start();
+		int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+		probe.Stop();
+		return port;
 	}
 
 	/// <summary>A new run of the program on the same saved data.</summary>
@@ -22,6 +43,17 @@ public abstract class SceneTest
 	{
 		Step.Reset();
 		SceneBuilder.Build();
+	}
+
+	/// <summary>Runs frames, at a device's pace, until the condition holds (5 s at most).</summary>
+	protected static void WaitFor(Func<bool> condition)
+	{
+		for (int i = 0; i < 500 && !condition(); i++)
+		{
+			Step.Frame();
+			Thread.Sleep(10);
+		}
+		Assert.True(condition());
 	}
 
 	protected void Do(params string[] commands)

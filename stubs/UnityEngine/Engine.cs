@@ -108,12 +108,6 @@ namespace UnityEngine
 		public static bool GetKeyDown(KeyCode key) { return pressed.Contains(key); }
 	}
 
-	public static class GUI
-	{
-		internal static readonly List<string> lines = new List<string>();
-		internal static readonly HashSet<string> clicked = new HashSet<string>();
-	}
-
 	[AttributeUsage(AttributeTargets.Field)]
 	public sealed class SerializeField : Attribute { }
 

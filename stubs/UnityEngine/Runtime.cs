@@ -307,6 +307,7 @@ namespace UnityEngine
 			Each(list, "LateUpdate");
 			GUI.lines.Clear();
 			Each(Running(), "OnGUI");
+			GUI.clicked.Clear();
 			RunCoroutines(true);
 			foreach (KeyValuePair<Object, float> d in timedDestroys.ToArray())
 				if (Time.time >= d.Value) { timedDestroys.Remove(d); destroyQueue.Add(d.Key); }
@@ -473,6 +474,9 @@ namespace UnityEngine
 		{
 			Runtime.Send(Runtime.all.FindAll(go => go.activeInHierarchy), message, value, SendMessageOptions.DontRequireReceiver);
 		}
+
+		/// <summary>An IMGUI button clicked by its label, answered in the next frame's OnGUI.</summary>
+		public static void ClickGui(string label) { GUI.clicked.Add(label); Runtime.Frame(); }
 
 		/// <summary>The IMGUI lines of the last frame.</summary>
 		public static string[] GuiLines { get { return GUI.lines.ToArray(); } }

@@ -53,15 +53,15 @@ namespace pririto.storage
 			return value is long || value is int || value is double || value is float ? Convert.ToInt32(value) : defaultValue;
 		}
 
-		public bool getBool(string key, bool defaultValue)
+		public bool getBool(string key, bool defaultValue = false)
 		{
 			object value = get(key);
 			return value is bool ? (bool)value : defaultValue;
 		}
 
-		public IList getList(string key)
+		public List<object> getList(string key)
 		{
-			return get(key) as IList ?? new List<object>();
+			return get(key) as List<object> ?? new List<object>();
 		}
 
 		public JsonDictionary getJsonDictionary(string key)

@@ -1,0 +1,99 @@
+// Stand-in for the game's backend: a plain HTTP server on 127.0.0.1 that keeps players, their awards
+// and the posted events in memory. Each new player gets the seed file's diff and awards.
+//   POST /api/player          {id, ...}           -> {diff, awards (not cashed out)}
+//   POST /api/awards/cashout  {id, award_id}      -> {ok, award}
+//   POST /api/events          {user_public_id, data, ...} -> {ok}
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Text;
+using System.Threading;
+
+namespace GameServer
+{
+	public class Server
+	{
+		readonly HttpListener listener = new HttpListener();
+		readonly object sync = new object();
+		readonly Dictionary<string, object> seed;
+		readonly Dictionary<string, Dictionary<string, object>> players = new Dictionary<string, Dictionary<string, object>>();
+		readonly Dictionary<string, List<Dictionary<string, object>>> awards = new Dictionary<string, List<Dictionary<string, object>>>();
+		readonly List<Dictionary<string, object>> events = new List<Dictionary<string, object>>();
+
+		Server(int port, string seedFile)
+		{
+			seed = (Dictionary<string, object>)MiniJSON.Json.Deserialize(File.ReadAllText(seedFile));
+			listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
+			listener.Start();
+			new Thread(Loop) { IsBackground = true }.Start();
+		}
+
+		/// <summary>Starts listening; seedFile defaults to the seed.json shipped beside this server.</summary>
+		public static Server Start(int port, string seedFile = null)
+		{
+			return new Server(port, seedFile ?? Path.Combine(AppContext.BaseDirectory, "GameServer", "seed.json"));
+		}
+
+		public void Stop() { listener.Close(); }
+
+		/// <summary>The bodies posted to /api/events so far.</summary>
+		public List<Dictionary<string, object>> Events
+		{
+			get { lock (sync) return new List<Dictionary<string, object>>(events); }
+		}
+
+		void Loop()
+		{
+			while (listener.IsListening)
+			{
+				try
+				{
+					HttpListenerContext context = listener.GetContext();
+					string body = new StreamReader(context.Request.InputStream, Encoding.UTF8).ReadToEnd();
+					object answer;
+					lock (sync) answer = Handle(context.Request.Url.AbsolutePath, MiniJSON.Json.Deserialize(body) as Dictionary<string, object>);
+					context.Response.StatusCode = answer == null ? 404 : 200;
+					byte[] bytes = Encoding.UTF8.GetBytes(answer == null ? "{}" : MiniJSON.Json.Serialize(answer));
+					context.Response.ContentType = "application/json";
+					context.Response.KeepAlive = false;
+					context.Response.OutputStream.Write(bytes, 0, bytes.Length);
+					context.Response.Close();
+				}
+				catch (Exception)
+				{
+					// A client gone, or the server stopped, mid-answer.
+				}
+			}
+		}
+
+		object Handle(string path, Dictionary<string, object> request)
+		{
+			if (request == null) return null;
+			switch (path)
+			{
+				case "/api/player":
+					string id = request["id"].ToString();
+					if (!players.ContainsKey(id))
+					{
+						awards[id] = new List<Dictionary<string, object>>();
+						foreach (object award in (List<object>)seed["awards"])
+							awards[id].Add(new Dictionary<string, object>((Dictionary<string, object>)award));
+					}
+					players[id] = request;
+					return new Dictionary<string, object> { { "diff", seed["diff"] }, { "awards", awards[id].FindAll(a => !a.ContainsKey("cashed")) } };
+				case "/api/awards/cashout":
+					List<Dictionary<string, object>> owned;
+					Dictionary<string, object> found = null;
+					if (awards.TryGetValue(request["id"].ToString(), out owned))
+						found = owned.Find(a => a["id"].ToString() == request["award_id"].ToString() && !a.ContainsKey("cashed"));
+					if (found != null) found["cashed"] = true;
+					return new Dictionary<string, object> { { "ok", found != null }, { "award", found } };
+				case "/api/events":
+					events.Add(request);
+					return new Dictionary<string, object> { { "ok", true } };
+			}
+			return null;
+		}
+	}
+}

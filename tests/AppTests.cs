@@ -1,0 +1,89 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using pririto.components;
+using UnityEngine;
+using Xunit;
+
+public class AppTests : SceneTest
+{
+	/// <summary>Counts the OnDataReady it gets, and whether the player was loaded by then.</summary>
+	class DataReadyProbe : OnDataReadySubscriber
+	{
+		public int received;
+		public bool playerLoaded;
+		protected override void DoOnDataReady() { received++; playerLoaded = App.Player != null; }
+	}
+
+	App TheApp { get { return Obj("Managers/App").GetComponent<App>(); } }
+
+	[Fact]
+	public void BootBuildsTheComponentsAndTellsListenersTheDataIsReady()
+	{
+		Step.Reset();
+		DataReadyProbe probe = new GameObject("Probe").AddComponent<DataReadyProbe>();
+		SceneBuilder.Build();
+		Assert.Equal(1, probe.received);
+		Assert.True(probe.playerLoaded);
+		Assert.IsType<BigTwoTrackingComponent>(Assert.Single(TheApp.Components));
+		Assert.Contains(App.Tracker.Trackers, t => t is CurrencyTracker);
+		Assert.Contains(App.Tracker.Trackers, t => t is AmplitudeTracker);
+	}
+
+	[Fact]
+	public void SyncAppliesTheServersDiffAndSavesIt()
+	{
+		WaitFor(() => App.Player.Properties.keys == 25);
+		Assert.Equal(40, App.Player.Properties.coins);
+		Assert.Equal(25, PlayerPrefs.GetInt("player_keys"));
+		Assert.Equal(2, App.Player.Properties.lifetimeTournaments);
+	}
+
+	[Fact]
+	public void AnAwardIsCashedOutOnceAndCreditsThePlayer()
+	{
+		WaitFor(() => ServerHandler.Awards.Count == 1);
+		decimal before = App.Player.credits;
+		ServerHandler.Instance.CashOutAward("welcome_back");
+		ServerHandler.Instance.CashOutAward("welcome_back");
+		WaitFor(() => App.Player.credits != before);
+		Step.Frames(30);
+		Assert.Equal(before + 500, App.Player.credits);
+
+		// The server holds it no more: the next sync brings no award back.
+		Do("pause", "resume");
+		WaitFor(() => App.Player.Properties.keys == 25);
+		Step.Frames(30);
+		Assert.Empty(ServerHandler.Awards);
+	}
+
+	[Fact]
+	public void CurrencyTrackerPostsTheSummedTotalsToTheServer()
+	{
+		new DataStoring().SaveData(new Dictionary<string, object> { { Events.HAND_SPEND, 50 } }, "CurrencyTracker");
+		PlayerPrefs.SetString("CurrencyTrackerLastUpdate", DateTime.UtcNow.AddMinutes(-10).ToString());
+		PlayerPrefs.Save();
+		Restart();
+		App.Tracker.track(Events.HAND_SPEND, "Amount", 20);
+		App.Tracker.track(Events.LEVEL_UP_2_FTUX, "Amount", 1);
+		WaitFor(() => server.Events.Count == 1);
+		IDictionary<string, object> data = (IDictionary<string, object>)server.Events[0]["data"];
+		Assert.Equal(70L, data[Events.HAND_SPEND]);
+		Assert.False(data.ContainsKey(Events.LEVEL_UP_2_FTUX));
+		Assert.Equal(App.Player.id, server.Events[0]["user_public_id"]);
+	}
+
+	[Fact]
+	public void AnUnreachableServerLeavesTheGameRunning()
+	{
+		server.Stop();
+		Environment.SetEnvironmentVariable("GAME_SERVER_URL", "http://127.0.0.1:" + FreePort());
+		Restart();
+		Assert.False(App.ApiRequester.Reachable());
+		App.Tracker.track(Events.HAND_SPEND, "Amount", 20);
+		Step.Frames(60);
+		Assert.Equal(10, App.Player.Properties.keys);
+		Do("click UIRoot/HUD/PlayerIcon");
+		Assert.True(Obj("UIRoot/Windows/AvatarSelection").activeSelf);
+	}
+}
