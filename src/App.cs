@@ -17,6 +17,7 @@ public class App : MonoBehaviour
 	private static TrackingHub _tracker = new TrackingHub();
 	private static AppConfig _config;
 	private static Storage _storage;
+	private static StoreConfig _storeConfig;
 	private static ApiRequester _apiRequester = new ApiRequester();
 
 	private List<AppComponent> _components = new List<AppComponent>();
@@ -26,6 +27,7 @@ public class App : MonoBehaviour
 	public static TrackingHub Tracker { get { return _tracker; } }
 	public static AppConfig Config { get { return _config; } }
 	public static Storage Storage { get { return _storage; } }
+	public static StoreConfig StoreConfig { get { return _storeConfig; } }
 	public static ApiRequester ApiRequester { get { return _apiRequester; } }
 
 	public List<AppComponent> Components { get { return _components; } }
@@ -34,6 +36,8 @@ public class App : MonoBehaviour
 	{
 		_config = new AppConfig();
 		_storage = new Storage();
+		_storeConfig = ScriptableObject.CreateInstance<StoreConfig>();
+		_storeConfig.purchasePackages = _config.purchasePackages;
 		_tracker = new TrackingHub();
 		_apiRequester = new ApiRequester();
 		_player = new Player();

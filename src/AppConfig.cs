@@ -25,6 +25,9 @@ public class AppConfig
 	/// <summary>The device ids that may open the debug tools.</summary>
 	public List<object> allowedDevices { get { return _settings.getList("allowedDevices"); } }
 
+	/// <summary>The store's package ids.</summary>
+	public string[] purchasePackages { get { return _settings.getList("purchasePackages").ConvertAll(id => id.ToString()).ToArray(); } }
+
 	/// <summary>A key of the platform's product config, else of settings.json.</summary>
 	public string Key(string name)
 	{
