@@ -1,16 +1,18 @@
 using System;
-using System.Collections.Generic;
+using pririto.storage;
 
 /// <summary>
-/// Happy hours: named boosts (such as "2x_Key_Rate") that run until their end time.
+/// Happy hours: named boosts (such as "2x_Key_Rate") that the knobs schedule, each with its start
+/// and end in Unix seconds ("happy_hours" -> name -> start, end).
 /// </summary>
 public static class HappyHourLogic
 {
-	private static Dictionary<string, DateTime> _endTimes = new Dictionary<string, DateTime>();
-
 	public static bool CheckActive(string name)
 	{
-		DateTime end;
-		return _endTimes.TryGetValue(name, out end) && DateTime.UtcNow < end;
+		if (App.Storage == null)
+			return false;
+		JsonDictionary hour = App.Storage.getKnobs().getJsonDictionary("happy_hours").getJsonDictionary(name);
+		double now = (DateTime.UtcNow - JsonDictionary.UnixTimeZero).TotalSeconds;
+		return hour.getInt("start", int.MaxValue) <= now && now < hour.getInt("end", 0);
 	}
 }
