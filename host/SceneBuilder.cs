@@ -40,7 +40,11 @@ public static class SceneBuilder
 		Add<UICarousel>(carousel);
 		AvatarPopulator populator = Add<AvatarPopulator>(carousel);
 		populator.prefab = AvatarSlotPrefab(assets);
+		GameObject table = Root("Table");
 		GameObject managers = Root("Managers");
+		// The table's widgets start before App posts OnDataReady.
+		Table(table, assets);
+		GameTable(table, hud, windows, assets);
 		AvatarManager avatars = Add<AvatarManager>(Obj("AvatarManager", managers));
 		avatars.avatarAtlas = atlas;
 		avatars.playerIcon = Bind(Obj("PlayerIcon", hud), selection, true).AddComponent<UISprite>();
@@ -60,7 +64,6 @@ public static class SceneBuilder
 		Add<NoInternetConnectionMessage>(Window("NoInternetConnectionMessage", windows));
 		Add<NoContactsFoundPopup>(Window("NoContactsFoundPopup", windows));
 
-		Table(assets, managers);
 
 		// Prefab fields are set by hand or at run time.
 		foreach (GameObject root in roots) if (root != assets) Fill(root);
@@ -69,9 +72,8 @@ public static class SceneBuilder
 	}
 
 	/// <summary>The table: the pile, the human's seat and three AI seats in turn order, the score panel.</summary>
-	static void Table(GameObject assets, GameObject managers)
+	static void Table(GameObject table, GameObject assets)
 	{
-		GameObject table = Root("Table");
 		GameObject card = CardPrefab(assets);
 		GameObject pile = Obj("MiddlePile", table);
 		Seat(Add<PlayerMiddle>(pile), pile, card);
@@ -84,6 +86,8 @@ public static class SceneBuilder
 			Seat(seats[i], pile, card);
 			seats[i].character = characters[i];
 			seats[i].isAI = i < 3;
+			// Beside the seat: a new hand clears every child of the seat.
+			seats[i].animationSprite = Add<UISprite>(Obj(names[i] + "Glow", table));
 		}
 		for (int i = 0; i < seats.Length; i++)
 			seats[i].opponents = new[] { seats[(i + 1) % 4], seats[(i + 2) % 4], seats[(i + 3) % 4] };
@@ -104,6 +108,116 @@ public static class SceneBuilder
 		score.penaltyObjects = Array.ConvertAll(Widgets<Transform>(panel, "penaltyObjects"), t => t.gameObject);
 	}
 
+	/// <summary>
+	/// The GameController and what it drives: the seats and score panel of the table, the HUD, the
+	/// bet and play controls, the banners and the windows it opens.
+	/// </summary>
+	static void GameTable(GameObject table, GameObject hud, GameObject windows, GameObject assets)
+	{
+		GameController game = Add<GameController>(Obj("GameController", table));
+		game.playerAI1HandParent = table.transform.Find("playerAI1HandParent").gameObject;
+		game.playerAI2HandParent = table.transform.Find("playerAI2HandParent").gameObject;
+		game.playerAI3HandParent = table.transform.Find("playerAI3HandParent").gameObject;
+		game.playerHandParent = table.transform.Find("playerHandParent").gameObject;
+		GameObject panel = table.transform.Find("scoresPanel").gameObject;
+		game.scoresPanel = panel;
+		Message(Obj("Continue", panel), game.gameObject, "scoreScreenContinueButton");
+
+		GameObject credits = Obj("creditsLabel", hud);
+		credits.AddComponent<UILabel>();
+		game.creditsLabel = credits.AddComponent<TickerLabel>();
+		SecretGiftIndicator gift = Add<SecretGiftIndicator>(Obj("SecretGift", hud));
+		Message(gift.gameObject, gift.gameObject, "ShowSecretGiftPopUp");
+		Bind(Obj("Leaderboard", hud), Obj("Leaderboard", windows), true);
+
+		// Bets: the flyout of stakes a card, the steps up and down, the deal.
+		GameObject bets = Obj("adjustBetParent", game.gameObject);
+		game.adjustBetParent = bets;
+		Message(Obj("IncreaseBet", bets), game.gameObject, "increaseBetButton");
+		Message(Obj("DecreaseBet", bets), game.gameObject, "decreaseBetButton");
+		game.betFlyoutButton = Message(Obj("betFlyoutButton", bets), game.gameObject, "betFlyoutButtonActualClickHandler").GetComponent<UIButton>();
+		GameObject flyout = Obj("BetFlyout", bets);
+		flyout.AddComponent<TweenScale>();
+		int[] stakes = { 5, 10, 25, 50 };
+		game.betButtons = new UIButton[stakes.Length];
+		for (int i = 0; i < stakes.Length; i++)
+		{
+			GameObject bet = Message(Obj("Bet" + stakes[i], flyout), game.gameObject, "betButtonClickHandler");
+			Add<GameObjectData>(bet).intData = stakes[i];
+			game.betButtons[i] = bet.GetComponent<UIButton>();
+		}
+		game.betAllButton = Message(Obj("betAllButton", game.gameObject), game.gameObject, "betAllButtonClickHandler").GetComponent<UIButton>();
+		game.doubleBetButton = Message(Obj("doubleBetButton", game.gameObject), game.gameObject, "doubleBetButtonClickHandler").GetComponent<UIButton>();
+		Add<UILabel>(Obj("Label", Add<UIButton>(Obj("sortButton", game.gameObject)).gameObject));
+
+		game.passLabels = Widgets<UILabel>(game.gameObject, "passLabels");
+		game.typesOfAILabels = Widgets<UILabel>(game.gameObject, "typesOfAILabels");
+		game.noOfCardsLeftLabels = Widgets<UILabel>(game.gameObject, "noOfCardsLeftLabels", 3);
+		game.noOfCardsLeftBG = Widgets<UISprite>(game.gameObject, "noOfCardsLeftBG", 3);
+		game.cardsButtonBgOffSprites = Widgets<UISprite>(game.gameObject, "cardsButtonBgOffSprites", 7);
+		foreach (string banner in new[] { "cardsToHoldLabel", "specialCardsSprite", "specialCardsRaySprite", "specialCardsDarkenBgSprite" })
+			Obj(banner, game.gameObject).AddComponent<TweenAlpha>();
+		Obj("Fireworks", Obj("playerWinnerEffect", game.gameObject)).AddComponent<TweenAlpha>();
+		game.cardThrowSound = new AudioClip { name = "cardThrow" };
+		game.specialCardsSound = new AudioClip { name = "specialCards" };
+		game.playerWinFireworks = new AudioClip { name = "fireworks" };
+
+		// The happy hours of the week, a block a day.
+		GameObject calendarEvent = Obj("CalendarEvent", assets);
+		Fill(Add<UICalendarEvent>(calendarEvent).gameObject);
+		game.happyHourCalendars = Widgets<UICalendarBlock>(game.gameObject, "happyHourCalendars", 7);
+		foreach (UICalendarBlock block in game.happyHourCalendars) block.prefab = calendarEvent;
+
+		// Windows the game opens.
+		GameObject store = Window("Store", windows);
+		Message(store.transform.Find("Close").gameObject, store, "Close");
+		Add<GeneralPurchaseWindow>(store);
+		Add<BribeWindow>(Window("Bribe", windows));
+		Add<NewCouponWindow>(Window("NewCoupon", windows));
+		Add<Level5GiftTeaser>(Window("Level5GiftTeaser", windows));
+		Add<Level5Award>(Window("Level5Award", windows));
+		Add<SecretGiftWindow>(Window("SecretGiftWindow", windows));
+		Add<SecretGiftAnimation>(Window("SecretGiftAnimation", windows));
+		GameObject levelUp = Window("LevelUp", windows);
+		Message(levelUp.transform.Find("Close").gameObject, levelUp, "Continue");
+		Add<LevelUpWindow>(levelUp);
+		GameObject ratings = Window("Ratings", windows);
+		Add<RatingsFlow>(ratings);
+		Message(Obj("Rate", ratings), ratings, "Rate");
+		Message(ratings.transform.Find("Close").gameObject, ratings, "Decline");
+
+		GameObject leaderboard = Window("Leaderboard", windows);
+		UILeaderboard board = Add<UILeaderboard>(leaderboard);
+		GameObject plate = Obj("RankPlate", assets);
+		Fill(Add<UIRankPlate>(plate).gameObject);
+		board.rankPlate = plate;
+		// Each tab: a button with its label, and the overlay that dims it while another tab is shown.
+		Func<string, GameObject> tab = name => {
+			GameObject button = Message(Obj(name, leaderboard), leaderboard, "Press" + name);
+			Add<UILabel>(Obj("Label", button));
+			return Obj("Overlay", button);
+		};
+		board.hourlyOverlay = tab("Hourly");
+		board.dailyOverlay = tab("Daily");
+		board.weeklyOverlay = tab("Weekly");
+		board.profileGroup = Add<UIProfile>(Window("Profile", leaderboard));
+		GameObject rankWin = Obj("RankWin", leaderboard);
+		UIRankWin win = Add<UIRankWin>(rankWin);
+		win.rewardLabels = Widgets<UILabel>(rankWin, "rewardLabels", 3);
+		win.rankLabels = Widgets<UILabel>(rankWin, "rankLabels", 3);
+		win.rankPlates = Array.ConvertAll(Widgets<Transform>(rankWin, "rankPlates", 3), t => t.gameObject);
+	}
+
+	/// <summary>A button that sends a method of the target, as the scene's UIButtonMessage bindings did.</summary>
+	static GameObject Message(GameObject button, GameObject target, string method)
+	{
+		Add<UIButton>(button);
+		UIButtonMessage message = Add<UIButtonMessage>(button);
+		message.target = target;
+		message.functionName = method;
+		return button;
+	}
+
 	static void Seat(BigTwoPlayer seat, GameObject pile, GameObject card)
 	{
 		seat._parent = seat.gameObject;
@@ -111,10 +225,10 @@ public static class SceneBuilder
 		seat.pokerCardPrefab = card;
 	}
 
-	/// <summary>One widget a player, children named field0..field3.</summary>
-	static T[] Widgets<T>(GameObject parent, string field) where T : Component
+	/// <summary>One widget a player (or count of them), children named field0, field1...</summary>
+	static T[] Widgets<T>(GameObject parent, string field, int count = 4) where T : Component
 	{
-		T[] widgets = new T[4];
+		T[] widgets = new T[count];
 		for (int i = 0; i < widgets.Length; i++) widgets[i] = Add<T>(Obj(field + i, parent));
 		return widgets;
 	}

@@ -19,6 +19,7 @@ public class App : MonoBehaviour
 	private static Storage _storage;
 	private static StoreConfig _storeConfig;
 	private static ApiRequester _apiRequester = new ApiRequester();
+	private static Purchases _purchases = new Purchases();
 
 	private List<AppComponent> _components = new List<AppComponent>();
 	private bool _synced;
@@ -29,6 +30,7 @@ public class App : MonoBehaviour
 	public static Storage Storage { get { return _storage; } }
 	public static StoreConfig StoreConfig { get { return _storeConfig; } }
 	public static ApiRequester ApiRequester { get { return _apiRequester; } }
+	public static Purchases Purchases { get { return _purchases; } }
 
 	public List<AppComponent> Components { get { return _components; } }
 

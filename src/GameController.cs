@@ -1076,7 +1076,7 @@ public class GameController : MonoBehaviour {
         PokerCard dealtCard;
         for (int i = 0; i < NO_OF_CARDS; i++) {
             dealtCard = deck.drawCard(PLAYER_CHEAT_HAND);
-            gamePlayer.addCard(dealtCard);
+            gamePlayer.addCard(dealtCard, false, false);
             for (int j = 0; j < NUMBER_OF_AI; j++) {
                 dealtCard = deck.drawCard();
                 gamePlayerAIs[j].addCard(dealtCard, true, showAICards);
@@ -1682,6 +1682,15 @@ public class GameController : MonoBehaviour {
         if (RatingsFlow.CanShowRatingPrompt || RatingsFlow.CanShowInviterPrompt)
         {
             ConnectionlessPopupManager.EnableWindow<RatingsFlow>(128, true);
+        }
+    }
+
+    // The score screen's continue: the hand's experience is applied, then the next hand starts.
+    private void scoreScreenContinueButton() {
+        if (state.currentState == StateMachine.EndOfRound) {
+            NGUITools.SetActive(scoresPanel, false);
+            addPlayerExperience();
+            processState(true);
         }
     }
 

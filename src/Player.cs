@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using pririto.storage;
 
 /// <summary>
 /// The local player: level, experience and credits, with the properties kept beside them.
@@ -17,6 +18,17 @@ public class Player
 	public string uuid;
 	// The A/B group of the player, from its install id.
 	public string playerBucket;
+	// The code the player quotes to support.
+	public string support;
+	public DateTime created_at;
+	public DateTime last_purchase;
+	public DateTime last_coupon;
+	public float TotalPurchase;
+	public float LastPurchasePrice;
+	// Which of the fresh player coupons were granted, as digits.
+	public string fresh_player_coupon;
+	public Dictionary<string, object> PLAYER_STATS;
+	public List<Coupon> coupons = new List<Coupon>();
 
 	private decimal _credits;
 	private PlayerProperties _properties;
@@ -40,6 +52,16 @@ public class Player
 			uuid = PlayerPrefs.GetString("player_uuid", Guid.NewGuid().ToString("N"));
 			id = PlayerPrefs.GetString("player_id", uuid);
 		}
+		support = id;
+		created_at = GetDate("player_created_at", DateTime.UtcNow);
+		last_purchase = GetDate("player_last_purchase", JsonDictionary.UnixTimeZero);
+		last_coupon = GetDate("player_last_coupon", JsonDictionary.UnixTimeZero);
+		TotalPurchase = PlayerPrefs.GetFloat("player_total_purchase", 0f);
+		LastPurchasePrice = PlayerPrefs.GetFloat("player_last_purchase_price", 0f);
+		fresh_player_coupon = PlayerPrefs.GetString("player_fresh_player_coupon", "");
+		PLAYER_STATS = (MiniJSON.Json.Deserialize(PlayerPrefs.GetString("player_stats", "{}")) as Dictionary<string, object>);
+		foreach (object coupon in (List<object>)MiniJSON.Json.Deserialize(PlayerPrefs.GetString("player_coupons", "[]")))
+			coupons.Add(new Coupon((Dictionary<string, object>)coupon));
 		playerBucket = System.Convert.ToInt32(uuid.Substring(0, 1), 16) % 2 == 0 ? "A" : "B";
 		_properties = new PlayerProperties(isNew);
 		if (isNew)
@@ -57,6 +79,22 @@ public class Player
 	}
 
 	public PlayerProperties Properties { get { return _properties; } }
+
+	public List<Coupon> Coupons { get { return coupons; } }
+
+	/// <summary>Gives the player a coupon; the award time is what spaces out the next one.</summary>
+	public void AddCoupon(Coupon coupon)
+	{
+		coupons.Add(coupon);
+		last_coupon = DateTime.UtcNow;
+		SaveState();
+	}
+
+	private static DateTime GetDate(string key, DateTime missing)
+	{
+		string text = PlayerPrefs.GetString(key, "");
+		return text == "" ? missing : DateTime.Parse(text, null, System.Globalization.DateTimeStyles.RoundtripKind);
+	}
 
 	public void AddCredits(decimal amount)
 	{
@@ -83,6 +121,17 @@ public class Player
 		PlayerPrefs.SetString("player_credits", _credits.ToString());
 		PlayerPrefs.SetString("player_uuid", uuid);
 		PlayerPrefs.SetString("player_id", id);
+		PlayerPrefs.SetString("player_created_at", created_at.ToString("o"));
+		PlayerPrefs.SetString("player_last_purchase", last_purchase.ToString("o"));
+		PlayerPrefs.SetString("player_last_coupon", last_coupon.ToString("o"));
+		PlayerPrefs.SetFloat("player_total_purchase", TotalPurchase);
+		PlayerPrefs.SetFloat("player_last_purchase_price", LastPurchasePrice);
+		PlayerPrefs.SetString("player_fresh_player_coupon", fresh_player_coupon);
+		PlayerPrefs.SetString("player_stats", MiniJSON.Json.Serialize(PLAYER_STATS));
+		List<object> saved = new List<object>();
+		foreach (Coupon coupon in coupons)
+			saved.Add(coupon.Encode());
+		PlayerPrefs.SetString("player_coupons", MiniJSON.Json.Serialize(saved));
 		_properties.Save();
 	}
 }

@@ -16,6 +16,11 @@ public class TrackingHub
 		track(eventName, null, null);
 	}
 
+	public void track(string eventName, string propertyName)
+	{
+		track(eventName, propertyName, null);
+	}
+
 	public void track(string eventName, string propertyName, object value)
 	{
 		string text = value == null ? "" : value.ToString();

@@ -56,7 +56,7 @@ public class TableTests : SceneTest
 		{
 			Seat(i).rearrangeCardsInNumbers();
 			Assert.Equal(13, Seat(i).getHand().getNumCards());
-			Assert.Equal(13, Obj(SeatPaths[i]).transform.childCount - 1);
+			Assert.Equal(13, Obj(SeatPaths[i]).transform.childCount);
 			foreach (PokerCard c in Seat(i).getHand().cards) seen.Add(c.ToString());
 			if (Seat(i).getHand().checkForSmallest()) { leaders++; leader = Seat(i); }
 		}
@@ -117,13 +117,14 @@ public class TableTests : SceneTest
 	public void CardsAreSelectedByTapAndDragAndASwipeUpAsksToPlay()
 	{
 		PlayerAI human = Seat(3);
+		Do("frames 2"); // the game sets up its fresh hand first
 		foreach (string c in new[] { "3D", "5C", "8H", "KS" }) human.addCard(Card(c), false);
 		human.rearrangeCardsInNumbers();
-		Do("click Table/playerHandParent/#4");
+		Do("click Table/playerHandParent/#3");
 		Assert.True(human.getHand().cards[3].isMoveUp);
-		Do("drag Table/playerHandParent/#1 60 0");
+		Do("drag Table/playerHandParent/#0 60 0");
 		Assert.Equal(new[] { true, true, false, true }, human.getHand().cards.ConvertAll(c => c.isMoveUp).ToArray());
-		Do("drag Table/playerHandParent/#3 0 80");
+		Do("drag Table/playerHandParent/#2 0 80");
 		Assert.True(human.flickCards);
 		Assert.False(human.getHand().cards[2].isMoveUp);
 	}

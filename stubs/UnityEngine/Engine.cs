@@ -106,6 +106,7 @@ namespace UnityEngine
 	{
 		internal static readonly HashSet<KeyCode> pressed = new HashSet<KeyCode>();
 		public static bool GetKeyDown(KeyCode key) { return pressed.Contains(key); }
+		public static bool GetKeyDown(string name) { KeyCode key; return Enum.TryParse(name, true, out key) && GetKeyDown(key); }
 	}
 
 	[AttributeUsage(AttributeTargets.Field)]

@@ -1,0 +1,4 @@
+// pririto.storage.utils: imported by the game's files; none of its types is used yet.
+namespace pririto.storage.utils
+{
+}

@@ -1,0 +1,52 @@
+// Stand-in for Google Play Games' PlayGamesPlatform: sign-in succeeds as a local test user;
+// achievements and scores are kept in memory and logged, and the UIs close at once.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.SocialPlatforms;
+
+namespace GooglePlayGames
+{
+	public class PlayGamesPlatform : ISocialPlatform
+	{
+		private class LocalUser : ILocalUser
+		{
+			public bool authenticated;
+			public void Authenticate(Action<bool> callback) { authenticated = true; callback(true); }
+		}
+
+		public static bool DebugLogEnabled { get { return OurUtils.Logger.DebugLogEnabled; } set { OurUtils.Logger.DebugLogEnabled = value; } }
+		public static PlayGamesPlatform Instance = new PlayGamesPlatform();
+
+		public Dictionary<string, double> Achievements = new Dictionary<string, double>();
+		public Dictionary<string, long> Scores = new Dictionary<string, long>();
+		private LocalUser _user = new LocalUser();
+
+		public static PlayGamesPlatform Activate()
+		{
+			Social.Active = Instance;
+			return Instance;
+		}
+
+		public ILocalUser localUser { get { return _user; } }
+
+		public void SignOut() { _user.authenticated = false; }
+
+		public void ReportProgress(string achievementID, double progress, Action<bool> callback)
+		{
+			OurUtils.Logger.d("achievement " + achievementID + " " + progress);
+			if (_user.authenticated) Achievements[achievementID] = progress;
+			callback(_user.authenticated);
+		}
+
+		public void ReportScore(long score, string board, Action<bool> callback)
+		{
+			OurUtils.Logger.d("score " + score + " on " + board);
+			if (_user.authenticated) Scores[board] = score;
+			callback(_user.authenticated);
+		}
+
+		public void ShowAchievementsUI() { OurUtils.Logger.d("achievements UI"); }
+		public void ShowLeaderboardUI(string leaderboardId) { OurUtils.Logger.d("leaderboard UI " + leaderboardId); }
+	}
+}
