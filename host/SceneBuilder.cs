@@ -172,7 +172,8 @@ public static class SceneBuilder
 		GameObject store = Window("Store", windows);
 		Message(store.transform.Find("Close").gameObject, store, "Close");
 		Add<GeneralPurchaseWindow>(store);
-		Add<BribeWindow>(Window("Bribe", windows));
+		BribeWindow bribe = Add<BribeWindow>(Obj("Bribe", windows));
+		bribe.bribeWindow = Window("Popup", bribe.gameObject);
 		Add<NewCouponWindow>(Window("NewCoupon", windows));
 		Add<Level5GiftTeaser>(Window("Level5GiftTeaser", windows));
 		Add<Level5Award>(Window("Level5Award", windows));

@@ -4,7 +4,7 @@ using UnityEngine;
 
 /// <summary>
 /// App.Purchases: buys a store package through the platform's billing. A completed purchase is
-/// granted by its kind (coupons through CouponsHandler, currency packages straight to the player),
+/// granted by its kind (coupons through CouponsHandler, credit packages straight to the player),
 /// counted in the player's purchase totals, tracked and posted as "OnPurchaseCompleted"; a failed
 /// one is posted as "OnPurchaseFailed".
 /// </summary>
@@ -27,12 +27,9 @@ public class Purchases
 		{
 			JsonDictionary package = PackagesManager.GetPackageById(sku);
 			int amount = PackagesManager.GetTotalAmountByPackage(package);
-			if (sku.Contains(PackagesManager.KEYS))
-				player.Properties.keys += amount;
-			else
-				player.AddCredits(amount);
-			purchase.AddReward(sku.Contains(PackagesManager.KEYS) ? PackagesManager.KEYS : PackagesManager.CREDITS, amount);
-			purchase.SalePrice = package.getFloat(PackagesManager.PRICE, 0f);
+			player.AddCredits(amount);
+			purchase.AddReward(PackagesManager.CREDITS, amount);
+			purchase.SalePrice = package.getFloat("price", 1f);
 		}
 		player.TotalPurchase += purchase.SalePrice;
 		player.LastPurchasePrice = purchase.SalePrice;
@@ -42,8 +39,6 @@ public class Purchases
 		int credits;
 		if (purchase.Rewards.TryGetValue(PackagesManager.CREDITS, out credits))
 			App.Tracker.track(Events.PURCHASE_CREDITS, "Quantity", credits);
-		if (purchase.Rewards.TryGetValue(PackagesManager.KEYS, out credits))
-			App.Tracker.track(Events.PURCHASE_KEYS, "Quantity", credits);
 		App.Tracker.track(Events.STORE_PURCHASE_SUCCESS, "Package", sku);
 		NotificationCenter.DefaultCenter.PostNotification(null, "OnPurchaseCompleted");
 	}

@@ -1,0 +1,134 @@
+using System;
+using System.Collections.Generic;
+using pririto.storage;
+using UnityEngine;
+using Xunit;
+
+public class GameTests : SceneTest
+{
+	GameController Game { get { return Obj("Table/GameController").GetComponent<GameController>(); } }
+
+	static bool Active(string path) { return Shell.Find(path) != null; }
+
+	/// <summary>Game time until the condition holds (a hand of AI turns takes a few minutes at most).</summary>
+	static void RunUntil(Func<bool> condition)
+	{
+		for (int i = 0; i < 60 * 600 && !condition(); i++) Step.Frame();
+		Assert.True(condition());
+	}
+
+	[Fact]
+	public void AHandRunsFromTheBetToTheScoreScreenAndItsContinueDealsTheNext()
+	{
+		Game.playerIsAI = true;
+		RunUntil(() => Obj("Table/GameController/dealButton").GetComponent<UIButtonMessage>() != null);
+		Assert.Equal("5000", Obj("Table/GameController/couponCreditsLabel").GetComponent<UILabel>().text);
+		Do("click Table/GameController/dealButton");
+		Assert.Equal(5000 - 247, App.Player.credits);
+
+		RunUntil(() => Active("Table/scoresPanel"));
+		Assert.Equal(0, App.Player.experience);
+		Assert.Contains(App.Player.coupons, c => c.Id == "first_time_coupon1");
+		decimal settled = App.Player.credits;
+		Assert.NotEqual(5000 - 247, settled);
+
+		Do("click Table/scoresPanel/Continue");
+		Assert.False(Active("Table/scoresPanel"));
+		Assert.True(App.Player.experience > 0 || App.Player.level > 1);
+		RunUntil(() => Active("Table/GameController/dealButton"));
+		Assert.Equal(settled, App.Player.credits);
+	}
+
+	[Fact]
+	public void TooFewCreditsOpenTheStoreAndChargeNothing()
+	{
+		RunUntil(() => Obj("Table/GameController/dealButton").GetComponent<UIButtonMessage>() != null);
+		App.Player.credits = 10;
+		Do("click Table/GameController/dealButton", "frames 1");
+		Assert.Equal(10, App.Player.credits);
+		Assert.True(Active("UIRoot/Windows/Store"));
+		Do("click UIRoot/Windows/Store/Close");
+		Assert.False(Active("UIRoot/Windows/Store"));
+	}
+
+	[Fact]
+	public void APurchaseAnswersUnpaidUnlessPaidThenGrantsCountsAndPostsTheCredits()
+	{
+		PlayerPrefs.SetString("CurrencyTrackerLastUpdate", DateTime.UtcNow.AddMinutes(-10).ToString());
+		PlayerPrefs.Save();
+		Restart();
+		decimal before = App.Player.credits;
+		App.Purchases.Purchase("big_two_credits1");
+		Assert.Equal(before, App.Player.credits);
+		Assert.False(AdsWrapper.IsPurchaser());
+
+		Billing.Store.AnswerPaidForTest();
+		App.Purchases.Purchase("big_two_credits1");
+		int amount = PackagesManager.GetTotalAmountByPackage(PackagesManager.GetPackageById("big_two_credits1"));
+		Assert.Equal(before + amount, App.Player.credits);
+		Assert.True(pririto.gameadapter.AdsWrapper.IsPurchaser());
+		Assert.Equal(DateTime.UtcNow.Date, App.Player.last_purchase.Date);
+		WaitFor(() => server.Events.Count == 1);
+		Assert.Equal((long)amount, ((IDictionary<string, object>)server.Events[0]["data"])[Events.PURCHASE_CREDITS]);
+	}
+
+	[Fact]
+	public void CouponsAreSpacedAndKeptWithThePlayer()
+	{
+		Step.Frames(3);
+		Assert.Equal("first_time_coupon1", CouponsHandler.Instance.AwardCoupon().Id);
+		// The second first-time coupon waits a day after the install.
+		Assert.Null(CouponsHandler.Instance.AwardCoupon());
+		App.Player.created_at = DateTime.UtcNow.AddHours(-25);
+		Assert.Equal("first_time_coupon2", CouponsHandler.Instance.AwardCoupon().Id);
+
+		// A buyer gets the next coupon once the periodic interval has passed twice.
+		App.Player.TotalPurchase = 1.99f;
+		Assert.Null(CouponsHandler.Instance.AwardCoupon());
+		App.Player.last_coupon = DateTime.UtcNow.AddSeconds(-2 * Economy.periodicIntervalSeconds);
+		Assert.NotNull(CouponsHandler.Instance.AwardCoupon());
+		Restart();
+		Assert.Equal(3, App.Player.coupons.Count);
+		Assert.True(CouponsHandler.IsActiveCoupon(App.Player.coupons[0]));
+	}
+
+	[Fact]
+	public void TheLeaderboardsRankTheCreditsWonAndAnEndedWeekWithThePlayerOnItIsWon()
+	{
+		Step.Frames(3);
+		App.Player.AddCredits(1000);
+		Do("frames 1", "click UIRoot/HUD/Leaderboard", "click UIRoot/Windows/Leaderboard/Hourly");
+		LeaderboardData hourly = LeaderboardLogic.GetLeaderboard("hourly");
+		Assert.Equal(1000, hourly.userCredits);
+		List<LeaderboardPlayer> leaders = hourly.getLeaders();
+		Assert.Equal(20, leaders.Count);
+		Assert.True(leaders[0].credits >= leaders[19].credits);
+		int rank = leaders.FindIndex(l => l.credits <= 1000) + 1;
+		if (rank > 0)
+			Assert.Equal(App.Player.Properties.profile_name, Obj("UIRoot/Windows/Leaderboard/Grid/" + rank.ToString("00") + "_RankPlate/playerName").GetComponent<UILabel>().text);
+
+		long week = long.Parse(PlayerPrefs.GetString("leaderboard_weekly_period"));
+		PlayerPrefs.SetString("leaderboard_weekly_period", (week - 1).ToString());
+		PlayerPrefs.SetInt("leaderboard_weekly", 50000000);
+		Do("frames 1");
+		Assert.True(Obj("UIRoot/Windows/Leaderboard/RankWin/rankPlates2").activeSelf);
+		Assert.False(Obj("UIRoot/Windows/Leaderboard/RankWin/rankPlates0").activeSelf);
+		Assert.Equal("1", Obj("UIRoot/Windows/Leaderboard/RankWin/rankLabels2").GetComponent<UILabel>().text);
+		Assert.Equal(0, LeaderboardLogic.GetLeaderboard("weekly").userCredits);
+	}
+
+	[Fact]
+	public void ADayAwayBringsTheNextBribeOfTheCycle()
+	{
+		Assert.False(Active("UIRoot/Windows/Bribe/Popup"));
+		PlayerPrefs.SetString("bribe_cycle_last", DateTime.UtcNow.AddHours(-25).ToString("o"));
+		PlayerPrefs.Save();
+		decimal before = App.Player.credits;
+		Restart();
+		Assert.Equal(before + 500, App.Player.credits);
+		Assert.True(Active("UIRoot/Windows/Bribe/Popup"));
+		Assert.Equal("+500", Obj("Table/GameController/bribeWindowLabel").GetComponent<UILabel>().text);
+		Restart();
+		Assert.Equal(before + 500, App.Player.credits);
+	}
+}
