@@ -174,7 +174,12 @@ public static class SceneBuilder
 		Add<GeneralPurchaseWindow>(store);
 		BribeWindow bribe = Add<BribeWindow>(Obj("Bribe", windows));
 		bribe.bribeWindow = Window("Popup", bribe.gameObject);
-		Add<NewCouponWindow>(Window("NewCoupon", windows));
+		GameObject coupon = Window("NewCoupon", windows);
+		Add<NewCouponWindow>(coupon);
+		foreach (string label in new[] { "couponTitleLabel", "descriptionLabel", "expirationLabel", "windowTitleLabel", "totalAmountLabel" })
+			Add<UILabel>(Obj(label, coupon));
+		Message(Obj("saveButton", coupon), coupon, "Save");
+		Message(Obj("redeemButton", coupon), coupon, "Redeem");
 		Add<Level5GiftTeaser>(Window("Level5GiftTeaser", windows));
 		Add<Level5Award>(Window("Level5Award", windows));
 		Add<SecretGiftWindow>(Window("SecretGiftWindow", windows));

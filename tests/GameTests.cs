@@ -29,6 +29,11 @@ public class GameTests : SceneTest
 		RunUntil(() => Active("Table/scoresPanel"));
 		Assert.Equal(0, App.Player.experience);
 		Assert.Contains(App.Player.coupons, c => c.Id == "first_time_coupon1");
+		RunUntil(() => Active("UIRoot/Windows/NewCoupon"));
+		Assert.Equal("First Time Buyer Only!", Obj("UIRoot/Windows/NewCoupon/couponTitleLabel").GetComponent<UILabel>().text);
+		Assert.Equal("42,000", Obj("UIRoot/Windows/NewCoupon/totalAmountLabel").GetComponent<UILabel>().text);
+		Do("click UIRoot/Windows/NewCoupon/redeemButton");
+		Assert.Single(App.Player.coupons);
 		decimal settled = App.Player.credits;
 		Assert.NotEqual(5000 - 247, settled);
 
@@ -70,6 +75,14 @@ public class GameTests : SceneTest
 		Assert.Equal(DateTime.UtcNow.Date, App.Player.last_purchase.Date);
 		WaitFor(() => server.Events.Count == 1);
 		Assert.Equal((long)amount, ((IDictionary<string, object>)server.Events[0]["data"])[Events.PURCHASE_CREDITS]);
+
+		// A coupon is bought through its own package and leaves the player once redeemed.
+		Coupon coupon = CouponsHandler.Instance.ForceCoupon();
+		Assert.Equal("big_two_first_time_coupon1", coupon.PurchaseId);
+		Billing.Store.AnswerPaidForTest();
+		CouponsHandler.Instance.PurchaseCoupon(coupon);
+		Assert.Equal(before + amount + 42000, App.Player.credits);
+		Assert.Empty(App.Player.coupons);
 	}
 
 	[Fact]
