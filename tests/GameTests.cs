@@ -45,6 +45,25 @@ public class GameTests : SceneTest
 	}
 
 	[Fact]
+	public void SpaceDealsAFreshHandAndQuittingMidHandCostsABetACardHeld()
+	{
+		RunUntil(() => Obj("Table/GameController/dealButton").GetComponent<UIButtonMessage>() != null);
+		Do("click Table/GameController/dealButton", "wait 2");
+		PlayerAI human = Obj("Table/playerHandParent").GetComponent<PlayerAI>();
+		Assert.Equal(13, human.getHand().getNumCards());
+		Do("key space", "frames 2");
+		Assert.Equal(0, human.getHand().getNumCards());
+		Assert.True(Active("Table/GameController/dealButton"));
+
+		Do("click Table/GameController/dealButton", "wait 2");
+		decimal before = App.Player.credits;
+		int held = human.getHand().getNumCards();
+		int bet = int.Parse(Obj("Table/GameController/currentBetLabel").GetComponent<UILabel>().text) / 13;
+		Do("quit");
+		Assert.Equal((before - held * bet).ToString(), PlayerPrefs.GetString("player_credits"));
+	}
+
+	[Fact]
 	public void TooFewCreditsOpenTheStoreAndChargeNothing()
 	{
 		RunUntil(() => Obj("Table/GameController/dealButton").GetComponent<UIButtonMessage>() != null);
