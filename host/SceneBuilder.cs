@@ -169,8 +169,8 @@ public static class SceneBuilder
 		foreach (UICalendarBlock block in game.happyHourCalendars) block.prefab = calendarEvent;
 
 		// Windows the game opens.
-		GameObject store = Window("Store", windows);
-		Message(store.transform.Find("Close").gameObject, store, "Close");
+		GameObject store = Window("Store", windows, false);
+		Message(Obj("Close", store), store, "Close");
 		Add<GeneralPurchaseWindow>(store);
 		BribeWindow bribe = Add<BribeWindow>(Obj("Bribe", windows));
 		bribe.bribeWindow = Window("Popup", bribe.gameObject);
@@ -184,13 +184,13 @@ public static class SceneBuilder
 		Add<Level5Award>(Window("Level5Award", windows));
 		Add<SecretGiftWindow>(Window("SecretGiftWindow", windows));
 		Add<SecretGiftAnimation>(Window("SecretGiftAnimation", windows));
-		GameObject levelUp = Window("LevelUp", windows);
-		Message(levelUp.transform.Find("Close").gameObject, levelUp, "Continue");
+		GameObject levelUp = Window("LevelUp", windows, false);
+		Message(Obj("Close", levelUp), levelUp, "Continue");
 		Add<LevelUpWindow>(levelUp);
-		GameObject ratings = Window("Ratings", windows);
+		GameObject ratings = Window("Ratings", windows, false);
 		Add<RatingsFlow>(ratings);
 		Message(Obj("Rate", ratings), ratings, "Rate");
-		Message(ratings.transform.Find("Close").gameObject, ratings, "Decline");
+		Message(Obj("Close", ratings), ratings, "Decline");
 
 		GameObject leaderboard = Window("Leaderboard", windows);
 		UILeaderboard board = Add<UILeaderboard>(leaderboard);
@@ -261,12 +261,12 @@ public static class SceneBuilder
 		return slot;
 	}
 
-	/// <summary>An inactive window with a Close button that deactivates it.</summary>
-	static GameObject Window(string name, GameObject parent)
+	/// <summary>An inactive window, with a Close button that deactivates it unless the window closes itself.</summary>
+	static GameObject Window(string name, GameObject parent, bool closeButton = true)
 	{
 		GameObject window = Obj(name, parent);
 		window.SetActive(false);
-		Bind(Obj("Close", window), window, false);
+		if (closeButton) Bind(Obj("Close", window), window, false);
 		return window;
 	}
 

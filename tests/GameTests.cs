@@ -64,6 +64,19 @@ public class GameTests : SceneTest
 	}
 
 	[Fact]
+	public void ALevelGainedShowsItsWindowWhoseContinuePaysTheBonus()
+	{
+		Step.Frames(3);
+		for (int i = 0; i < 4; i++) Do("send Table/GameController CheatXP");
+		Do("frames 2");
+		Assert.Equal(2, App.Player.level);
+		Assert.Equal("+750", Obj("UIRoot/Windows/LevelUp/bonusLabel").GetComponent<UILabel>().text);
+		Do("click UIRoot/Windows/LevelUp/Close");
+		Assert.Equal(5750, App.Player.credits);
+		Assert.False(Active("UIRoot/Windows/LevelUp"));
+	}
+
+	[Fact]
 	public void TooFewCreditsOpenTheStoreAndChargeNothing()
 	{
 		RunUntil(() => Obj("Table/GameController/dealButton").GetComponent<UIButtonMessage>() != null);
