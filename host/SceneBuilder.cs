@@ -169,9 +169,7 @@ public static class SceneBuilder
 		foreach (UICalendarBlock block in game.happyHourCalendars) block.prefab = calendarEvent;
 
 		// Windows the game opens.
-		GameObject store = Window("Store", windows, false);
-		Message(Obj("Close", store), store, "Close");
-		Add<GeneralPurchaseWindow>(store);
+		Store(game, hud, windows, assets);
 		BribeWindow bribe = Add<BribeWindow>(Obj("Bribe", windows));
 		bribe.bribeWindow = Window("Popup", bribe.gameObject);
 		GameObject coupon = Window("NewCoupon", windows);
@@ -212,6 +210,82 @@ public static class SceneBuilder
 		win.rewardLabels = Widgets<UILabel>(rankWin, "rewardLabels", 3);
 		win.rankLabels = Widgets<UILabel>(rankWin, "rankLabels", 3);
 		win.rankPlates = Array.ConvertAll(Widgets<Transform>(rankWin, "rankPlates", 3), t => t.gameObject);
+	}
+
+	/// <summary>
+	/// The store window with its packages, previews and buttons, the HUD's store, no-ads and coupon
+	/// buttons, and the store's own windows (VIP offer, receipts, messages).
+	/// </summary>
+	static void Store(GameController game, GameObject hud, GameObject windows, GameObject assets)
+	{
+		GameObject store = Window("Store", windows, false);
+		GeneralPurchaseWindow purchase = Add<GeneralPurchaseWindow>(Obj("StoreManager", windows));
+		purchase.storeWindow = store;
+		Message(Obj("Close", store), purchase.gameObject, "Close");
+		foreach (Type t in new[] { typeof(StoreWindow), typeof(StoreWindowManager), typeof(StoreController), typeof(StoreViewUI), typeof(StoreCouponQueuer), typeof(CouponDisplay), typeof(ScalePurchasesWindow), typeof(ExternalStoreWindowControl) })
+			store.AddComponent(t);
+		ScalePurchaseOnShow packages = Add<ScalePurchaseOnShow>(Obj("Packages", store));
+		purchase.packages = packages;
+		BuyItem[] items = new BuyItem[3];
+		for (int i = 0; i < items.Length; i++)
+		{
+			items[i] = Add<BuyItem>(Obj("Package" + (i + 1), packages.gameObject));
+			Add<UIButton>(items[i].gameObject);
+			Add<BuyItemSaleText>(Obj("SaleText", items[i].gameObject));
+		}
+		packages.containerOne = items[0];
+		packages.containerTwo = items[1];
+		packages.containerThree = items[2];
+		GameObject buyOne = Add<UIButton>(Obj("BuyPackage1", store)).gameObject;
+		Add<PurchaseWithCaller>(buyOne).target = purchase.gameObject;
+		Add<UIButton>(Obj("NoAds", store)).gameObject.AddComponent<NoAdsButton>();
+		Add<UIButton>(Obj("Restore", store)).gameObject.AddComponent<ButtonRestoreTransactions>();
+		Add<GeneralFreeItemOffer>(Obj("FreeItemOffer", store));
+		Add<IfPurchaserDisable>(Add<UILabel>(Obj("FirstPurchaseBonus", store)).gameObject);
+
+		// The previews of what a package gives: falling eggs, key rings and power-up icons.
+		GameObject egg = Obj("Egg", assets);
+		Add<UISprite>(egg).spriteName = "egg";
+		Add<Rigidbody>(Obj("Shell", egg));
+		Add<StoreEggs>(Obj("Eggs", store)).eggPrefab = egg;
+		GameObject ring = Obj("KeyRing", assets);
+		Add<UISprite>(ring).spriteName = "key_ring";
+		Add<SpringPosition>(Add<Rigidbody>(Obj("Key", ring)).gameObject);
+		Add<storeKeys>(Obj("Keys", store)).keyRing = ring;
+		GameObject powerUp = Obj("PowerUp", assets);
+		Add<UISprite>(powerUp).spriteName = "powerup";
+		Add<storePowerUps>(Obj("PowerUps", store)).powerUp = powerUp;
+
+		// The HUD: the store, the no-ads upgrade or more credits in its place, the coupons.
+		Add<ButtonOpenStore>(Add<UIButton>(Obj("StoreButton", hud)).gameObject);
+		game.noAds = Add<UIButton>(Obj("NoAds", hud));
+		game.noAds.gameObject.AddComponent<NoAdsButton>();
+		game.buyMore = Add<UIButton>(Obj("BuyMore", hud));
+		game.buyMore.gameObject.AddComponent<ButtonOpenStore>();
+		GameObject coupons = Add<UIButton>(Obj("Coupons", hud)).gameObject;
+		Add<ButtonOpenStore>(coupons);
+		game.couponCounter = Add<UILabel>(Obj("amountLabel", coupons));
+		Add<CouponsButton>(coupons).amountLabel = game.couponCounter.gameObject;
+		Add<UISprite>(Obj("numberBG", coupons)).spriteName = "coupon_badge";
+		CouponShineButton shine = Add<CouponShineButton>(coupons);
+		shine.frame = 30;
+		shine.buttonShine = game.buttonShine = Obj("buttonShine", coupons);
+		Add<Animation>(Add<UISprite>(shine.buttonShine).gameObject);
+		GameObject adsTag = Add<UISprite>(Obj("RemoveAdsTag", hud)).gameObject;
+		adsTag.tag = "AdsState";
+		Add<SlotsRemoveAdsTagHandler>(hud);
+
+		// The store's own windows.
+		BonusImpulseWindow impulse = Add<BonusImpulseWindow>(Window("BonusImpulse", windows));
+		impulse.itemOne = Add<PurchaseItem>(Obj("itemOne", impulse.gameObject));
+		impulse.itemTwo = Add<PurchaseItem>(Obj("itemTwo", impulse.gameObject));
+		impulse.itemThree = Add<PurchaseItem>(Obj("itemThree", impulse.gameObject));
+		Add<GeneralOfferWindow>(Window("Offer", windows)).windowManager = purchase;
+		Add<GeneralPurchaseCompleteWindow>(Window("PurchaseComplete", windows));
+		Add<GeneralStoreMessagePopup>(Window("StoreMessage", windows));
+		foreach (Type t in new[] { typeof(CreditsReceipt), typeof(ClubsReceipt), typeof(EggsReceipt), typeof(KeysReceipt) })
+			Window(t.Name, windows).AddComponent(t);
+		Add<SpecialPurchasesManager>(Obj("SpecialPurchasesManager", roots.Find(r => r.name == "Managers")));
 	}
 
 	/// <summary>A button that sends a method of the target, as the scene's UIButtonMessage bindings did.</summary>

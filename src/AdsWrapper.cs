@@ -12,9 +12,20 @@ public class AdsWrapper
 		return App.Player != null && App.Player.TotalPurchase > 0f;
 	}
 
+	/// <summary>No ads for a purchaser nor after the no-ads upgrade.</summary>
+	public static bool CanShowAds()
+	{
+		return !IsPurchaser() && PlayerPrefs.GetInt("player_no_ads", 0) == 0;
+	}
+
+	public static bool InterstitialAdsEnabled()
+	{
+		return CanShowAds();
+	}
+
 	public static void ShowIngameInterstitial()
 	{
-		if (IsPurchaser())
+		if (!CanShowAds())
 			return;
 		Debug.Log("AdsWrapper: in-game interstitial");
 	}

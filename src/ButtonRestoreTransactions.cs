@@ -16,7 +16,7 @@ public class ButtonRestoreTransactions : MonoBehaviour
 		{
 			// Stored as 2 and saved immediately so the restored state persists even if the app
 			// quits right after.
-			PlayerPrefs.SetInt("player_restored", 2);
+			PlayerPrefs.SetInt("player_no_ads", 2);
 			PlayerPrefs.Save();
 			Hide();
 		}

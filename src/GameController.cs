@@ -667,6 +667,8 @@ public class GameController : MonoBehaviour {
         currentBetLabel.text = totalCreditsRequired.ToString();
         creditsRequiredLabel.text = totalCreditsRequired.ToString ();
         renderExperience();
+        updateCouponCounter();
+        noAdsCheck();
     }
 
     void renderEggIndicator() {
@@ -925,6 +927,7 @@ public class GameController : MonoBehaviour {
         Coupon coupon = CouponsHandler.Instance.AwardCoupon();
         if (coupon != null) {
             newCouponWindow.currentCoupon = coupon;
+            updateCouponCounter();
             newCouponWindow.Invoke ("Show", 3f);
         }
         // After a loss leaves too few credits, the bet is reduced. Below MIN_BET credits, the bet
@@ -1003,6 +1006,8 @@ public class GameController : MonoBehaviour {
 
     public void updateCouponCounter() {
         couponCounter.text = player.coupons.Count.ToString();
+        // The counter sits on the HUD's coupons button, which shows its badge.
+        couponCounter.SendMessageUpwards("UpdateCounter", null, SendMessageOptions.DontRequireReceiver);
     }
 
     public void Shine() {

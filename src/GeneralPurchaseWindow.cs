@@ -1,8 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// The store window: opened on a category by the game (out of credits, the HUD's store button);
-/// closing it posts "OnStoreClose". The packages it lists join with the store.
+/// The store's manager, always active: opens the store window on a category for the game (out of
+/// credits, the HUD's store buttons); the window's packages are picked by ScalePurchaseOnShow each
+/// time it shows. Closing it posts "OnStoreClose".
 /// </summary>
 public class GeneralPurchaseWindow : MonoBehaviour
 {
@@ -10,16 +11,38 @@ public class GeneralPurchaseWindow : MonoBehaviour
 	public enum StoreCategoryNames { Credits }
 
 	public CALLER_CONTEXT context = CALLER_CONTEXT.None;
+	public GameObject storeWindow;
+	public ScalePurchaseOnShow packages;
 
 	public void ShowBuyWindow(string category)
 	{
-		AbstractWindowsManager.Instance.AddToQueue(gameObject);
+		AbstractWindowsManager.Instance.AddToQueue(storeWindow);
+	}
+
+	/// <summary>A store button opens the store on its category.</summary>
+	public void ShowBuyWindow(GameObject caller)
+	{
+		ButtonOpenStore button = caller.GetComponent<ButtonOpenStore>();
+		ShowBuyWindow((button != null ? button.category : StoreCategoryNames.Credits).ToString());
+	}
+
+	/// <summary>Picks the packages again.</summary>
+	public void RepopulateStore()
+	{
+		NGUITools.SetActive(packages.gameObject, false);
+		NGUITools.SetActive(packages.gameObject, true);
+	}
+
+	/// <summary>Buys the credits package a PurchaseWithCaller names, counted from 1.</summary>
+	public void PurchaseMiniWindow(int package)
+	{
+		App.Purchases.Purchase(PackagesManager.GetIdByIndex(PackagesManager.CREDITS, package - 1));
 	}
 
 	/// <summary>The close button.</summary>
 	public void Close()
 	{
-		NGUITools.SetActive(gameObject, false);
+		NGUITools.SetActive(storeWindow, false);
 		NotificationCenter.DefaultCenter.PostNotification(this, "OnStoreClose");
 		context = CALLER_CONTEXT.None;
 	}

@@ -25,6 +25,8 @@ public class Player
 	public DateTime last_coupon;
 	public float TotalPurchase;
 	public float LastPurchasePrice;
+	// The biggest credits package bought; a single space until the first purchase.
+	public string MaxItemPurchased;
 	// Which of the fresh player coupons were granted, as digits.
 	public string fresh_player_coupon;
 	public Dictionary<string, object> PLAYER_STATS;
@@ -58,6 +60,7 @@ public class Player
 		last_coupon = GetDate("player_last_coupon", JsonDictionary.UnixTimeZero);
 		TotalPurchase = PlayerPrefs.GetFloat("player_total_purchase", 0f);
 		LastPurchasePrice = PlayerPrefs.GetFloat("player_last_purchase_price", 0f);
+		MaxItemPurchased = PlayerPrefs.GetString("player_max_item_purchased", " ");
 		fresh_player_coupon = PlayerPrefs.GetString("player_fresh_player_coupon", "");
 		PLAYER_STATS = (MiniJSON.Json.Deserialize(PlayerPrefs.GetString("player_stats", "{}")) as Dictionary<string, object>);
 		foreach (object coupon in (List<object>)MiniJSON.Json.Deserialize(PlayerPrefs.GetString("player_coupons", "[]")))
@@ -126,6 +129,7 @@ public class Player
 		PlayerPrefs.SetString("player_last_coupon", last_coupon.ToString("o"));
 		PlayerPrefs.SetFloat("player_total_purchase", TotalPurchase);
 		PlayerPrefs.SetFloat("player_last_purchase_price", LastPurchasePrice);
+		PlayerPrefs.SetString("player_max_item_purchased", MaxItemPurchased);
 		PlayerPrefs.SetString("player_fresh_player_coupon", fresh_player_coupon);
 		PlayerPrefs.SetString("player_stats", MiniJSON.Json.Serialize(PLAYER_STATS));
 		List<object> saved = new List<object>();

@@ -10,6 +10,8 @@ public class PurchaseModel
 	public bool IsCoupon;
 	public CouponType TypeOfCoupon;
 	public float SalePrice;
+	// The regular price a sale is shown against.
+	public float FalsePrice;
 	public Dictionary<string, int> Rewards = new Dictionary<string, int>();
 
 	public PurchaseModel(string id)

@@ -30,6 +30,9 @@ public class GameTests : SceneTest
 		Assert.Equal(0, App.Player.experience);
 		Assert.Contains(App.Player.coupons, c => c.Id == "first_time_coupon1");
 		RunUntil(() => Active("UIRoot/Windows/NewCoupon"));
+		Assert.Equal("1", Obj("UIRoot/HUD/Coupons/amountLabel").GetComponent<UILabel>().text);
+		Assert.True(Active("UIRoot/HUD/Coupons/numberBG"));
+		Assert.True(Obj("UIRoot/HUD/Coupons/buttonShine").GetComponent<Animation>().isPlaying);
 		Assert.Equal("First Time Buyer Only!", Obj("UIRoot/Windows/NewCoupon/couponTitleLabel").GetComponent<UILabel>().text);
 		Assert.Equal("42,000", Obj("UIRoot/Windows/NewCoupon/totalAmountLabel").GetComponent<UILabel>().text);
 		Do("click UIRoot/Windows/NewCoupon/redeemButton");

@@ -27,6 +27,12 @@ public static class NGUITools
 		return go;
 	}
 
+	public static void SetLayer(GameObject go, int layer)
+	{
+		go.layer = layer;
+		foreach (Transform child in go.transform) SetLayer(child.gameObject, layer);
+	}
+
 	public static void Destroy(UnityEngine.Object obj)
 	{
 		GameObject go = obj as GameObject;

@@ -153,3 +153,9 @@ public class TweenRotation : UITweener
 		transform.localRotation = Quaternion.Euler(from * (1f - factor) + to * factor);
 	}
 }
+
+/// <summary>NGUI's spring to a position: the stand-in keeps its strength; nothing moves.</summary>
+public class SpringPosition : MonoBehaviour
+{
+	public float strength = 10f;
+}

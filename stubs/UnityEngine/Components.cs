@@ -10,6 +10,8 @@ namespace UnityEngine
 		public Quaternion rotation = Quaternion.identity;
 		public void MoveRotation(Quaternion rot) { rotation = rot; transform.rotation = rot; }
 		public void AddRelativeTorque(float x, float y, float z) { Debug.Log("AddRelativeTorque " + new Vector3(x, y, z)); }
+		public float mass = 1f;
+		public void AddForce(float x, float y, float z) { Debug.Log("AddForce " + new Vector3(x, y, z)); }
 	}
 
 	public struct JointMotor
@@ -31,6 +33,9 @@ namespace UnityEngine
 		public Color startColor = Color.white;
 		public void Clear() { }
 		public void Emit(int count) { }
+		public bool isPlaying;
+		public void Play() { isPlaying = true; }
+		public void Stop() { isPlaying = false; }
 	}
 
 	public class AudioClip : Object { }
@@ -45,7 +50,12 @@ namespace UnityEngine
 		public static float volume = 1f;
 	}
 
-	public class Animation : Behaviour { }
+	public class Animation : Behaviour
+	{
+		public bool isPlaying;
+		public void Play() { isPlaying = true; Debug.Log("animation " + name + " plays"); }
+		public void Stop() { isPlaying = false; }
+	}
 
 	public class Camera : Behaviour
 	{

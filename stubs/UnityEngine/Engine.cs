@@ -80,6 +80,7 @@ namespace UnityEngine
 	{
 		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
 		public static bool isEditor { get { return false; } }
+		public static bool isPlaying { get { return true; } }
 
 		/// <summary>GAME_DATA_DIR, else a folder in the user's home.</summary>
 		public static string persistentDataPath

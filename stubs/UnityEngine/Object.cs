@@ -71,6 +71,7 @@ namespace UnityEngine
 
 		public Transform transform { get { return (Transform)components[0]; } }
 		public GameObject gameObject { get { return this; } }
+		public Animation animation { get { return GetComponent<Animation>(); } }
 		public bool activeSelf { get { return activeSelfField; } }
 		public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
 		public bool activeInHierarchy

@@ -1,0 +1,4 @@
+// pririto.view.core: imported by the game's files; none of its types is used.
+namespace pririto.view.core
+{
+}
