@@ -170,6 +170,7 @@ public static class SceneBuilder
 
 		// Windows the game opens.
 		Store(game, hud, windows, assets);
+		OutOfCredits(windows, roots.Find(r => r.name == "Managers"));
 		BribeWindow bribe = Add<BribeWindow>(Obj("Bribe", windows));
 		bribe.bribeWindow = Window("Popup", bribe.gameObject);
 		GameObject coupon = Window("NewCoupon", windows);
@@ -288,6 +289,44 @@ public static class SceneBuilder
 		Add<SpecialPurchasesManager>(Obj("SpecialPurchasesManager", roots.Find(r => r.name == "Managers")));
 	}
 
+	/// <summary>The out-of-credits flow and its popups: message, whale reward, video, Facebook, ad, coupon, share.</summary>
+	static void OutOfCredits(GameObject windows, GameObject managers)
+	{
+		GameObject message = Window("OutOfCreditsMessage", windows, false);
+		Add<OutOfCreditsMessage>(message).header = Add<UILabel>(Obj("header", message));
+		message.GetComponent<OutOfCreditsMessage>().Setup(null);
+		Add<OOCFlow>(Obj("OOCFlow", managers));
+		Add<StoreClosedContextHandler>(Obj("StoreClosedContextHandler", managers));
+
+		GameObject whale = Window("OOCWhaleReward", windows, false);
+		Add<OOCWhaleRewardWindow>(whale);
+		Message(Obj("Collect", whale), whale, "Collected");
+		GameObject video = Window("WatchVideosPopup", windows, false);
+		Add<WatchVideosPopupStandalone>(video);
+		Add<EarnMoreWindow>(video);
+		Message(Obj("videoButton_enabled", video), video, "videoClicked");
+		Bind(Obj("closeButton", video), video, false);
+		GameObject login = Window("FacebookLogin", windows, false);
+		Add<FacebookLoginPopup>(login);
+		Bind(Message(Obj("Connect", login), login, "Connect"), login, false);
+		Message(Obj("Close", login), login, "Close");
+		GameObject receipt = Window("FacebookLoginReceipt", windows, false);
+		Add<FacebookLoginReceiptPopup>(receipt);
+		Bind(Message(Obj("Collect", receipt), receipt, "Collect"), receipt, false);
+		GameObject invite = Window("FacebookInvite", windows, false);
+		Add<FacebookInvitePopup>(invite);
+		Bind(Message(Obj("Invite", invite), invite, "Invite"), invite, false);
+		Message(Obj("Close", invite), invite, "Close");
+		Add<DisplayAdWindow>(Window("DisplayAd", windows, false));
+		GameObject bonus = Window("BonusCollect", windows);
+		Add<GeneralBonusCollectWindow>(bonus);
+		Message(Obj("Collect", bonus), bonus, "Collect");
+		GameObject share = Window("ShareViral", windows);
+		Add<ShareViralPopup>(share);
+		Message(Obj("FacebookButton", share), share, "DoShare");
+		Message(Obj("PinterestButton", share), share, "DoShare");
+	}
+
 	/// <summary>A button that sends a method of the target, as the scene's UIButtonMessage bindings did.</summary>
 	static GameObject Message(GameObject button, GameObject target, string method)
 	{
@@ -347,7 +386,7 @@ public static class SceneBuilder
 	/// <summary>A button that sets the target active or inactive, as UIButtonActivate does.</summary>
 	static GameObject Bind(GameObject button, GameObject target, bool state)
 	{
-		button.AddComponent<UIButton>();
+		Add<UIButton>(button);
 		UIButtonActivate activate = button.AddComponent<UIButtonActivate>();
 		activate.target = target;
 		activate.state = state;

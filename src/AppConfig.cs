@@ -34,6 +34,12 @@ public class AppConfig
 		return _product.Key(name) ?? _settings.getString(name, string.Empty);
 	}
 
+	/// <summary>The share images (paths on the server), the pin's text and the game's page.</summary>
+	public string twitterViralImage { get { return _settings.getString("twitterViralImage", string.Empty); } }
+	public string pinterestViralImage { get { return _settings.getString("pinterestViralImage", string.Empty); } }
+	public string pinterestViralText { get { return _settings.getString("pinterestViralText", string.Empty); } }
+	public string recommenderUrl { get { return _settings.getString("recommenderUrl", string.Empty); } }
+
 	public string GetServerURL()
 	{
 		string url = Environment.GetEnvironmentVariable("GAME_SERVER_URL");

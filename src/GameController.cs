@@ -248,6 +248,7 @@ public class GameController : MonoBehaviour {
         NotificationCenter.DefaultCenter.AddObserver (this, "OnPlayerBribed");
         NotificationCenter.DefaultCenter.AddObserver (this, "OnLeaderboardWin");
         NotificationCenter.DefaultCenter.AddObserver (this, "CheatXP");
+        NotificationCenter.DefaultCenter.AddObserver (this, "UpdatePlayerStats");
     }
 
     void OnDataReady() {
@@ -315,6 +316,11 @@ public class GameController : MonoBehaviour {
         }
     }
 
+    // Posted when a reward or a popup changed the player's credits or keys.
+    void UpdatePlayerStats() {
+        DoRenderLabels();
+    }
+
     public void DoRenderLabels() {
         renderLabels();
         calcBetAmounts();
@@ -341,6 +347,8 @@ public class GameController : MonoBehaviour {
     {
         storePurchaseWindow.context = GeneralPurchaseWindow.CALLER_CONTEXT.OutOfCredits;
         OpenStore(note);
+        player.JustOOC = true;
+        OOCFlow.Show();
     }
 
     private void OpenStore(Notification note = null)
@@ -914,6 +922,7 @@ public class GameController : MonoBehaviour {
     private static int finishedGames = 0;
     private void endOfRound() {
         finishedGames++;
+        showAds();
         Debug.Log("NUMBER OF FINISHED GAMES: " + finishedGames);
         // The count is static and is never saved, so it covers only the current session. The
         // achievement fires on the tenth hand.

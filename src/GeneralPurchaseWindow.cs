@@ -43,6 +43,8 @@ public class GeneralPurchaseWindow : MonoBehaviour
 	public void Close()
 	{
 		NGUITools.SetActive(storeWindow, false);
+		if (context == CALLER_CONTEXT.OutOfCredits)
+			StoreClosedContextHandler.Instance.Context = StoreOpenedContext.OUT_OF_CREDITS;
 		NotificationCenter.DefaultCenter.PostNotification(this, "OnStoreClose");
 		context = CALLER_CONTEXT.None;
 	}

@@ -191,9 +191,8 @@ public class OOCFlow : MonoBehaviour
 
 	private void BreakAllFlow()
 	{
-		// Writes the sum of all show limits, 3 + 5 + 1 = 9, under "timesOOC"; FlowToShow reads
-		// "times_ooc" instead.
-		PlayerPrefs.SetInt("timesOOC", (timesToShowFBConnect + timesToShowFBInvite + timesToShowInviter) );
+		// Writes the sum of all show limits, 3 + 5 + 1 = 9, as the count FlowToShow reads.
+		PlayerPrefs.SetInt("times_ooc", (timesToShowFBConnect + timesToShowFBInvite + timesToShowInviter) );
 		PlayerPrefs.Save();
 		DisplayAd();
 	}

@@ -539,6 +539,12 @@ public class PackagesManager
 		return jsonDictionary.getFloat("price", 1f);
 	}
 
+	/// <summary>The first package of the type: the out-of-credits rewards are counted from it.</summary>
+	public static JsonDictionary GetPackageByIndex(string packageType)
+	{
+		return PackagesManager.GetPackageByIndex(packageType, 0);
+	}
+
 	public static JsonDictionary GetPackageByIndex(string packageType, int index)
 	{
 		List<Dictionary<string, object>> listToUseForGame = PackagesManager.GetListToUseForGame(packageType);

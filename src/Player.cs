@@ -27,6 +27,8 @@ public class Player
 	public float LastPurchasePrice;
 	// The biggest credits package bought; a single space until the first purchase.
 	public string MaxItemPurchased;
+	// Set by the game when the player runs out of credits; the out-of-credits flow counts its shows then.
+	public bool JustOOC;
 	// Which of the fresh player coupons were granted, as digits.
 	public string fresh_player_coupon;
 	public Dictionary<string, object> PLAYER_STATS;

@@ -8,8 +8,6 @@ public class GameTests : SceneTest
 {
 	GameController Game { get { return Obj("Table/GameController").GetComponent<GameController>(); } }
 
-	static bool Active(string path) { return Shell.Find(path) != null; }
-
 	/// <summary>Game time until the condition holds (a hand of AI turns takes a few minutes at most).</summary>
 	static void RunUntil(Func<bool> condition)
 	{
@@ -86,6 +84,7 @@ public class GameTests : SceneTest
 		App.Player.credits = 10;
 		Do("click Table/GameController/dealButton", "frames 1");
 		Assert.Equal(10, App.Player.credits);
+		Do("wait 5");
 		Assert.True(Active("UIRoot/Windows/Store"));
 		Do("click UIRoot/Windows/Store/Close");
 		Assert.False(Active("UIRoot/Windows/Store"));

@@ -62,4 +62,19 @@ public abstract class SceneTest : IDisposable
 	}
 
 	protected static GameObject Obj(string path) { return Shell.Find(path, false); }
+
+	protected static bool Active(string path) { return Shell.Find(path) != null; }
+
+	protected static string Text(string path) { return Obj(path).GetComponent<UILabel>().text; }
+
+	/// <summary>What the game logs (the device's Java calls among it) while the commands run.</summary>
+	protected string Logged(params string[] commands)
+	{
+		TextWriter stderr = Console.Error;
+		StringWriter log = new StringWriter();
+		Console.SetError(log);
+		try { Do(commands); }
+		finally { Console.SetError(stderr); }
+		return log.ToString();
+	}
 }

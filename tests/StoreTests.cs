@@ -3,10 +3,6 @@ using Xunit;
 
 public class StoreTests : SceneTest
 {
-	static string Text(string path) { return Obj(path).GetComponent<UILabel>().text; }
-
-	static bool Active(string path) { return Shell.Find(path) != null; }
-
 	[Fact]
 	public void TheStoreSellsThreePackagesScaledToTheBiggestPurchaseAndAPaidOneShowsItsReceipt()
 	{

@@ -105,3 +105,9 @@ public class UIGrid : MonoBehaviour
 		}
 	}
 }
+
+/// <summary>A widget that draws a texture; the stand-in keeps it.</summary>
+public class UITexture : UIWidget
+{
+	public Texture mainTexture;
+}

@@ -81,6 +81,7 @@ namespace UnityEngine
 		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
 		public static bool isEditor { get { return false; } }
 		public static bool isPlaying { get { return true; } }
+		public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
 
 		/// <summary>GAME_DATA_DIR, else a folder in the user's home.</summary>
 		public static string persistentDataPath
@@ -99,7 +100,12 @@ namespace UnityEngine
 	{
 		public static int width = 1280;
 		public static int height = 720;
+		public static ScreenOrientation orientation = ScreenOrientation.LandscapeLeft;
 	}
+
+	public enum ScreenOrientation { Portrait, LandscapeLeft, AutoRotation }
+
+	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
 
 	public enum KeyCode { None, Space, Escape, Return, Backspace }
 

@@ -22,6 +22,7 @@ namespace pririto.components
 			currencyTracker = new CurrencyTracker();
 			amplitude = new AmplitudeTracker();
 			amplitude.identify(App.Player.id);
+			AdsWrapper.gamesToShowAds = GamesToShowAds;
 			App.Tracker.Trackers.Add(currencyTracker);
 			App.Tracker.Trackers.Add(amplitude);
 			initializeSpecificEvents();

@@ -44,7 +44,7 @@ namespace pririto.storage
 			return value is long || value is int || value is double || value is float ? Convert.ToSingle(value) : defaultValue;
 		}
 
-		public int getInt(string key, int defaultValue)
+		public int getInt(string key, int defaultValue = 0)
 		{
 			object value = get(key);
 			int parsed;

@@ -1,0 +1,4 @@
+// pririto.extensions.timedate: imported by the game's files; none of its types is used.
+namespace pririto.extensions.timedate
+{
+}
