@@ -171,6 +171,7 @@ public static class SceneBuilder
 		// Windows the game opens.
 		Store(game, hud, windows, assets);
 		OutOfCredits(windows, roots.Find(r => r.name == "Managers"));
+		Platform(hud, windows, assets);
 		BribeWindow bribe = Add<BribeWindow>(Obj("Bribe", windows));
 		bribe.bribeWindow = Window("Popup", bribe.gameObject);
 		GameObject coupon = Window("NewCoupon", windows);
@@ -325,6 +326,25 @@ public static class SceneBuilder
 		Add<ShareViralPopup>(share);
 		Message(Obj("FacebookButton", share), share, "DoShare");
 		Message(Obj("PinterestButton", share), share, "DoShare");
+	}
+
+	/// <summary>The update prompt, and the settings window with a notification switch per type.</summary>
+	static void Platform(GameObject hud, GameObject windows, GameObject assets)
+	{
+		GameObject update = Window("UpdateAppPrompt", windows);
+		Add<UpdateAppPrompt>(update);
+		Message(Obj("clickButton", update), update, "updateClicked");
+
+		GameObject switchPrefab = Obj("PushSlider", assets);
+		UIPushSlider slider = Add<UIPushSlider>(switchPrefab);
+		Fill(switchPrefab);
+		slider.slider.onChange.Add(new EventDelegate(slider, "OnSliderChange"));
+		Add<UISprite>(slider.light).spriteName = "switch_on";
+		GameObject settings = Window("Settings", windows);
+		PushNotificationSliders sliders = Add<PushNotificationSliders>(settings);
+		sliders.prefab = switchPrefab;
+		sliders.pushList.AddRange((PushNotificationSliders.UI_PUSH_TYPE[])Enum.GetValues(typeof(PushNotificationSliders.UI_PUSH_TYPE)));
+		Bind(Obj("SettingsButton", hud), settings, true);
 	}
 
 	/// <summary>A button that sends a method of the target, as the scene's UIButtonMessage bindings did.</summary>

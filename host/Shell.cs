@@ -12,6 +12,8 @@ public class Shell
 {
 	public bool Quit { get; private set; }
 
+	const string DeeplinkAction = "com.pririto.plugins.deeplink.DeeplinkPlugin.getAction";
+
 	public string Run(string line)
 	{
 		List<string> args = Split(line);
@@ -28,6 +30,13 @@ public class Shell
 				case "pause":
 				case "resume": Step.ToAll("OnApplicationPause", cmd == "pause"); Step.Frame(); return "";
 				case "quit": Step.ToAll("OnApplicationQuit", null); Quit = true; return "";
+				case "deeplink":
+					// The device reports the launch action while the app resumes.
+					AndroidJavaObject.Answers[DeeplinkAction] = args[1];
+					Step.ToAll("OnApplicationPause", false);
+					AndroidJavaObject.Answers.Remove(DeeplinkAction);
+					Step.Frame();
+					return "";
 			}
 			if (args.Count < 2) return "usage: " + cmd + " PATH";
 			GameObject go = Find(args[1]);

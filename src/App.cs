@@ -46,6 +46,12 @@ public class App : MonoBehaviour
 		ServerHandler.Instance.SetAwards(null);
 
 		_components.Add(new BigTwoTrackingComponent(_config.gameName, gameObject.name));
+		_components.Add(new AdsComponent(_config.gameName, gameObject.name));
+		_components.Add(new AppRaterComponent(_config.gameName, gameObject.name));
+		_components.Add(new DeeplinkComponent(_config.gameName, gameObject.name));
+		_components.Add(new GooglePlayServicesComponent(_config.gameName, gameObject.name));
+		_components.Add(new LocalNotificationsComponent(_config.gameName, gameObject.name));
+		_components.Add(new NativeLeaderboardsComponent(_config.gameName, gameObject.name));
 		foreach (AppComponent component in _components)
 			component.onStartApp();
 	}

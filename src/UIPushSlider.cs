@@ -84,11 +84,11 @@ public class UIPushSlider : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Expects the PushNotificationSliders component on this slider's parent object.
+	/// Finds the PushNotificationSliders above this slider, which builds it under its grid.
 	/// </summary>
 	void SetAllSliderValues(float val) {
 		if (PNS == null) {
-			PNS = transform.parent.GetComponent<PushNotificationSliders>();
+			PNS = NGUITools.FindInParents<PushNotificationSliders>(gameObject);
 		}
 		if (PNS.SliderList.Count > 0) {
 			// The loop is bounded by pushList but indexes SliderList. This relies on CreateSliders
@@ -101,7 +101,7 @@ public class UIPushSlider : MonoBehaviour {
 
 	void InitializeAllSliders () {
 		if (PNS == null) {
-			PNS = transform.parent.GetComponent<PushNotificationSliders>();
+			PNS = NGUITools.FindInParents<PushNotificationSliders>(gameObject);
 		}
 		if (PNS.SliderList.Count > 0) {
 			for (int i = 0; i < PNS.pushList.Count; i ++) {

@@ -25,7 +25,8 @@ public class AppTests : SceneTest
 		SceneBuilder.Build();
 		Assert.Equal(1, probe.received);
 		Assert.True(probe.playerLoaded);
-		Assert.IsType<BigTwoTrackingComponent>(Assert.Single(TheApp.Components));
+		Assert.Equal(new[] { "BigTwoTrackingComponent", "AdsComponent", "AppRaterComponent", "DeeplinkComponent", "GooglePlayServicesComponent", "LocalNotificationsComponent", "NativeLeaderboardsComponent" },
+			TheApp.Components.ConvertAll(c => c.GetType().Name));
 		Assert.Contains(App.Tracker.Trackers, t => t is CurrencyTracker);
 		Assert.Contains(App.Tracker.Trackers, t => t is AmplitudeTracker);
 	}

@@ -24,7 +24,9 @@ public class GameTests : SceneTest
 		Do("click Table/GameController/dealButton");
 		Assert.Equal(5000 - 247, App.Player.credits);
 
-		RunUntil(() => Active("Table/scoresPanel"));
+		// A finished hand counts toward the in-game interstitial.
+		AdsWrapper.gamesToShowAds = 1;
+		Assert.Contains("interstitial at ingame", Logged(() => RunUntil(() => Active("Table/scoresPanel"))));
 		Assert.Equal(0, App.Player.experience);
 		Assert.Contains(App.Player.coupons, c => c.Id == "first_time_coupon1");
 		RunUntil(() => Active("UIRoot/Windows/NewCoupon"));

@@ -68,12 +68,14 @@ public abstract class SceneTest : IDisposable
 	protected static string Text(string path) { return Obj(path).GetComponent<UILabel>().text; }
 
 	/// <summary>What the game logs (the device's Java calls among it) while the commands run.</summary>
-	protected string Logged(params string[] commands)
+	protected string Logged(params string[] commands) { return Logged(() => Do(commands)); }
+
+	protected static string Logged(Action run)
 	{
 		TextWriter stderr = Console.Error;
 		StringWriter log = new StringWriter();
 		Console.SetError(log);
-		try { Do(commands); }
+		try { run(); }
 		finally { Console.SetError(stderr); }
 		return log.ToString();
 	}

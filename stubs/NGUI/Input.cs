@@ -159,6 +159,9 @@ public class UIProgressBar : MonoBehaviour
 	public List<EventDelegate> onChange = new List<EventDelegate>();
 	[SerializeField] float mValue = 1f;
 
+	/// <summary>As NGUI, listeners hear the starting value once.</summary>
+	void Start() { EventDelegate.Execute(onChange); }
+
 	public float value
 	{
 		get { return mValue; }

@@ -27,6 +27,16 @@ public static class NGUITools
 		return go;
 	}
 
+	public static T FindInParents<T>(GameObject go) where T : Component
+	{
+		for (Transform t = go.transform; t != null; t = t.parent)
+		{
+			T comp = t.GetComponent<T>();
+			if (comp != null) return comp;
+		}
+		return null;
+	}
+
 	public static void SetLayer(GameObject go, int layer)
 	{
 		go.layer = layer;

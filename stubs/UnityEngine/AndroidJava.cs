@@ -1,11 +1,14 @@
 // Stand-in for Unity's AndroidJavaClass / AndroidJavaObject, the device: each Java call is logged
-// and answers a default value (an object stand-in for object results, "" for strings).
+// and answers a default value (an object stand-in for object results, "" for strings), or what the
+// host set in Answers for "class.method" (the launch deeplink).
 using System;
+using System.Collections.Generic;
 
 namespace UnityEngine
 {
 	public class AndroidJavaObject : IDisposable
 	{
+		public static readonly Dictionary<string, object> Answers = new Dictionary<string, object>();
 		protected readonly string className;
 
 		public AndroidJavaObject(string className, params object[] args)
@@ -17,6 +20,8 @@ namespace UnityEngine
 		protected T Answer<T>(string method, object[] args)
 		{
 			Debug.Log("java: " + className + "." + method + "(" + string.Join(", ", args) + ")");
+			object answer;
+			if (Answers.TryGetValue(className + "." + method, out answer)) return (T)answer;
 			if (typeof(T) == typeof(string)) return (T)(object)"";
 			if (typeof(T) == typeof(AndroidJavaObject)) return (T)(object)new AndroidJavaObject(className + "." + method);
 			return default(T);

@@ -24,6 +24,22 @@ namespace pririto.plugins
 	{
 		private static string Key(NotificationType type) { return "local_notification_" + type; }
 
+		/// <summary>Starts the native side for the game; clear drops what it had scheduled.</summary>
+		public static void Initialize(string gameName, bool clear)
+		{
+			using (AndroidJavaClass plugin = new AndroidJavaClass("com.pririto.plugins.localnotifications.LocalNotificationsPlugin"))
+			{
+				plugin.CallStatic("initialize", gameName);
+				if (clear)
+					plugin.CallStatic("clearNotifications");
+			}
+		}
+
+		public static void EnableNotifications() { EnableNotification(NotificationType.ALL); }
+		public static void DisableNotifications() { DisableNotification(NotificationType.ALL); }
+		public static void EnableNotification(NotificationType type) { PlayerPrefs.SetInt(Key(type), 1); PlayerPrefs.Save(); }
+		public static void DisableNotification(NotificationType type) { PlayerPrefs.SetInt(Key(type), 0); PlayerPrefs.Save(); }
+
 		public static bool IsNotificationEnabled(NotificationType type)
 		{
 			return PlayerPrefs.GetInt(Key(NotificationType.ALL), 1) == 1 && PlayerPrefs.GetInt(Key(type), 1) == 1;

@@ -1,0 +1,4 @@
+// pririto.types: imported by the game's files; none of its types is used.
+namespace pririto.types
+{
+}
