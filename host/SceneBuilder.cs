@@ -172,6 +172,7 @@ public static class SceneBuilder
 		Store(game, hud, windows, assets);
 		OutOfCredits(windows, roots.Find(r => r.name == "Managers"));
 		Platform(hud, windows, assets);
+		Rewards(game, hud, windows, assets, roots.Find(r => r.name == "Managers"));
 		BribeWindow bribe = Add<BribeWindow>(Obj("Bribe", windows));
 		bribe.bribeWindow = Window("Popup", bribe.gameObject);
 		GameObject coupon = Window("NewCoupon", windows);
@@ -212,6 +213,9 @@ public static class SceneBuilder
 		win.rewardLabels = Widgets<UILabel>(rankWin, "rewardLabels", 3);
 		win.rankLabels = Widgets<UILabel>(rankWin, "rankLabels", 3);
 		win.rankPlates = Array.ConvertAll(Widgets<Transform>(rankWin, "rankPlates", 3), t => t.gameObject);
+		string[] collects = { "CollectHourly", "CollectDaily", "CollectWeekly" };
+		for (int i = 0; i < collects.Length; i++)
+			Message(Obj("Collect", win.rankPlates[i]), rankWin, collects[i]);
 	}
 
 	/// <summary>
@@ -326,6 +330,60 @@ public static class SceneBuilder
 		Add<ShareViralPopup>(share);
 		Message(Obj("FacebookButton", share), share, "DoShare");
 		Message(Obj("PinterestButton", share), share, "DoShare");
+	}
+
+	/// <summary>
+	/// The daily bonus button, the server awards and their "you have earned" window, the VIP gifts,
+	/// the consolation award, the coin stacks and the prize board.
+	/// </summary>
+	static void Rewards(GameController game, GameObject hud, GameObject windows, GameObject assets, GameObject managers)
+	{
+		game.bonusCollectButton = Add<UIButton>(Obj("DailyBonus", hud));
+		Add<CollectDailyBonusButton>(game.bonusCollectButton.gameObject);
+		Add<BonusCollectEffect>(game.bonusCollectButton.gameObject);
+		foreach (Type t in new[] { typeof(AwardController), typeof(VipRecognitionFriday), typeof(VipRecognitionFeedback), typeof(ConsolationAward) })
+			Obj(t.Name, managers).AddComponent(t);
+
+		GameObject granted = Window("ItemsGranted", windows, false);
+		ItemsGrantedWithDescription items = Add<ItemsGrantedWithDescription>(granted);
+		string[] groups = { "_CreditsLabel", "_KeysLabel", "_EggsLabel", "_PowerupsLabel", "_ClubsLabel" };
+		foreach (string label in groups)
+			typeof(ItemsGrantedWithDescription).GetField(label, BindingFlags.NonPublic | BindingFlags.Instance)
+				.SetValue(items, Add<UILabel>(Obj(label, Obj(label.Substring(1, label.Length - 6) + "Group", granted))));
+		typeof(ItemsGrantedWithDescription).GetField("GroupPositions", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(items, new Vector3[groups.Length]);
+		Bind(Message(Obj("Collect", granted), granted, "CollectButtonPressed"), granted, false);
+
+		GameObject feedback = Window("VipFeedback", windows, false);
+		Add<VipFeedbackPopup>(feedback);
+		Message(Obj("Yes", Obj("feedbackPrompt", feedback)), feedback, "yesFeedback");
+		Message(Obj("No", Obj("feedbackPrompt", feedback)), feedback, "noFeedback");
+		Bind(Obj("Close", Obj("thankYouPrompt", feedback)), feedback, false);
+		GameObject consolation = Window("ConsolationAward", windows, false);
+		Add<ConsolationAwardPopup>(consolation);
+		Message(Obj("Collect", consolation), consolation, "collectButtonPressed");
+
+		// The coin stacks fly to the credits; each coin tells its stack when it lands.
+		GameObject coin = Obj("Coin", assets);
+		Add<UISprite>(coin).spriteName = "coin";
+		coin.AddComponent<GeneralCoin>();
+		GeneralCoinStackManager stacks = Add<GeneralCoinStackManager>(Obj("CoinStacks", hud.transform.parent.gameObject));
+		stacks.coinStacks = new GeneralCoinStack[3];
+		for (int i = 0; i < stacks.coinStacks.Length; i++)
+		{
+			stacks.coinStacks[i] = Add<GeneralCoinStack>(Obj("Stack" + i, stacks.gameObject));
+			stacks.coinStacks[i].coinPrefab = coin.GetComponent<UISprite>();
+			stacks.coinStacks[i].cashOutTarget = game.creditsLabel.transform;
+		}
+		stacks.coinEndSound = new AudioClip { name = "coinEnd" };
+		stacks.SendCoinReachedEventTo = game.gameObject;
+
+		GameObject prizes = Obj("Prizes", Obj("Leaderboard", windows));
+		GameObject plate = Obj("PrizePlate", assets);
+		Fill(Add<UIPrizePlate>(plate).gameObject);
+		Add<UIPrizeboard>(prizes).prizePlate = plate;
+		Add<UIPlayerCard>(Obj("PlayerCard", Obj("BonusImpulse", windows)));
+		Add<SecretGiftTeaser>(Window("SecretGiftTeaser", windows));
+		Add<CouponInfo>(Obj("CouponInfo", Obj("NewCoupon", windows)));
 	}
 
 	/// <summary>The update prompt, and the settings window with a notification switch per type.</summary>

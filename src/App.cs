@@ -42,6 +42,7 @@ public class App : MonoBehaviour
 		_storeConfig.purchasePackages = _config.purchasePackages;
 		_tracker = new TrackingHub();
 		_apiRequester = new ApiRequester();
+		_purchases = new Purchases();
 		_player = new Player();
 		ServerHandler.Instance.SetAwards(null);
 
@@ -104,6 +105,9 @@ public class App : MonoBehaviour
 			else
 				component.onInitialServerUpdate();
 		}
+		// The server's data, its awards among it, is ready too.
+		if (!_synced)
+			NotificationCenter.DefaultCenter.PostNotification(this, "OnDataReady");
 		_synced = true;
 	}
 }

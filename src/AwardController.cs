@@ -63,7 +63,7 @@ public class AwardController : OnDataReadySubscriber
 
 		// Throws ArgumentException when kind names no Consumable value.
 		Consumable consumable	= (Consumable)Enum.Parse(typeof(Consumable), award.kind);
-		ConsumableAmountPair p	= new ConsumableAmountPair(consumable, award.amount, StoreItem.eGroup.FreeCredits, ReceiptType.AWARD);
+		ConsumableAmountPair p	= new ConsumableAmountPair(consumable, award.amount, 1, ReceiptType.AWARD);
 		return p;
 	}
 }

@@ -91,6 +91,8 @@ public class CollectDailyBonusButton : MonoBehaviour {
 		// The UTC time is stored on the player and saved first, so a restart still counts the
 		// period from this collection.
 		lastCollected = App.Player.last_daily_credits = DateTime.UtcNow;
+		App.Player.AddCredits(Economy.periodicCredits);
+		App.Tracker.track(Events.PERIODIC_CREDITS, "Amount", Economy.periodicCredits);
 		App.Player.SaveState();
 		NotificationCenter.DefaultCenter.PostNotification(this, "OnCollectBonus");
 		Debug.Log("collected");

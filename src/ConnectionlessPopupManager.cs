@@ -17,6 +17,12 @@ public static class ConnectionlessPopupManager
 		EnableWindow<T>(WindowsManager.WindowAttributes.DefaultPriorityIndex, true);
 	}
 
+	/// <summary>A window that needs no connection state (connectionState_t.none) shows as any other.</summary>
+	public static void EnableWindow<T>(connectionState_t state, bool queued) where T : MonoBehaviour
+	{
+		EnableWindow<T>(WindowsManager.WindowAttributes.DefaultPriorityIndex, queued);
+	}
+
 	/// <summary>queued: wait for the windows before it; otherwise the window shows at once.</summary>
 	public static void EnableWindow<T>(int priority, bool queued) where T : MonoBehaviour
 	{

@@ -30,11 +30,11 @@ public class ConsolationAward : MonoBehaviour
 	
 	private void Awake ()
 	{
-		NotificationCenter.DefaultCenter.AddObserver (this, "DataReady");
+		NotificationCenter.DefaultCenter.AddObserver (this, "OnDataReady");
 		NotificationCenter.DefaultCenter.AddObserver (this, "OnSpinEnd");
 	}
 	
-	private void DataReady ()
+	private void OnDataReady ()
 	{
 		Initialize ();
 	}
@@ -52,6 +52,7 @@ public class ConsolationAward : MonoBehaviour
 			return;
 		
 		isInitialized = true;
+		App.Purchases.addPurchaseListener (purchase => PurchaseSuccess (purchase.Sku), PurchaseFailed);
 	}
 	
 	/// <summary>
@@ -120,6 +121,7 @@ public class ConsolationAward : MonoBehaviour
 		
 		// The int cast drops any fraction, e.g. 1000.75 shows as 1000.
 		ConnectionlessPopupManager.GetWindow<ConsolationAwardPopup> ().Show ((int)StoredLowCreditsAward);
+		ConnectionlessPopupManager.EnableWindow<ConsolationAwardPopup> ();
 		
 		// Cleared after showing, so each stored award is offered once.
 		StoredLowCreditsAward = 0.0f;

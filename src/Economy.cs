@@ -8,6 +8,8 @@ public static class Economy
 	private static readonly int[] XP_TABLE = { 100, 250, 450, 700, 1000 };
 	// Credits paid on reaching a level that does not raise the maximum bet.
 	private static readonly int[] LEVEL_CREDITS_TABLE = { 500, 750, 1000, 1250 };
+	// The daily bonus collected each period, by level.
+	private static readonly int[] PERIODIC_CREDITS_TABLE = { 500, 550, 600, 650, 700 };
 	// The stakes, lowest first; a level unlocks more of them.
 	private static readonly int[] STAKES = { 5, 10, 25, 50, 100, 250, 500, 1000, 2500, 5000 };
 	// The levels that raise the maximum bet by one stake.
@@ -24,6 +26,7 @@ public static class Economy
 	public static int[] betListDefaultBigTwo;
 	public static bool incMaxBet;
 	public static int levelCreditBonus;
+	public static int periodicCredits;
 	public static int nextSecretGiftCreditsLevel;
 	public static int secretGiftCredits;
 
@@ -36,6 +39,7 @@ public static class Economy
 	{
 		xpNeeded = Utility.ExtendedIndexTable(XP_TABLE, level - 1);
 		levelCreditBonus = Utility.ExtendedIndexTable(LEVEL_CREDITS_TABLE, level - 1);
+		periodicCredits = Utility.ExtendedIndexTable(PERIODIC_CREDITS_TABLE, level - 1);
 		int stakes = FIRST_STAKES;
 		incMaxBet = false;
 		foreach (int raise in MAX_BET_LEVELS)

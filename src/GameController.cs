@@ -316,9 +316,15 @@ public class GameController : MonoBehaviour {
         }
     }
 
-    // Posted when a reward or a popup changed the player's credits or keys.
-    void UpdatePlayerStats() {
+    // The coin stacks' first coin reached the credits label.
+    void FirstCoinHasReachedDestination() {
         DoRenderLabels();
+    }
+
+    // Posted when a reward or a popup changed the player's credits or keys (or the HUD's
+    // deductions were reset while rendering): the labels render on the next frame.
+    void UpdatePlayerStats() {
+        Invoke("DoRenderLabels", 0f);
     }
 
     public void DoRenderLabels() {
@@ -942,6 +948,7 @@ public class GameController : MonoBehaviour {
         // After a loss leaves too few credits, the bet is reduced. Below MIN_BET credits, the bet
         // drops to the minimum and the store opens.
         if (currentBet > player.credits){
+            ConsolationAward.GrantLowCreditAward();
             if (player.credits >= MIN_BET) {
                 setCurrentBet((int)player.credits);
             } else {
@@ -949,6 +956,8 @@ public class GameController : MonoBehaviour {
                 NotEnoughCreditsStore();
             }
         }
+        // The end of a hand: an owed consolation award shows now.
+        NotificationCenter.DefaultCenter.PostNotification(this, "OnSpinEnd");
     }
 
     public void firstFreeEgg(){

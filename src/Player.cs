@@ -23,6 +23,7 @@ public class Player
 	public DateTime created_at;
 	public DateTime last_purchase;
 	public DateTime last_coupon;
+	public DateTime last_daily_credits;
 	public float TotalPurchase;
 	public float LastPurchasePrice;
 	// The biggest credits package bought; a single space until the first purchase.
@@ -60,6 +61,7 @@ public class Player
 		created_at = GetDate("player_created_at", DateTime.UtcNow);
 		last_purchase = GetDate("player_last_purchase", JsonDictionary.UnixTimeZero);
 		last_coupon = GetDate("player_last_coupon", JsonDictionary.UnixTimeZero);
+		last_daily_credits = GetDate("player_last_daily_credits", JsonDictionary.UnixTimeZero);
 		TotalPurchase = PlayerPrefs.GetFloat("player_total_purchase", 0f);
 		LastPurchasePrice = PlayerPrefs.GetFloat("player_last_purchase_price", 0f);
 		MaxItemPurchased = PlayerPrefs.GetString("player_max_item_purchased", " ");
@@ -129,6 +131,7 @@ public class Player
 		PlayerPrefs.SetString("player_created_at", created_at.ToString("o"));
 		PlayerPrefs.SetString("player_last_purchase", last_purchase.ToString("o"));
 		PlayerPrefs.SetString("player_last_coupon", last_coupon.ToString("o"));
+		PlayerPrefs.SetString("player_last_daily_credits", last_daily_credits.ToString("o"));
 		PlayerPrefs.SetFloat("player_total_purchase", TotalPurchase);
 		PlayerPrefs.SetFloat("player_last_purchase_price", LastPurchasePrice);
 		PlayerPrefs.SetString("player_max_item_purchased", MaxItemPurchased);

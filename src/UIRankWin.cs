@@ -48,14 +48,25 @@ public class UIRankWin : MonoBehaviour {
 	}
 
 	public void CollectHourly() {
-
+		Collect(UILeaderboard.E_TIME_UNIT.HOURLY);
 	}
 
 	public void CollectDaily() {
-
+		Collect(UILeaderboard.E_TIME_UNIT.DAILY);
 	}
 
 	public void CollectWeekly() {
+		Collect(UILeaderboard.E_TIME_UNIT.WEEKLY);
+	}
 
+	/// <summary>
+	/// Pays the prize the plate shows and closes the plate.
+	/// </summary>
+	void Collect(UILeaderboard.E_TIME_UNIT timeUnit) {
+		int i = GetIndexFromTimeUnit(timeUnit);
+		App.Player.AddCredits(int.Parse(rewardLabels[i].text));
+		App.Player.SaveState();
+		rankPlates[i].SetActive(false);
+		NotificationCenter.DefaultCenter.PostNotification(this, "UpdatePlayerStats");
 	}
 }

@@ -62,6 +62,7 @@ public class VipRecognitionFeedback : MonoBehaviour
 		
 		if (debug)
 			Debug.LogWarning ("SET PURCHASE CALLBACK");
+		App.Purchases.addPurchaseListener (purchase => OnPurchaseCompleted (purchase.Sku), OnPurchaseFailed);
 				
 		isInitialized = true;
 	}

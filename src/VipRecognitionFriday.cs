@@ -83,6 +83,7 @@ public class VipRecognitionFriday : MonoBehaviour
 		
 		if (debug)
 			Debug.LogWarning ("SET PURCHASE CALLBACK");
+		App.Purchases.addPurchaseListener (purchase => OnPurchaseCompleted (purchase.Sku), OnPurchaseFailed);
 		
 		isInitialized = true;
 	}

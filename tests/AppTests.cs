@@ -41,21 +41,32 @@ public class AppTests : SceneTest
 	}
 
 	[Fact]
-	public void AnAwardIsCashedOutOnceAndCreditsThePlayer()
+	public void AServerGiftIsShownAfterTheSyncAndCreditedOnceAcrossRestarts()
 	{
-		WaitFor(() => ServerHandler.Awards.Count == 1);
-		decimal before = App.Player.credits;
-		ServerHandler.Instance.CashOutAward("welcome_back");
-		ServerHandler.Instance.CashOutAward("welcome_back");
-		WaitFor(() => App.Player.credits != before);
-		Step.Frames(30);
-		Assert.Equal(before + 500, App.Player.credits);
-
-		// The server holds it no more: the next sync brings no award back.
-		Do("pause", "resume");
 		WaitFor(() => App.Player.Properties.keys == 25);
-		Step.Frames(30);
-		Assert.Empty(ServerHandler.Awards);
+		server.AddAward(App.Player.id, "gift1", "credits", 700);
+		decimal before = App.Player.credits;
+		App.Player.SaveState();
+		PlayerPrefs.Save();
+		Restart();
+		WaitFor(() => Active("UIRoot/Windows/ItemsGranted"));
+		Assert.Equal("A GIFT!", Text("UIRoot/Windows/ItemsGranted/_TitleLabel"));
+		Assert.Equal("+700", Text("UIRoot/Windows/ItemsGranted/CreditsGroup/_CreditsLabel"));
+		WaitFor(() => App.Player.credits == before + 700);
+		Do("click UIRoot/Windows/ItemsGranted/Collect");
+		WaitFor(() => Text("UIRoot/HUD/creditsLabel") == (before + 700).ToString());
+		Assert.False(Active("UIRoot/Windows/ItemsGranted"));
+
+		// Kept by the player, held no more by the server: a new run brings no gift back.
+		App.Player.Properties.keys = 30;
+		App.Player.SaveState();
+		PlayerPrefs.Save();
+		Restart();
+		Step.Frames(60);
+		WaitFor(() => ServerHandler.Awards.Count == 0);
+		Assert.Equal(before + 700, App.Player.credits);
+		// A later sync changes nothing the player won.
+		Assert.Equal(30, App.Player.Properties.keys);
 	}
 
 	[Fact]

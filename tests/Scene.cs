@@ -22,7 +22,11 @@ public abstract class SceneTest : IDisposable
 		string dir = Path.Combine(Path.GetTempPath(), "bigtwo-tests", Guid.NewGuid().ToString("N"));
 		Environment.SetEnvironmentVariable("GAME_DATA_DIR", dir);
 		int port = FreePort();
-		server = GameServer.Server.Start(port);
+		// The shipped seed's diff, without its award: tests give their own awards.
+		Directory.CreateDirectory(dir);
+		string seed = Path.Combine(dir, "seed.json");
+		File.WriteAllText(seed, "{\"diff\": {\"keys\": 25, \"coins\": 40, \"lifetime_tournaments\": 2}, \"awards\": []}");
+		server = GameServer.Server.Start(port, seed);
 		Environment.SetEnvironmentVariable("GAME_SERVER_URL", "http://127.0.0.1:" + port);
 		Restart();
 	}

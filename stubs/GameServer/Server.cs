@@ -1,5 +1,6 @@
 // Stand-in for the game's backend: a plain HTTP server on 127.0.0.1 that keeps players, their awards
-// and the posted events in memory. Each new player gets the seed file's diff and awards.
+// and the posted events in memory. Each new player gets the seed file's diff and awards; later syncs
+// get what changed on the server for the player since (nothing, unless awards were added).
 //   POST /api/player          {id, ...}           -> {diff, awards (not cashed out)}
 //   POST /api/awards/cashout  {id, award_id}      -> {ok, award}
 //   POST /api/events          {user_public_id, data, ...} -> {ok}
@@ -43,6 +44,12 @@ namespace GameServer
 			get { lock (sync) return new List<Dictionary<string, object>>(events); }
 		}
 
+		/// <summary>An award the server holds for a known player (what the backend's staff would grant).</summary>
+		public void AddAward(string playerId, string awardId, string kind, int amount)
+		{
+			lock (sync) awards[playerId].Add(new Dictionary<string, object> { { "id", awardId }, { "kind", kind }, { "amount", amount } });
+		}
+
 		void Loop()
 		{
 			while (listener.IsListening)
@@ -74,14 +81,16 @@ namespace GameServer
 			{
 				case "/api/player":
 					string id = request["id"].ToString();
-					if (!players.ContainsKey(id))
+					bool isNew = !players.ContainsKey(id);
+					if (isNew)
 					{
 						awards[id] = new List<Dictionary<string, object>>();
 						foreach (object award in (List<object>)seed["awards"])
 							awards[id].Add(new Dictionary<string, object>((Dictionary<string, object>)award));
 					}
 					players[id] = request;
-					return new Dictionary<string, object> { { "diff", seed["diff"] }, { "awards", awards[id].FindAll(a => !a.ContainsKey("cashed")) } };
+					object diff = isNew ? seed["diff"] : new Dictionary<string, object>();
+					return new Dictionary<string, object> { { "diff", diff }, { "awards", awards[id].FindAll(a => !a.ContainsKey("cashed")) } };
 				case "/api/awards/cashout":
 					List<Dictionary<string, object>> owned;
 					Dictionary<string, object> found = null;

@@ -159,3 +159,26 @@ public class SpringPosition : MonoBehaviour
 {
 	public float strength = 10f;
 }
+
+/// <summary>Moves the object from where it is (or from) to the target's position.</summary>
+public class TweenTransform : UITweener
+{
+	public Transform from, to;
+	Vector3 mStart;
+	bool mStartSet;
+
+	protected override void OnUpdate(float factor, bool isFinished)
+	{
+		if (to == null) return;
+		if (!mStartSet) { mStart = from != null ? from.position : transform.position; mStartSet = true; }
+		transform.position = mStart * (1f - factor) + to.position * factor;
+	}
+
+	public static TweenTransform Begin(GameObject go, float duration, Transform to)
+	{
+		TweenTransform comp = Begin<TweenTransform>(go, duration);
+		comp.to = to;
+		comp.mStartSet = false;
+		return comp;
+	}
+}

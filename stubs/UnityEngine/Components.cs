@@ -43,6 +43,9 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		public static void PlayClipAtPoint(AudioClip clip, Vector3 position) { Debug.Log("play " + clip.name); }
+		public bool isPlaying;
+		public void Play() { isPlaying = true; }
+		public void Stop() { isPlaying = false; }
 	}
 
 	public class AudioListener : Behaviour

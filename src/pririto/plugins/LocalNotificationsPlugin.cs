@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 namespace pririto.plugins
@@ -45,14 +46,14 @@ namespace pririto.plugins
 			return PlayerPrefs.GetInt(Key(NotificationType.ALL), 1) == 1 && PlayerPrefs.GetInt(Key(type), 1) == 1;
 		}
 
-		public static void PostNotification(NotificationType type, DateTime when, string title = null, string message = null)
+		public static void PostNotification(NotificationType type, DateTime when, string title = null, string message = null, Dictionary<string, object> data = null)
 		{
 			if (!IsNotificationEnabled(type))
 				return;
 			using (AndroidJavaClass plugin = new AndroidJavaClass("com.pririto.plugins.localnotifications.LocalNotificationsPlugin"))
 			{
 				long seconds = (long)(when - DateTime.UtcNow).TotalSeconds;
-				plugin.CallStatic("postNotification", type.ToString(), seconds, title ?? "", message ?? "");
+				plugin.CallStatic("postNotification", type.ToString(), seconds, title ?? "", message ?? "", MiniJSON.Json.Serialize(data ?? new Dictionary<string, object>()));
 			}
 		}
 	}

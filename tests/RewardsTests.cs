@@ -1,0 +1,133 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+public class RewardsTests : SceneTest
+{
+	[Fact]
+	public void TheDailyBonusPaysWhenReadyOnceAPeriodAndSchedulesItsReminder()
+	{
+		Do("frames 40");
+		Assert.Equal("READY!", Text("UIRoot/HUD/DailyBonus/collectLabel"));
+		decimal before = App.Player.credits;
+		Assert.Contains("postNotification(DAILYSPINREADY", Logged("click UIRoot/HUD/DailyBonus"));
+		Assert.Equal(before + Economy.periodicCredits, App.Player.credits);
+		WaitFor(() => Text("UIRoot/HUD/creditsLabel") == (before + Economy.periodicCredits).ToString());
+		Do("frames 40");
+		Assert.StartsWith("2:59:", Text("UIRoot/HUD/DailyBonus/collectLabel"));
+
+		// Inside the period, even across a restart, a click pays nothing.
+		Restart();
+		Do("frames 40");
+		Obj("UIRoot/HUD/DailyBonus").GetComponent<UIButton>().isEnabled = true;
+		Do("click UIRoot/HUD/DailyBonus");
+		Assert.Equal(before + Economy.periodicCredits, App.Player.credits);
+	}
+
+	[Fact]
+	public void TheVipGiftsComeOnFridayOrCheatOnceAWeekAndTheFeedbackAsksOnce()
+	{
+		Do("frames 3");
+		App.Player.TotalPurchase = 100f;
+		VipRecognitionFriday friday = Obj("Managers/VipRecognitionFriday").GetComponent<VipRecognitionFriday>();
+		decimal before = App.Player.credits;
+		if (!VipRecognitionFriday.IsFridayMorning)
+		{
+			friday.SendMessage("DoCheckFridayReward");
+			Assert.Equal(before, App.Player.credits);
+		}
+		typeof(VipRecognitionFriday).GetField("cheat", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(friday, true);
+		friday.SendMessage("DoCheckFridayReward");
+		Assert.Equal(before + 2500, App.Player.credits);
+		Assert.Equal("HAPPY FRIDAY!", Text("UIRoot/Windows/ItemsGranted/_TitleLabel"));
+		Assert.NotEqual("", PlayerPrefs.GetString("last_friday_reward"));
+
+		// A purchase by a whale asks for feedback, once.
+		Do("click UIRoot/Windows/ItemsGranted/Collect");
+		Billing.Store.AnswerPaidForTest();
+		App.Purchases.Purchase("big_two_credits1");
+		Do("frames 3", "click UIRoot/Windows/PurchaseComplete/Close", "frames 3");
+		Assert.True(Active("UIRoot/Windows/VipFeedback/feedbackPrompt"));
+		Do("click UIRoot/Windows/VipFeedback/feedbackPrompt/Yes");
+		Assert.True(Active("UIRoot/Windows/VipFeedback/thankYouPrompt"));
+		Do("click UIRoot/Windows/VipFeedback/thankYouPrompt/Close", "frames 2");
+		Assert.False(Active("UIRoot/Windows/VipFeedback"));
+		Billing.Store.AnswerPaidForTest();
+		App.Purchases.Purchase("big_two_credits1");
+		Do("frames 3");
+		Assert.False(Active("UIRoot/Windows/VipFeedback"));
+	}
+
+	[Fact]
+	public void TheCoinStacksFlyToTheCreditsAndTheFirstArrivalIsTold()
+	{
+		Do("frames 3");
+		Do("send UIRoot/CoinStacks PlayStackAnimation 5");
+		GeneralCoinStack stack = Obj("UIRoot/CoinStacks/Stack0").GetComponent<GeneralCoinStack>();
+		Assert.True(stack.coins.Length > 0);
+		Assert.Contains("FirstCoinHasReachedDestination", Logged("wait 3"));
+		Assert.Equal(Obj("UIRoot/HUD/creditsLabel").transform.position, stack.coins[0].transform.position);
+	}
+
+	[Fact]
+	public void ALeaderboardPrizeIsPaidOnCollect()
+	{
+		Do("frames 3");
+		App.Player.AddCredits(1000);
+		Do("frames 1", "click UIRoot/HUD/Leaderboard", "click UIRoot/Windows/Leaderboard/Hourly");
+		long week = long.Parse(PlayerPrefs.GetString("leaderboard_weekly_period"));
+		PlayerPrefs.SetString("leaderboard_weekly_period", (week - 1).ToString());
+		PlayerPrefs.SetInt("leaderboard_weekly", 50000000);
+		Do("frames 1");
+		decimal before = App.Player.credits;
+		Do("click UIRoot/Windows/Leaderboard/RankWin/rankPlates2/Collect");
+		Assert.Equal(before + 5000, App.Player.credits);
+		Assert.False(Obj("UIRoot/Windows/Leaderboard/RankWin/rankPlates2").activeSelf);
+	}
+
+	[Fact]
+	public void TheJackpotGrowsAndTheKnobsHappyHourAndNewsFlashShow()
+	{
+		Do("frames 3");
+		int jackpot = int.Parse(Text("Table/GameController/progressiveJackpotLabel"));
+		Do("wait 2");
+		Assert.True(int.Parse(Text("Table/GameController/progressiveJackpotLabel")) > jackpot);
+
+		// The knobs the first sync brings.
+		Restart();
+		long now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+		IDictionary knobs = App.Storage.getKnobs().getData();
+		knobs["happy_hours"] = new Dictionary<string, object> { { "2x_Key_Rate", new Dictionary<string, object> { { "start", now - 60 }, { "end", now + 3600 } } } };
+		knobs["news_flash"] = new Dictionary<string, object> { { "id", "n1" }, { "title", "News" }, { "message", "Double keys today!" } };
+		Do("wait 5");
+		Assert.Equal("2x_Key_Rate", Text("Table/GameController/currentHappyHourLabel"));
+		Assert.Equal("Double keys today!", Text("UIRoot/Windows/ErrorPopup/messageLabel"));
+		Do("click UIRoot/Windows/ErrorPopup/Close");
+		PlayerPrefs.Save();
+		Restart();
+		App.Storage.getKnobs().getData()["news_flash"] = knobs["news_flash"];
+		Do("wait 5");
+		Assert.False(Active("UIRoot/Windows/ErrorPopup"));
+	}
+
+	[Fact]
+	public void AfterALowPackageALowCreditHandEndsWithTheConsolationAward()
+	{
+		Do("frames 3");
+		Billing.Store.AnswerPaidForTest();
+		App.Purchases.Purchase("big_two_credits1");
+		Do("frames 2", "click UIRoot/Windows/PurchaseComplete/Close", "click Table/GameController/dealButton", "wait 2");
+		// The hand ends (all seats holding their cards) with the player's credits below a card's bet.
+		App.Player.credits = 830;
+		Do("send Table/GameController endOfRound", "frames 3");
+		Assert.True(Active("UIRoot/Windows/ConsolationAward"));
+		Assert.Equal("250", Text("UIRoot/Windows/ConsolationAward/creditsGrantedLabel"));
+		decimal before = App.Player.credits;
+		Do("click UIRoot/Windows/ConsolationAward/Collect");
+		Assert.Equal(before + 250, App.Player.credits);
+		Assert.False(Active("UIRoot/Windows/ConsolationAward"));
+		Assert.Equal(0f, PlayerPrefs.GetFloat("locred_award"));
+	}
+}
