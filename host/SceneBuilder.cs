@@ -169,10 +169,6 @@ public static class SceneBuilder
 		foreach (UICalendarBlock block in game.happyHourCalendars) block.prefab = calendarEvent;
 
 		// Windows the game opens.
-		Store(game, hud, windows, assets);
-		OutOfCredits(windows, roots.Find(r => r.name == "Managers"));
-		Platform(hud, windows, assets);
-		Rewards(game, hud, windows, assets, roots.Find(r => r.name == "Managers"));
 		BribeWindow bribe = Add<BribeWindow>(Obj("Bribe", windows));
 		bribe.bribeWindow = Window("Popup", bribe.gameObject);
 		GameObject coupon = Window("NewCoupon", windows);
@@ -216,6 +212,12 @@ public static class SceneBuilder
 		string[] collects = { "CollectHourly", "CollectDaily", "CollectWeekly" };
 		for (int i = 0; i < collects.Length; i++)
 			Message(Obj("Collect", win.rankPlates[i]), rankWin, collects[i]);
+
+		Store(game, hud, windows, assets);
+		OutOfCredits(windows, roots.Find(r => r.name == "Managers"));
+		Platform(hud, windows, assets);
+		Rewards(game, hud, windows, assets, roots.Find(r => r.name == "Managers"));
+		Rest(game, hud, windows, assets, roots.Find(r => r.name == "Managers"));
 	}
 
 	/// <summary>
@@ -349,7 +351,9 @@ public static class SceneBuilder
 		string[] groups = { "_CreditsLabel", "_KeysLabel", "_EggsLabel", "_PowerupsLabel", "_ClubsLabel" };
 		foreach (string label in groups)
 			typeof(ItemsGrantedWithDescription).GetField(label, BindingFlags.NonPublic | BindingFlags.Instance)
-				.SetValue(items, Add<UILabel>(Obj(label, Obj(label.Substring(1, label.Length - 6) + "Group", granted))));
+				.SetValue(items, Add<UILabel>(Obj(label, Obj(label.Substring(1, label.Length - 6) + "Group", Obj("Groups", granted)))));
+		// Nothing granted: every group hides, and the window with them.
+		Add<DeactivateParentWhenAllChildrenAreInactive>(Obj("Groups", granted));
 		typeof(ItemsGrantedWithDescription).GetField("GroupPositions", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(items, new Vector3[groups.Length]);
 		Bind(Message(Obj("Collect", granted), granted, "CollectButtonPressed"), granted, false);
 
@@ -384,6 +388,101 @@ public static class SceneBuilder
 		Add<UIPlayerCard>(Obj("PlayerCard", Obj("BonusImpulse", windows)));
 		Add<SecretGiftTeaser>(Window("SecretGiftTeaser", windows));
 		Add<CouponInfo>(Obj("CouponInfo", Obj("NewCoupon", windows)));
+	}
+
+	/// <summary>
+	/// More games and the cross-promotion, the debug tools behind the device check, the feedback
+	/// overlay, the language picker, and the first commit's effects on what they animate.
+	/// </summary>
+	static void Rest(GameController game, GameObject hud, GameObject windows, GameObject assets, GameObject managers)
+	{
+		game.showAICards = false;
+		GameObject tile = Obj("GameTile", assets);
+		Add<UIButton>(tile);
+		MoreGamesTile gameTile = Add<MoreGamesTile>(tile);
+		Fill(tile);
+		gameTile.buttonLabel.text = "GET IT";
+		GameObject moreGames = Window("MoreGames", windows);
+		MoreGames grid = Add<MoreGames>(moreGames);
+		grid.prefab = tile;
+		foreach (string icon in new[] { "SlotsHeaven", "VPoker", "Blackjack", "Solitaire" })
+			grid.gameIcons.Add(new Texture2D(1, 1) { name = icon });
+		Bind(Add<UIButtonLog>(Obj("MoreGamesButton", hud)).gameObject, moreGames, true);
+		GameObject promo = Obj("CrosspromoItem", assets);
+		CrosspromoItem item = Add<CrosspromoItem>(promo);
+		Fill(promo);
+		Message(promo, promo, "ClickedPromo");
+		GameObject crossPromo = Window("CrossPromo", windows);
+		Add<MoreGamesWindow>(crossPromo).itemPrefab = promo;
+		Bind(Obj("CrossPromoButton", hud), crossPromo, true);
+
+		// The debug panel opens on a double click of the trigger, or a swipe, on an allowed device.
+		DebugGameTriggerBox trigger = Add<DebugGameTriggerBox>(Obj("DebugTrigger", hud));
+		DebugGame panel = Add<DebugGame>(Obj("DebugPanel", trigger.gameObject));
+		panel.guiSkin = new GUISkin();
+		Message(Add<CouponCheater>(Obj("couponCheater", panel.gameObject)).gameObject, panel.couponCheater = Obj("couponCheater", panel.gameObject), "JustGiveMeACoupon");
+		trigger.debugObject = panel.gameObject;
+		Add<DebugGameSwipeGesture>(Obj("DebugSwipe", hud)).debugObject = panel.gameObject;
+
+		FeedbackOverlay overlay = Add<FeedbackOverlay>(Obj("FeedbackOverlay", hud.transform.parent.gameObject));
+		foreach (string name in new[] { "levelUpGameobject", "redeemHandGameobject", "getKeyGameobject", "tryAgainGameobject" })
+			Window(name, overlay.gameObject, false);
+		Add<GameAppBootstrapper>(Obj("GameAppBootstrapper", managers));
+		Add<WebviewPlugin>(Obj("WebviewPlugin", managers));
+		Add<ShaderQuality>(Obj("ShaderQuality", managers));
+
+		// The language picker in the settings, and the dim behind the settings while open.
+		GameObject settings = windows.transform.Find("Settings").gameObject;
+		GameObject language = Obj("LanguageToggle", assets);
+		Add<UIToggle>(language);
+		Add<SetColorOnSelection>(Add<UILabel>(Obj("Label", language)).gameObject);
+		LanguageRadioButtons languages = Add<LanguageRadioButtons>(Obj("Languages", settings));
+		languages.buttonPrefab = language.GetComponent<UIToggle>();
+		languages.windowRoot = settings.transform;
+		GameObject dim = Add<UISprite>(Obj("Dim", windows)).gameObject;
+		dim.GetComponent<UISprite>().spriteName = "dim";
+		dim.SetActive(false);
+		Add<SetAlphaOnEnable>(dim).alpha = 0.5f;
+		Add<ActivePartners>(settings).partners = new[] { dim };
+
+		// Effects on what they animate.
+		Add<WelcomeEffect>(game.welcomeScreen = Obj("welcomeScreen", game.gameObject));
+		GameObject fireworks = Obj("Fireworks", Obj("playerWinnerEffect", game.gameObject));
+		Add<FireworkColorChanger>(fireworks);
+		Add<OnDisableDestroyParticles>(fireworks.transform.parent.gameObject).particleSystems = new[] { Add<ParticleSystem>(fireworks) };
+		game.invalidThrowLabel = Add<UILabel>(Obj("invalidThrowLabel", game.gameObject));
+		Add<TweenAlpha>(game.invalidThrowLabel.gameObject);
+		Add<HideSelfAfterTweens>(game.invalidThrowLabel.gameObject);
+		game.eggIndicator = Add<UISprite>(Obj("eggIndicator", game.gameObject));
+		Add<SpriteChange>(game.eggIndicator.gameObject).sprite = game.eggIndicator;
+		Add<ChangeFlatChipColor>(assets.transform.Find("Coin").gameObject).sprite = assets.transform.Find("Coin").GetComponent<UISprite>();
+		Add<OnDisableResetTweens>(windows.transform.Find("LevelUp").gameObject);
+		Add<OnDisableResetTweensAdvanced>(game.adjustBetParent.transform.Find("BetFlyout").gameObject);
+		OnLocalizeReplaceStringAll replace = Add<OnLocalizeReplaceStringAll>(Add<UILabel>(Obj("_DetailsLabel", windows.transform.Find("ItemsGranted").gameObject)).gameObject);
+		typeof(OnLocalizeReplaceStringAll).GetField("oldValue", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(replace, "(space)(space)");
+		typeof(OnLocalizeReplaceStringAll).GetField("newValue", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(replace, "(space)");
+		GameObject leaderboard = windows.transform.Find("Leaderboard").gameObject;
+		Add<ResetScrollBar>(leaderboard.transform.Find("Hourly").gameObject).bar = Add<UIScrollBar>(Obj("ScrollBar", leaderboard));
+		Add<rotate>(Add<UISprite>(Obj("Glow", game.bonusCollectButton.gameObject)).gameObject);
+		Add<shake>(hud.transform.Find("SecretGift").gameObject);
+		Add<Spin>(Add<UISprite>(Obj("Rays", windows.transform.Find("SecretGiftAnimation").gameObject)).gameObject);
+		GameObject carousel = windows.transform.Find("AvatarSelection/Carousel").gameObject;
+		Add<SpinWithMouse>(carousel).target = carousel.transform;
+		Add<UICarouselArrowSpin>(Add<UIButton>(Obj("ArrowLeft", carousel.transform.parent.gameObject)).gameObject);
+		Add<UISliderColors>(Add<UISlider>(Obj("progressBar", windows.transform.Find("BonusImpulse").gameObject)).gameObject);
+		GameObject coinGlow = Obj("coinGlow", hud.transform.parent.Find("CoinStacks").gameObject);
+		Add<FreezeRotation>(coinGlow);
+		Add<FreezeLocalPosition>(coinGlow);
+		Add<WindowAutoYaw>(windows.transform.Find("Store").gameObject);
+		DisableObjectOnPlatform iosOnly = Add<DisableObjectOnPlatform>(Add<UIButton>(Obj("GameCenterButton", hud)).gameObject);
+		iosOnly.platformsToDisable = new[] { DisableObjectOnPlatform.Platform.ANDROID };
+
+		// NGUI's example inventory: a random item on click, shown in its slot.
+		InvEquipment equipment = Add<InvEquipment>(Obj("Inventory", hud.transform.parent.gameObject));
+		Add<EquipItems>(equipment.gameObject);
+		Add<UIButton>(equipment.gameObject);
+		Add<EquipRandomItem>(equipment.gameObject).equipment = equipment;
+		Add<UIEquipmentSlot>(Obj("Slot", equipment.gameObject)).equipment = equipment;
 	}
 
 	/// <summary>The update prompt, and the settings window with a notification switch per type.</summary>

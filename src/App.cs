@@ -97,6 +97,8 @@ public class App : MonoBehaviour
 			_player.SaveState();
 		}
 		ServerHandler.Instance.SetAwards(response.ContainsKey("awards") ? response["awards"] as IList : null);
+		if (response.ContainsKey("campaigns"))
+			StoreConfig.otherCampaigns = (Dictionary<string, object>)response["campaigns"];
 		NotificationCenter.DefaultCenter.PostNotification(this, "OnPlayerDataUpdate");
 		foreach (AppComponent component in _components)
 		{

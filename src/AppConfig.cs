@@ -40,6 +40,13 @@ public class AppConfig
 	public string pinterestViralText { get { return _settings.getString("pinterestViralText", string.Empty); } }
 	public string recommenderUrl { get { return _settings.getString("recommenderUrl", string.Empty); } }
 
+	/// <summary>Support's address; VIP players (from the first VIP tier) have their own.</summary>
+	public string GetSupportEmail(int totalPurchase)
+	{
+		string key = totalPurchase >= VipHandler.Instance.GetVIPAmountByIndex(0) ? "vipSupportEmail" : "supportEmail";
+		return _settings.getString(key, string.Empty);
+	}
+
 	public string GetServerURL()
 	{
 		string url = Environment.GetEnvironmentVariable("GAME_SERVER_URL");

@@ -92,6 +92,7 @@ public class CollectDailyBonusButton : MonoBehaviour {
 		// period from this collection.
 		lastCollected = App.Player.last_daily_credits = DateTime.UtcNow;
 		App.Player.AddCredits(Economy.periodicCredits);
+		App.Player.bonuses_collected++;
 		App.Tracker.track(Events.PERIODIC_CREDITS, "Amount", Economy.periodicCredits);
 		App.Player.SaveState();
 		NotificationCenter.DefaultCenter.PostNotification(this, "OnCollectBonus");

@@ -16,5 +16,6 @@ public class CouponCheater : MonoBehaviour {
                 { "amount", AppRaterPlugin.creditsToAward.ToString() },
                 { "kind", "credits" }
             });
+		CouponsHandler.Instance.ForceCoupon();
 	}
 }

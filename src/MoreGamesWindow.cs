@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 using Soomla;
@@ -23,13 +24,13 @@ public class MoreGamesWindow : MonoBehaviour
 
 		Dictionary<string, object> dataPromise = (Dictionary<string, object>)finalData ["promotions"];
 
-		data = dataPromise ["data"] as List<Dictionary<string, object>>;
+		data = ((List<object>)dataPromise ["data"]).ConvertAll (promotion => (Dictionary<string, object>)promotion);
 		
 		Dictionary<string, object> assetData = (Dictionary<string, object>)data [0] ["asset"];
-		Dictionary<string, string> assetPath = (Dictionary<string, string>)assetData ["en"];
-		Dictionary<string, string> assetVersion = (Dictionary<string, string>)assetData ["version"];
+		Dictionary<string, object> assetPath = (Dictionary<string, object>)assetData ["en"];
+		Dictionary<string, object> assetVersion = (Dictionary<string, object>)assetData ["version"];
 
-		loadRemoteAsset(assetPath ["android"],assetVersion ["android"]);
+		loadRemoteAsset(assetPath ["android"].ToString(),assetVersion ["android"].ToString());
 	}
 
 	private void loadRemoteAsset(string assetPath,string versionNumber){
@@ -72,7 +73,7 @@ public class MoreGamesWindow : MonoBehaviour
             	data.IndexOf(promotion),
             	totalRows,
             	promotionSprite,
-            	promotion["urls"] as Dictionary<string, string>,
+            	((Dictionary<string, object>)promotion["urls"]).ToDictionary (url => url.Key, url => url.Value.ToString ()),
             	OnItemClick);
 		};
 

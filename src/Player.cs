@@ -24,7 +24,14 @@ public class Player
 	public DateTime last_purchase;
 	public DateTime last_coupon;
 	public DateTime last_daily_credits;
+	public DateTime last_fresh_player_coupon;
+	public int NumPurchase;
+	// The skus bought, oldest first.
+	public List<object> PurchaseLog;
+	public int bonuses_collected;
 	public float TotalPurchase;
+	// What the player really paid: a coupon's purchase counts at its sale price, as TotalPurchase.
+	public float ActualTotalPurchase { get { return TotalPurchase; } }
 	public float LastPurchasePrice;
 	// The biggest credits package bought; a single space until the first purchase.
 	public string MaxItemPurchased;
@@ -62,6 +69,10 @@ public class Player
 		last_purchase = GetDate("player_last_purchase", JsonDictionary.UnixTimeZero);
 		last_coupon = GetDate("player_last_coupon", JsonDictionary.UnixTimeZero);
 		last_daily_credits = GetDate("player_last_daily_credits", JsonDictionary.UnixTimeZero);
+		last_fresh_player_coupon = GetDate("player_last_fresh_player_coupon", JsonDictionary.UnixTimeZero);
+		NumPurchase = PlayerPrefs.GetInt("player_num_purchase", 0);
+		PurchaseLog = (List<object>)MiniJSON.Json.Deserialize(PlayerPrefs.GetString("player_purchase_log", "[]"));
+		bonuses_collected = PlayerPrefs.GetInt("player_bonuses_collected", 0);
 		TotalPurchase = PlayerPrefs.GetFloat("player_total_purchase", 0f);
 		LastPurchasePrice = PlayerPrefs.GetFloat("player_last_purchase_price", 0f);
 		MaxItemPurchased = PlayerPrefs.GetString("player_max_item_purchased", " ");
@@ -132,6 +143,10 @@ public class Player
 		PlayerPrefs.SetString("player_last_purchase", last_purchase.ToString("o"));
 		PlayerPrefs.SetString("player_last_coupon", last_coupon.ToString("o"));
 		PlayerPrefs.SetString("player_last_daily_credits", last_daily_credits.ToString("o"));
+		PlayerPrefs.SetString("player_last_fresh_player_coupon", last_fresh_player_coupon.ToString("o"));
+		PlayerPrefs.SetInt("player_num_purchase", NumPurchase);
+		PlayerPrefs.SetString("player_purchase_log", MiniJSON.Json.Serialize(PurchaseLog));
+		PlayerPrefs.SetInt("player_bonuses_collected", bonuses_collected);
 		PlayerPrefs.SetFloat("player_total_purchase", TotalPurchase);
 		PlayerPrefs.SetFloat("player_last_purchase_price", LastPurchasePrice);
 		PlayerPrefs.SetString("player_max_item_purchased", MaxItemPurchased);

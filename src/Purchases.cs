@@ -77,6 +77,8 @@ public class Purchases
 			ShowReceipt(package.getInt("amount", amount), amount - package.getInt("amount", amount));
 		}
 		player.TotalPurchase += purchase.SalePrice;
+		player.NumPurchase++;
+		player.PurchaseLog.Add(sku);
 		player.LastPurchasePrice = purchase.SalePrice;
 		player.last_purchase = DateTime.UtcNow;
 		player.SaveState();

@@ -14,7 +14,7 @@ public class SoundButtonManager : MonoBehaviour {
     }
 
     /// <summary>
-    /// Sets full volume or silence from the toggle's new value.
+    /// Sets full volume or silence from the toggle's new value, and keeps it for the next start.
     /// </summary>
     void OnSoundOnOffPressed() {
         if (UIToggle.current.value) {
@@ -22,6 +22,7 @@ public class SoundButtonManager : MonoBehaviour {
         } else {
             AudioListener.volume = 0;
         }
+        PlayerPrefs.SetInt("AudioPlaybackEnabled", UIToggle.current.value ? 1 : 0);
     }
 
     void Update() {

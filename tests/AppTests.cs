@@ -51,7 +51,7 @@ public class AppTests : SceneTest
 		Restart();
 		WaitFor(() => Active("UIRoot/Windows/ItemsGranted"));
 		Assert.Equal("A GIFT!", Text("UIRoot/Windows/ItemsGranted/_TitleLabel"));
-		Assert.Equal("+700", Text("UIRoot/Windows/ItemsGranted/CreditsGroup/_CreditsLabel"));
+		Assert.Equal("+700", Text("UIRoot/Windows/ItemsGranted/Groups/CreditsGroup/_CreditsLabel"));
 		WaitFor(() => App.Player.credits == before + 700);
 		Do("click UIRoot/Windows/ItemsGranted/Collect");
 		WaitFor(() => Text("UIRoot/HUD/creditsLabel") == (before + 700).ToString());

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
@@ -24,8 +25,10 @@ public abstract class SceneTest : IDisposable
 		int port = FreePort();
 		// The shipped seed's diff, without its award: tests give their own awards.
 		Directory.CreateDirectory(dir);
+		Dictionary<string, object> shipped = (Dictionary<string, object>)MiniJSON.Json.Deserialize(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "GameServer", "seed.json")));
+		shipped["awards"] = new List<object>();
 		string seed = Path.Combine(dir, "seed.json");
-		File.WriteAllText(seed, "{\"diff\": {\"keys\": 25, \"coins\": 40, \"lifetime_tournaments\": 2}, \"awards\": []}");
+		File.WriteAllText(seed, MiniJSON.Json.Serialize(shipped));
 		server = GameServer.Server.Start(port, seed);
 		Environment.SetEnvironmentVariable("GAME_SERVER_URL", "http://127.0.0.1:" + port);
 		Restart();

@@ -4,6 +4,8 @@
 //   POST /api/player          {id, ...}           -> {diff, awards (not cashed out)}
 //   POST /api/awards/cashout  {id, award_id}      -> {ok, award}
 //   POST /api/events          {user_public_id, data, ...} -> {ok}
+//   GET  /assets/NAME         a cross-promotion asset bundle
+// The seed's campaigns (sent with each sync) name this server's address as {server}.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -18,6 +20,7 @@ namespace GameServer
 		readonly HttpListener listener = new HttpListener();
 		readonly object sync = new object();
 		readonly Dictionary<string, object> seed;
+		readonly string baseUrl;
 		readonly Dictionary<string, Dictionary<string, object>> players = new Dictionary<string, Dictionary<string, object>>();
 		readonly Dictionary<string, List<Dictionary<string, object>>> awards = new Dictionary<string, List<Dictionary<string, object>>>();
 		readonly List<Dictionary<string, object>> events = new List<Dictionary<string, object>>();
@@ -25,7 +28,8 @@ namespace GameServer
 		Server(int port, string seedFile)
 		{
 			seed = (Dictionary<string, object>)MiniJSON.Json.Deserialize(File.ReadAllText(seedFile));
-			listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
+			baseUrl = "http://127.0.0.1:" + port;
+			listener.Prefixes.Add(baseUrl + "/");
 			listener.Start();
 			new Thread(Loop) { IsBackground = true }.Start();
 		}
@@ -76,6 +80,7 @@ namespace GameServer
 
 		object Handle(string path, Dictionary<string, object> request)
 		{
+			if (path.StartsWith("/assets/")) return new Dictionary<string, object> { { "bundle", path } };
 			if (request == null) return null;
 			switch (path)
 			{
@@ -90,7 +95,8 @@ namespace GameServer
 					}
 					players[id] = request;
 					object diff = isNew ? seed["diff"] : new Dictionary<string, object>();
-					return new Dictionary<string, object> { { "diff", diff }, { "awards", awards[id].FindAll(a => !a.ContainsKey("cashed")) } };
+					object campaigns = MiniJSON.Json.Deserialize(MiniJSON.Json.Serialize(seed["campaigns"]).Replace("{server}", baseUrl));
+					return new Dictionary<string, object> { { "diff", diff }, { "awards", awards[id].FindAll(a => !a.ContainsKey("cashed")) }, { "campaigns", campaigns } };
 				case "/api/awards/cashout":
 					List<Dictionary<string, object>> owned;
 					Dictionary<string, object> found = null;

@@ -110,4 +110,11 @@ public class UIGrid : MonoBehaviour
 public class UITexture : UIWidget
 {
 	public Texture mainTexture;
+	public Rect uvRect = new Rect(0f, 0f, 1f, 1f);
+}
+
+/// <summary>An NGUI bitmap font: only found by the debug panel.</summary>
+public class UIFont : MonoBehaviour
+{
+	public bool isDynamic;
 }

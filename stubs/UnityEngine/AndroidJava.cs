@@ -1,6 +1,6 @@
 // Stand-in for Unity's AndroidJavaClass / AndroidJavaObject, the device: each Java call is logged
 // and answers a default value (an object stand-in for object results, "" for strings), or what the
-// host set in Answers for "class.method" (the launch deeplink).
+// host set in Answers for "class.method" (the launch deeplink); its device id is "stand-in-device".
 using System;
 using System.Collections.Generic;
 
@@ -8,7 +8,9 @@ namespace UnityEngine
 {
 	public class AndroidJavaObject : IDisposable
 	{
-		public static readonly Dictionary<string, object> Answers = new Dictionary<string, object>();
+		public static readonly Dictionary<string, object> Answers = new Dictionary<string, object> {
+			{ "com.pririto.plugins.deviceid.DeviceIdPlugin.getDeviceId", "stand-in-device" }
+		};
 		protected readonly string className;
 
 		public AndroidJavaObject(string className, params object[] args)

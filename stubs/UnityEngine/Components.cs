@@ -70,7 +70,10 @@ namespace UnityEngine
 
 	public static class QualitySettings
 	{
-		public static int GetQualityLevel() { return 0; }
+		static int level;
+		public static readonly string[] names = { "Fastest", "Fast", "Simple", "Good", "Beautiful", "Fantastic" };
+		public static int GetQualityLevel() { return level; }
+		public static void SetQualityLevel(int index) { level = index; Debug.Log("quality " + names[index]); }
 	}
 
 	public class Shader : Object
@@ -85,5 +88,19 @@ namespace UnityEngine
 		public bool isDone { get { return request.IsCompleted; } }
 		public string text { get { return request.IsCompletedSuccessfully ? request.Result : ""; } }
 		public string error { get { return request.IsFaulted ? request.Exception.InnerException.Message : null; } }
+
+		/// <summary>The bundle is downloaded each time (nothing is cached); its main asset is a blank texture.</summary>
+		public static WWW LoadFromCacheOrDownload(string url, int version) { return new WWW(url); }
+		public AssetBundle assetBundle { get { return request.IsCompletedSuccessfully ? new AssetBundle { mainAsset = new Texture2D(1, 1) } : null; } }
+	}
+
+	public class AssetBundle : Object
+	{
+		public Object mainAsset;
+	}
+
+	public static class Caching
+	{
+		public static bool ready { get { return true; } }
 	}
 }

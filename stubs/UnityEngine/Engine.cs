@@ -81,6 +81,7 @@ namespace UnityEngine
 		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
 		public static bool isEditor { get { return false; } }
 		public static bool isPlaying { get { return true; } }
+		public static SystemLanguage systemLanguage { get { return SystemLanguage.English; } }
 		public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
 
 		/// <summary>GAME_DATA_DIR, else a folder in the user's home.</summary>
@@ -103,6 +104,8 @@ namespace UnityEngine
 		public static ScreenOrientation orientation = ScreenOrientation.LandscapeLeft;
 	}
 
+	public enum SystemLanguage { English }
+
 	public enum ScreenOrientation { Portrait, LandscapeLeft, AutoRotation }
 
 	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
@@ -119,7 +122,7 @@ namespace UnityEngine
 	[AttributeUsage(AttributeTargets.Field)]
 	public sealed class SerializeField : Attribute { }
 
-	[AttributeUsage(AttributeTargets.Field)]
+	[AttributeUsage(AttributeTargets.Field | AttributeTargets.Property)]
 	public sealed class HideInInspector : Attribute { }
 
 	[AttributeUsage(AttributeTargets.Class)]
@@ -143,5 +146,7 @@ namespace UnityEngine
 	{
 		/// <summary>Every object of the type, inactive ones too (prefab assets left out).</summary>
 		public static Object[] FindObjectsOfTypeAll(Type type) { return Runtime.FindAll(type, true).ToArray(); }
+		/// <summary>The project ships no prefabs or assets to load: nothing is found.</summary>
+		public static Object Load(string path) { Debug.Log("Resources.Load " + path + ": not found"); return null; }
 	}
 }

@@ -24,10 +24,16 @@ namespace UnityEngine
 	{
 		public TextAnchor alignment;
 		public int fontSize;
+		public float fixedWidth, fixedHeight;
 		public GUIStyleState normal = new GUIStyleState();
 	}
 
-	public class GUISkin : Object { }
+	public class GUISkin : Object
+	{
+		public GUIStyle button = new GUIStyle(), label = new GUIStyle();
+		public GUIStyle horizontalScrollbar = new GUIStyle(), verticalScrollbar = new GUIStyle();
+		public GUIStyle horizontalScrollbarThumb = new GUIStyle(), verticalScrollbarThumb = new GUIStyle();
+	}
 
 	public sealed class GUILayoutOption { }
 
@@ -48,6 +54,7 @@ namespace UnityEngine
 
 		public static void Label(string text, params GUILayoutOption[] options) { GUI.lines.Add(text.TrimEnd('\n')); }
 		public static void Label(string text, GUIStyle style, params GUILayoutOption[] options) { Label(text); }
+		public static void Box(string text, params GUILayoutOption[] options) { Label(text); }
 
 		public static bool Button(string text, params GUILayoutOption[] options)
 		{
