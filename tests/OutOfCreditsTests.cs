@@ -22,9 +22,8 @@ public class OutOfCreditsTests : SceneTest
 		Assert.True(Active("UIRoot/Windows/Store"));
 		Do("click UIRoot/Windows/Store/Close", "frames 2");
 		Assert.True(Active("UIRoot/Windows/WatchVideosPopup"));
-		Do("click UIRoot/Windows/WatchVideosPopup/videoButton_enabled");
-		Assert.True(Active("UIRoot/Windows/WatchVideosPopup/videoButton_disabled"));
-		Do("click UIRoot/Windows/WatchVideosPopup/closeButton", "frames 2");
+		// Opened for OutOfCredits and closed with no video watched: the interstitial comes.
+		Assert.Contains("interstitial at EXTERNAL_FEATURE", Logged("click UIRoot/Windows/WatchVideosPopup/closeButton", "frames 2"));
 
 		Assert.Equal("+500", Text("UIRoot/Windows/FacebookLogin/creditsAmountLabel"));
 		Do("click UIRoot/Windows/FacebookLogin/Connect", "frames 2");
@@ -111,7 +110,10 @@ public class OutOfCreditsTests : SceneTest
 		PlayerPrefs.SetInt("facebook_has_connected", 1);
 		App.Player.JustOOC = true;
 		OOCFlow.Show();
-		Do("wait 5", "frames 2", "click UIRoot/Windows/WatchVideosPopup/closeButton", "frames 2");
+		// No video offer is ready: the button goes disabled, and a close after it shows no ad.
+		Do("wait 5", "frames 2", "click UIRoot/Windows/WatchVideosPopup/videoButton_enabled");
+		Assert.True(Active("UIRoot/Windows/WatchVideosPopup/videoButton_disabled"));
+		Assert.DoesNotContain("interstitial", Logged("click UIRoot/Windows/WatchVideosPopup/closeButton", "frames 2"));
 		decimal before = App.Player.credits;
 		Assert.True(Active("UIRoot/Windows/FacebookInvite"));
 		Do("click UIRoot/Windows/FacebookInvite/Invite");
