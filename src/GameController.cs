@@ -939,6 +939,11 @@ public class GameController : MonoBehaviour {
         gameEndScore();
         bonusCollectButton.isEnabled = true;
 
+        // A hand can win a key: the bet against the level's chance, doubled in the key happy hour.
+        if (gamePlayer.getHand().determineKeyResult((int)currentBet, player.level) >= 0) {
+            player.Properties.keys++;
+            App.Tracker.track(Events.KEY_WIN, "Amount", 1);
+        }
         Coupon coupon = CouponsHandler.Instance.AwardCoupon();
         if (coupon != null) {
             newCouponWindow.currentCoupon = coupon;

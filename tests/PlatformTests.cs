@@ -49,6 +49,11 @@ public class PlatformTests : SceneTest
 		Assert.Contains("FormatException", Logged("deeplink xx!!"));
 		Assert.Equal(credits + 1000, App.Player.credits);
 
+		Do("deeplink " + Base64("{\"promo\":\"weekend\"}"), "frames 2");
+		Assert.Equal("weekend", SaleWindowManager.Instance.CurrentSale);
+		Assert.True(Active("UIRoot/Windows/Offer"));
+		Do("click UIRoot/Windows/Offer/Close", "frames 1");
+
 		Do("deeplink " + Base64("{\"credits\":50,\"v\":3}"), "frames 1");
 		Assert.Equal(credits + 1000, App.Player.credits);
 		Assert.True(Active("UIRoot/Windows/UpdateAppPrompt"));

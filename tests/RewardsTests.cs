@@ -104,6 +104,14 @@ public class RewardsTests : SceneTest
 		Do("wait 5");
 		Assert.Equal("2x_Key_Rate", Text("Table/GameController/currentHappyHourLabel"));
 		Assert.Equal("Double keys today!", Text("UIRoot/Windows/ErrorPopup/messageLabel"));
+		// In the key happy hour a bet of half the level's chance wins a key for sure.
+		int keys = App.Player.Properties.keys;
+		Do("click Table/GameController/dealButton", "wait 2");
+		typeof(GameController).GetField("currentBet", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+			.SetValue(Obj("Table/GameController").GetComponent<GameController>(), 100m);
+		Do("send Table/GameController endOfRound");
+		Assert.Equal(keys + 1, App.Player.Properties.keys);
+
 		Do("click UIRoot/Windows/ErrorPopup/Close");
 		PlayerPrefs.Save();
 		Restart();
