@@ -69,7 +69,6 @@ public class Player
 		last_purchase = GetDate("player_last_purchase", JsonDictionary.UnixTimeZero);
 		last_coupon = GetDate("player_last_coupon", JsonDictionary.UnixTimeZero);
 		last_daily_credits = GetDate("player_last_daily_credits", JsonDictionary.UnixTimeZero);
-		last_fresh_player_coupon = GetDate("player_last_fresh_player_coupon", JsonDictionary.UnixTimeZero);
 		NumPurchase = PlayerPrefs.GetInt("player_num_purchase", 0);
 		PurchaseLog = (List<object>)MiniJSON.Json.Deserialize(PlayerPrefs.GetString("player_purchase_log", "[]"));
 		bonuses_collected = PlayerPrefs.GetInt("player_bonuses_collected", 0);
@@ -143,7 +142,6 @@ public class Player
 		PlayerPrefs.SetString("player_last_purchase", last_purchase.ToString("o"));
 		PlayerPrefs.SetString("player_last_coupon", last_coupon.ToString("o"));
 		PlayerPrefs.SetString("player_last_daily_credits", last_daily_credits.ToString("o"));
-		PlayerPrefs.SetString("player_last_fresh_player_coupon", last_fresh_player_coupon.ToString("o"));
 		PlayerPrefs.SetInt("player_num_purchase", NumPurchase);
 		PlayerPrefs.SetString("player_purchase_log", MiniJSON.Json.Serialize(PurchaseLog));
 		PlayerPrefs.SetInt("player_bonuses_collected", bonuses_collected);

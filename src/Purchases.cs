@@ -96,10 +96,7 @@ public class Purchases
 	/// <summary>The receipt of a credits package: its amount and the bonus on top.</summary>
 	private static void ShowReceipt(int amount, int bonus)
 	{
-		GeneralPurchaseCompleteWindow receipt = ConnectionlessPopupManager.GetWindow<GeneralPurchaseCompleteWindow>();
-		if (receipt == null)
-			return;
-		receipt.Setup(amount, bonus, PackagesManager.CREDITS, "##,##0");
+		ConnectionlessPopupManager.GetWindow<GeneralPurchaseCompleteWindow>().Setup(amount, bonus, PackagesManager.CREDITS, "##,##0");
 		ConnectionlessPopupManager.EnableWindow<GeneralPurchaseCompleteWindow>();
 	}
 

@@ -1,5 +1,5 @@
-// Stand-in for the SimpleJSON library: the scripts only import the namespace; one internal type makes the
-// namespace exist in the assembly.
+// Stand-in for the SimpleJSON library: the scripts only import the namespace; one internal type
+// makes the namespace exist in the assembly.
 namespace SimpleJSON
 {
 	internal static class Namespace { }
