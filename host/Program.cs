@@ -22,7 +22,7 @@ public static class Program
 		}
 	}
 
-	/// <summary>The game server stand-in, in-process, on the port of settings.json's serverUrl.</summary>
+	/// <summary>The game server stand-in, in-process, on the port of settings.json's serverUrl, keeping its file in the data folder.</summary>
 	static void StartGameServer()
 	{
 		string url = Environment.GetEnvironmentVariable("GAME_SERVER_URL");
@@ -33,7 +33,7 @@ public static class Program
 		}
 		try
 		{
-			GameServer.Server.Start(new Uri(url).Port);
+			GameServer.Server.Start(new Uri(url).Port, UnityEngine.Application.persistentDataPath);
 		}
 		catch (Exception e)
 		{

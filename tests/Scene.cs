@@ -16,20 +16,21 @@ using Xunit;
 public abstract class SceneTest : IDisposable
 {
 	protected readonly Shell shell = new Shell();
-	protected readonly GameServer.Server server;
+	protected GameServer.Server server;
+	readonly string dir, seed;
+	readonly int port;
 
 	protected SceneTest()
 	{
-		string dir = Path.Combine(Path.GetTempPath(), "bigtwo-tests", Guid.NewGuid().ToString("N"));
+		dir = Path.Combine(Path.GetTempPath(), "bigtwo-tests", Guid.NewGuid().ToString("N"));
 		Environment.SetEnvironmentVariable("GAME_DATA_DIR", dir);
-		int port = FreePort();
+		port = FreePort();
 		// The shipped seed's diff, without its award: tests give their own awards.
 		Directory.CreateDirectory(dir);
 		Dictionary<string, object> shipped = (Dictionary<string, object>)MiniJSON.Json.Deserialize(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "GameServer", "seed.json")));
 		shipped["awards"] = new List<object>();
-		string seed = Path.Combine(dir, "seed.json");
+		seed = Path.Combine(dir, "seed.json");
 		File.WriteAllText(seed, MiniJSON.Json.Serialize(shipped));
-		server = GameServer.Server.Start(port, seed);
 		Environment.SetEnvironmentVariable("GAME_SERVER_URL", "http://127.0.0.1:" + port);
 		Restart();
 	}
@@ -45,9 +46,11 @@ public abstract class SceneTest : IDisposable
 		return port;
 	}
 
-	/// <summary>A new run of the program on the same saved data.</summary>
+	/// <summary>A new run of the program, its game server among it, on the same saved data.</summary>
 	protected void Restart()
 	{
+		if (server != null) server.Stop();
+		server = GameServer.Server.Start(port, dir, seed);
 		Step.Reset();
 		SceneBuilder.Build();
 	}

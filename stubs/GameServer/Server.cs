@@ -1,6 +1,7 @@
-// Stand-in for the game's backend: a plain HTTP server on 127.0.0.1 that keeps players, their awards
-// and the posted events in memory. Each new player gets the seed file's diff and awards; later syncs
-// get what changed on the server for the player since (nothing, unless awards were added).
+// Stand-in for the game's backend: a plain HTTP server on 127.0.0.1 that keeps its players and their
+// awards in a file of its own in the data folder (GameServer.json), and the posted events in memory.
+// Each new player gets the seed file's diff and awards; a known player's syncs get what changed on
+// the server for the player since (nothing, unless awards were added).
 //   POST /api/player          {id, ...}           -> {diff, awards (not cashed out)}
 //   POST /api/awards/cashout  {id, award_id}      -> {ok, award}
 //   POST /api/events          {user_public_id, data, ...} -> {ok}
@@ -24,20 +25,30 @@ namespace GameServer
 		readonly Dictionary<string, Dictionary<string, object>> players = new Dictionary<string, Dictionary<string, object>>();
 		readonly Dictionary<string, List<Dictionary<string, object>>> awards = new Dictionary<string, List<Dictionary<string, object>>>();
 		readonly List<Dictionary<string, object>> events = new List<Dictionary<string, object>>();
+		readonly string file;
 
-		Server(int port, string seedFile)
+		Server(int port, string dataDir, string seedFile)
 		{
 			seed = (Dictionary<string, object>)MiniJSON.Json.Deserialize(File.ReadAllText(seedFile));
+			file = Path.Combine(dataDir, "GameServer.json");
+			if (File.Exists(file))
+			{
+				Dictionary<string, object> kept = (Dictionary<string, object>)MiniJSON.Json.Deserialize(File.ReadAllText(file));
+				foreach (KeyValuePair<string, object> player in (Dictionary<string, object>)kept["players"])
+					players[player.Key] = (Dictionary<string, object>)player.Value;
+				foreach (KeyValuePair<string, object> owned in (Dictionary<string, object>)kept["awards"])
+					awards[owned.Key] = ((List<object>)owned.Value).ConvertAll(a => (Dictionary<string, object>)a);
+			}
 			baseUrl = "http://127.0.0.1:" + port;
 			listener.Prefixes.Add(baseUrl + "/");
 			listener.Start();
 			new Thread(Loop) { IsBackground = true }.Start();
 		}
 
-		/// <summary>Starts listening; seedFile defaults to the seed.json shipped beside this server.</summary>
-		public static Server Start(int port, string seedFile = null)
+		/// <summary>Starts listening with what it kept in dataDir; seedFile defaults to the seed.json shipped beside this server.</summary>
+		public static Server Start(int port, string dataDir, string seedFile = null)
 		{
-			return new Server(port, seedFile ?? Path.Combine(AppContext.BaseDirectory, "GameServer", "seed.json"));
+			return new Server(port, dataDir, seedFile ?? Path.Combine(AppContext.BaseDirectory, "GameServer", "seed.json"));
 		}
 
 		public void Stop() { listener.Close(); }
@@ -51,7 +62,17 @@ namespace GameServer
 		/// <summary>An award the server holds for a known player (what the backend's staff would grant).</summary>
 		public void AddAward(string playerId, string awardId, string kind, int amount)
 		{
-			lock (sync) awards[playerId].Add(new Dictionary<string, object> { { "id", awardId }, { "kind", kind }, { "amount", amount } });
+			lock (sync)
+			{
+				awards[playerId].Add(new Dictionary<string, object> { { "id", awardId }, { "kind", kind }, { "amount", amount } });
+				Save();
+			}
+		}
+
+		void Save()
+		{
+			Directory.CreateDirectory(Path.GetDirectoryName(file));
+			File.WriteAllText(file, MiniJSON.Json.Serialize(new Dictionary<string, object> { { "players", players }, { "awards", awards } }));
 		}
 
 		void Loop()
@@ -94,6 +115,7 @@ namespace GameServer
 							awards[id].Add(new Dictionary<string, object>((Dictionary<string, object>)award));
 					}
 					players[id] = request;
+					Save();
 					object diff = isNew ? seed["diff"] : new Dictionary<string, object>();
 					object campaigns = MiniJSON.Json.Deserialize(MiniJSON.Json.Serialize(seed["campaigns"]).Replace("{server}", baseUrl));
 					return new Dictionary<string, object> { { "diff", diff }, { "awards", awards[id].FindAll(a => !a.ContainsKey("cashed")) }, { "campaigns", campaigns } };
@@ -102,7 +124,11 @@ namespace GameServer
 					Dictionary<string, object> found = null;
 					if (awards.TryGetValue(request["id"].ToString(), out owned))
 						found = owned.Find(a => a["id"].ToString() == request["award_id"].ToString() && !a.ContainsKey("cashed"));
-					if (found != null) found["cashed"] = true;
+					if (found != null)
+					{
+						found["cashed"] = true;
+						Save();
+					}
 					return new Dictionary<string, object> { { "ok", found != null }, { "award", found } };
 				case "/api/events":
 					events.Add(request);
