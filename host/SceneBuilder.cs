@@ -171,13 +171,25 @@ public static class SceneBuilder
 		// Windows the game opens.
 		BribeWindow bribe = Add<BribeWindow>(Obj("Bribe", windows));
 		bribe.bribeWindow = Window("Popup", bribe.gameObject);
+		game.bribeWindowLabel = Add<UILabel>(Obj("bribeWindowLabel", bribe.bribeWindow));
+		game.bribeWindowSprite = Add<UISprite>(Obj("bribeWindowSprite", bribe.bribeWindow));
+		// The level-up gift overlay of the first levels, closed through hideGift.
+		game.feedbackOverlayGift = Window("feedbackOverlayGift", windows, false);
+		Message(Obj("Close", game.feedbackOverlayGift), game.gameObject, "hideGift");
 		GameObject coupon = Window("NewCoupon", windows);
 		Add<NewCouponWindow>(coupon);
 		foreach (string label in new[] { "couponTitleLabel", "descriptionLabel", "expirationLabel", "windowTitleLabel", "totalAmountLabel" })
 			Add<UILabel>(Obj(label, coupon));
 		Message(Obj("saveButton", coupon), coupon, "Save");
 		Message(Obj("redeemButton", coupon), coupon, "Redeem");
-		Add<Level5GiftTeaser>(Window("Level5GiftTeaser", windows));
+		// The table's gift label shows the level-5 teaser, which closes itself when its tween ends.
+		Message(Add<UILabel>(Obj("giftLabel", game.gameObject)).gameObject, game.gameObject, "showTeaser");
+		Level5GiftTeaser teaser = Add<Level5GiftTeaser>(Window("Level5GiftTeaser", windows));
+		TweenAlpha teaserTween = Add<TweenAlpha>(teaser.gameObject);
+		teaserTween.duration = 3f;
+		teaserTween.eventReceiver = teaser.gameObject;
+		teaserTween.callWhenFinished = "OnFinished";
+		Add<OnDisableResetTweens>(teaser.gameObject);
 		Add<Level5Award>(Window("Level5Award", windows));
 		Add<SecretGiftWindow>(Window("SecretGiftWindow", windows));
 		Add<SecretGiftAnimation>(Window("SecretGiftAnimation", windows));
@@ -206,12 +218,16 @@ public static class SceneBuilder
 		board.profileGroup = Add<UIProfile>(Window("Profile", leaderboard));
 		GameObject rankWin = Obj("RankWin", leaderboard);
 		UIRankWin win = Add<UIRankWin>(rankWin);
-		win.rewardLabels = Widgets<UILabel>(rankWin, "rewardLabels", 3);
-		win.rankLabels = Widgets<UILabel>(rankWin, "rankLabels", 3);
 		win.rankPlates = Array.ConvertAll(Widgets<Transform>(rankWin, "rankPlates", 3), t => t.gameObject);
+		win.rewardLabels = Array.ConvertAll(win.rankPlates, p => Add<UILabel>(Obj("rewardLabel", p)));
+		win.rankLabels = Array.ConvertAll(win.rankPlates, p => Add<UILabel>(Obj("rankLabel", p)));
 		string[] collects = { "CollectHourly", "CollectDaily", "CollectWeekly" };
 		for (int i = 0; i < collects.Length; i++)
+		{
 			Message(Obj("Collect", win.rankPlates[i]), rankWin, collects[i]);
+			// A plate shows only when a win is reported.
+			win.rankPlates[i].SetActive(false);
+		}
 
 		Store(game, hud, windows, assets);
 		OutOfCredits(windows, roots.Find(r => r.name == "Managers"));

@@ -10,8 +10,9 @@ public static class Economy
 	private static readonly int[] LEVEL_CREDITS_TABLE = { 500, 750, 1000, 1250 };
 	// The daily bonus collected each period, by level.
 	private static readonly int[] PERIODIC_CREDITS_TABLE = { 500, 550, 600, 650, 700 };
-	// The stakes, lowest first; a level unlocks more of them.
-	private static readonly int[] STAKES = { 5, 10, 25, 50, 100, 250, 500, 1000, 2500, 5000 };
+	// The total stakes of a hand, 13 cards at a whole bet a card (5, 10, 25...), lowest first; a
+	// level unlocks more of them.
+	private static readonly int[] STAKES = { 65, 130, 325, 650, 1300, 3250, 6500, 13000, 32500, 65000 };
 	// The levels that raise the maximum bet by one stake.
 	private static readonly int[] MAX_BET_LEVELS = { 3, 6, 10, 15, 20, 30 };
 	private const int FIRST_STAKES = 4;
@@ -51,7 +52,8 @@ public static class Economy
 		}
 		betListDefaultBigTwo = new int[System.Math.Min(stakes, STAKES.Length)];
 		System.Array.Copy(STAKES, betListDefaultBigTwo, betListDefaultBigTwo.Length);
-		nextSecretGiftCreditsLevel = (level + SECRET_GIFT_EVERY - 1) / SECRET_GIFT_EVERY * SECRET_GIFT_EVERY;
-		secretGiftCredits = nextSecretGiftCreditsLevel / SECRET_GIFT_EVERY * SECRET_GIFT_CREDITS_PER_STEP;
+		// The next gift level is above this one; the gift paid is the one of the last gift level reached.
+		nextSecretGiftCreditsLevel = (level / SECRET_GIFT_EVERY + 1) * SECRET_GIFT_EVERY;
+		secretGiftCredits = System.Math.Max(level, SECRET_GIFT_EVERY) / SECRET_GIFT_EVERY * SECRET_GIFT_CREDITS_PER_STEP;
 	}
 }

@@ -321,16 +321,20 @@ public class GameController : MonoBehaviour {
         DoRenderLabels();
     }
 
-    // Posted when a reward or a popup changed the player's credits or keys (or the HUD's
-    // deductions were reset while rendering): the labels render on the next frame.
+    // Posted when a reward or a popup changed the player's credits or keys: the labels render on
+    // the next frame. The post that a render makes itself (the HUD's deductions reset) needs none.
+    private bool rendering;
     void UpdatePlayerStats() {
-        Invoke("DoRenderLabels", 0f);
+        if (!rendering) Invoke("DoRenderLabels", 0f);
     }
 
     public void DoRenderLabels() {
         renderLabels();
         calcBetAmounts();
-        setUpdatedBet();
+        // A hand in play keeps the stake it was charged.
+        if (state == null || state.currentState == StateMachine.AwaitingBet) {
+            setUpdatedBet();
+        }
     }
 
     public void noAdsCheck() {
@@ -495,6 +499,8 @@ public class GameController : MonoBehaviour {
     private void betButtonClickHandler(GameObject betButton) {
         if (state.currentState == StateMachine.AwaitingBet) {
             int betAmount = betButton.GetComponentInChildren<GameObjectData>().intData;
+            // The flyout's stakes are the first setpoints; the steps up and down go on from it.
+            betNum = Math.Max(0, betSetpoints.IndexOf(betAmount * NO_OF_CARDS));
             setCurrentBet(betAmount);
         }
 
@@ -675,7 +681,9 @@ public class GameController : MonoBehaviour {
     {
         // The credits shown exclude amounts counted in PlayerStatsUIDeductibles, but the coupon
         // label shows the raw balance.
+        rendering = true;
         creditsLabel.text = (player.credits - decimal.ToInt32(PlayerStatsUIDeductibles.credits)).ToString();
+        rendering = false;
         couponCreditsLabel.text = player.credits.ToString ();
         keysLabel.text = player.Properties.keys.ToString();
         currentBetLabel.text = totalCreditsRequired.ToString();

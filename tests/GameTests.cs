@@ -22,7 +22,7 @@ public class GameTests : SceneTest
 		RunUntil(() => Obj("Table/GameController/dealButton").GetComponent<UIButtonMessage>() != null);
 		Assert.Equal("5000", Obj("Table/GameController/couponCreditsLabel").GetComponent<UILabel>().text);
 		Do("click Table/GameController/dealButton");
-		Assert.Equal(5000 - 247, App.Player.credits);
+		Assert.Equal(5000 - 130, App.Player.credits);
 
 		// A finished hand counts toward the in-game interstitial.
 		AdsWrapper.gamesToShowAds = 1;
@@ -38,7 +38,7 @@ public class GameTests : SceneTest
 		Do("click UIRoot/Windows/NewCoupon/redeemButton");
 		Assert.Single(App.Player.coupons);
 		decimal settled = App.Player.credits;
-		Assert.NotEqual(5000 - 247, settled);
+		Assert.NotEqual(5000 - 130, settled);
 
 		Do("click Table/scoresPanel/Continue");
 		Assert.False(Active("Table/scoresPanel"));
@@ -67,16 +67,95 @@ public class GameTests : SceneTest
 	}
 
 	[Fact]
-	public void ALevelGainedShowsItsWindowWhoseContinuePaysTheBonus()
+	public void EveryStakeIsAWholeBetACardAndAHandAtLevelSixSettlesInWholeCredits()
+	{
+		PlayerPrefs.SetInt("player_level", 6);
+		PlayerPrefs.Save();
+		Restart();
+		Game.playerIsAI = true;
+		Do("wait 1");
+		for (int i = 0; i < 9; i++) Do("click Table/GameController/adjustBetParent/DecreaseBet");
+		List<int> stakes = new List<int>();
+		for (int i = 0; i < 7; i++)
+		{
+			stakes.Add(int.Parse(Text("Table/GameController/currentBetLabel")));
+			Do("click Table/GameController/adjustBetParent/IncreaseBet");
+		}
+		Assert.Equal(new[] { 65, 130, 325, 650, 1300, 3250 }, stakes.GetRange(0, 6));
+		Assert.True(stakes[6] > stakes[5] && stakes[6] % 13 == 0);
+
+		Do("click Table/GameController/adjustBetParent/DecreaseBet", "click Table/GameController/adjustBetParent/DecreaseBet", "click Table/GameController/dealButton");
+		RunUntil(() => Active("Table/scoresPanel"));
+		Assert.Equal("250", Text("Table/scoresPanel/betAmtLabels0"));
+		Assert.Equal(decimal.Truncate(App.Player.credits), App.Player.credits);
+		Do("click Table/scoresPanel/Continue");
+		WaitFor(() => Text("UIRoot/HUD/creditsLabel") == App.Player.credits.ToString());
+	}
+
+	[Fact]
+	public void AHandSettlesAndEarnsItsExperienceAtTheStakeChargedAtTheDeal()
+	{
+		Game.playerIsAI = true;
+		WaitFor(() => App.Player.Properties.keys == 25);
+		Do("click Table/GameController/adjustBetParent/betFlyoutButton", "click Table/GameController/adjustBetParent/BetFlyout/Bet25", "click Table/GameController/dealButton");
+		Assert.Equal(5000 - 325, App.Player.credits);
+		RunUntil(() => Active("Table/scoresPanel"));
+		Assert.Equal("25", Text("Table/scoresPanel/betAmtLabels0"));
+		Assert.Equal("+325", Text("Table/scoresPanel/playerXPLabel"));
+		Assert.Equal(App.Player.credits.ToString(), Text("Table/scoresPanel/amtAfterLabels0"));
+		Do("click Table/scoresPanel/Continue");
+
+		// The default stake of a rich player is a share of the credits, which the charge lowers.
+		App.Player.credits = 50000;
+		Do("send Table/GameController DoRenderLabels");
+		RunUntil(() => Active("Table/GameController/dealButton"));
+		int stake = int.Parse(Text("Table/GameController/currentBetLabel"));
+		Do("click Table/GameController/dealButton");
+		Assert.Equal(50000 - stake, App.Player.credits);
+		RunUntil(() => Active("Table/scoresPanel"));
+		Assert.Equal((stake / 13).ToString(), Text("Table/scoresPanel/betAmtLabels0"));
+		Assert.Equal(App.Player.credits.ToString(), Text("Table/scoresPanel/amtAfterLabels0"));
+		Do("click Table/scoresPanel/Continue");
+		Assert.Equal(App.Player.credits.ToString(), PlayerPrefs.GetString("player_credits"));
+	}
+
+	[Fact]
+	public void AHandLostBelowZeroCreditsRendersOnceAndStartsTheOutOfCreditsFlow()
+	{
+		WaitFor(() => App.Player.Properties.keys == 25);
+		App.Player.credits = 100;
+		Do("click Table/GameController/adjustBetParent/DecreaseBet", "click Table/GameController/dealButton", "wait 2");
+		// The hand ends with every seat holding its cards: 39 bets of 5 lost.
+		string log = Logged("send Table/GameController endOfRound", "frames 10");
+		Assert.True(App.Player.credits < 0);
+		Assert.True(Active("Table/scoresPanel"));
+		Assert.True(Active("UIRoot/Windows/OutOfCreditsMessage"));
+		Assert.True(log.Split("Resetting Deductible").Length <= 3);
+		Assert.Equal("", shell.Run("show").Contains("Table/scoresPanel") ? "" : "no score panel");
+	}
+
+	[Fact]
+	public void EachLevelGainedShowsItsWindowWhoseContinuePaysAndTheQueueGoesOn()
 	{
 		Step.Frames(3);
 		for (int i = 0; i < 4; i++) Do("send Table/GameController CheatXP");
 		Do("frames 2");
 		Assert.Equal(2, App.Player.level);
 		Assert.Equal("+750", Obj("UIRoot/Windows/LevelUp/bonusLabel").GetComponent<UILabel>().text);
-		Do("click UIRoot/Windows/LevelUp/Close");
+		Do("click UIRoot/Windows/LevelUp/Close", "frames 2");
 		Assert.Equal(5750, App.Player.credits);
 		Assert.False(Active("UIRoot/Windows/LevelUp"));
+		// The gift overlay of the first levels follows, and closes.
+		Do("click UIRoot/Windows/feedbackOverlayGift/Close", "frames 2");
+
+		while (App.Player.level < 4)
+		{
+			Do("send Table/GameController CheatXP", "frames 2");
+			if (Active("UIRoot/Windows/LevelUp")) Do("click UIRoot/Windows/LevelUp/Close", "frames 2");
+		}
+		Assert.False(Active("UIRoot/Windows/LevelUp"));
+		Do("click Table/GameController/dealButton", "wait 2", "send Table/GameController endOfRound", "wait 4");
+		Assert.True(Active("UIRoot/Windows/NewCoupon"));
 	}
 
 	[Fact]
@@ -162,7 +241,7 @@ public class GameTests : SceneTest
 		Do("frames 1");
 		Assert.True(Obj("UIRoot/Windows/Leaderboard/RankWin/rankPlates2").activeSelf);
 		Assert.False(Obj("UIRoot/Windows/Leaderboard/RankWin/rankPlates0").activeSelf);
-		Assert.Equal("1", Obj("UIRoot/Windows/Leaderboard/RankWin/rankLabels2").GetComponent<UILabel>().text);
+		Assert.Equal("1", Obj("UIRoot/Windows/Leaderboard/RankWin/rankPlates2/rankLabel").GetComponent<UILabel>().text);
 		Assert.Equal(0, LeaderboardLogic.GetLeaderboard("weekly").userCredits);
 	}
 
@@ -176,7 +255,10 @@ public class GameTests : SceneTest
 		Restart();
 		Assert.Equal(before + 500, App.Player.credits);
 		Assert.True(Active("UIRoot/Windows/Bribe/Popup"));
-		Assert.Equal("+500", Obj("Table/GameController/bribeWindowLabel").GetComponent<UILabel>().text);
+		Assert.Equal("+500", Text("UIRoot/Windows/Bribe/Popup/bribeWindowLabel"));
+		Assert.Equal("bribesCoins", Obj("UIRoot/Windows/Bribe/Popup/bribeWindowSprite").GetComponent<UISprite>().spriteName);
+		Do("click UIRoot/Windows/Bribe/Popup/Close");
+		Assert.False(Active("UIRoot/Windows/Bribe/Popup/bribeWindowLabel"));
 		Restart();
 		Assert.Equal(before + 500, App.Player.credits);
 	}

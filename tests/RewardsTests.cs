@@ -77,6 +77,8 @@ public class RewardsTests : SceneTest
 		Do("frames 3");
 		App.Player.AddCredits(1000);
 		Do("frames 1", "click UIRoot/HUD/Leaderboard", "click UIRoot/Windows/Leaderboard/Hourly");
+		// No plate until a period ends with the player ranked.
+		Assert.Null(Shell.Find("UIRoot/Windows/Leaderboard/RankWin/rankPlates0/Collect"));
 		long week = long.Parse(PlayerPrefs.GetString("leaderboard_weekly_period"));
 		PlayerPrefs.SetString("leaderboard_weekly_period", (week - 1).ToString());
 		PlayerPrefs.SetInt("leaderboard_weekly", 50000000);
@@ -85,6 +87,34 @@ public class RewardsTests : SceneTest
 		Do("click UIRoot/Windows/Leaderboard/RankWin/rankPlates2/Collect");
 		Assert.Equal(before + 5000, App.Player.credits);
 		Assert.False(Obj("UIRoot/Windows/Leaderboard/RankWin/rankPlates2").activeSelf);
+		WaitFor(() => Text("UIRoot/HUD/creditsLabel") == (before + 5000).ToString());
+	}
+
+	[Fact]
+	public void TheSecretGiftPaysAtLevelFiveAndNamesTheNextGiftLevel()
+	{
+		PlayerPrefs.SetInt("player_level", 4);
+		PlayerPrefs.Save();
+		Restart();
+		Assert.Equal("5", Text("UIRoot/HUD/SecretGift/levelCounterLabel"));
+		while (App.Player.level < 5) Do("send Table/GameController CheatXP");
+		Do("frames 2", "click UIRoot/Windows/LevelUp/Close", "frames 2");
+		Assert.True(Active("UIRoot/Windows/SecretGiftAnimation"));
+		decimal before = App.Player.credits;
+		Do("click UIRoot/Windows/SecretGiftAnimation/Close", "frames 2");
+		Assert.Equal(before + 2000, App.Player.credits);
+		Assert.Equal("10", Text("UIRoot/HUD/SecretGift/levelCounterLabel"));
+	}
+
+	[Fact]
+	public void TheGiftLabelShowsTheLevelFiveTeaserWhichClosesItself()
+	{
+		Do("frames 3", "click Table/GameController/giftLabel", "frames 2");
+		Assert.True(Active("UIRoot/Windows/Level5GiftTeaser"));
+		Do("wait 4");
+		Assert.False(Active("UIRoot/Windows/Level5GiftTeaser"));
+		Do("click Table/GameController/giftLabel", "frames 2");
+		Assert.True(Active("UIRoot/Windows/Level5GiftTeaser"));
 	}
 
 	[Fact]
@@ -123,12 +153,13 @@ public class RewardsTests : SceneTest
 	[Fact]
 	public void AfterALowPackageALowCreditHandEndsWithTheConsolationAward()
 	{
-		Do("frames 3");
+		WaitFor(() => App.Player.Properties.keys == 25);
 		Billing.Store.AnswerPaidForTest();
 		App.Purchases.Purchase("big_two_credits1");
 		Do("frames 2", "click UIRoot/Windows/PurchaseComplete/Close", "click Table/GameController/dealButton", "wait 2");
-		// The hand ends (all seats holding their cards) with the player's credits below a card's bet.
-		App.Player.credits = 830;
+		// The hand ends with all seats holding their cards (39 bets of 10 lost): the player's
+		// credits are below a card's bet, not below the minimum.
+		App.Player.credits = 397;
 		Do("send Table/GameController endOfRound", "frames 3");
 		Assert.True(Active("UIRoot/Windows/ConsolationAward"));
 		Assert.Equal("250", Text("UIRoot/Windows/ConsolationAward/creditsGrantedLabel"));
