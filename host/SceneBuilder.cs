@@ -484,7 +484,9 @@ public static class SceneBuilder
 		Add<Spin>(Add<UISprite>(Obj("Rays", windows.transform.Find("SecretGiftAnimation").gameObject)).gameObject);
 		GameObject carousel = windows.transform.Find("AvatarSelection/Carousel").gameObject;
 		Add<SpinWithMouse>(carousel).target = carousel.transform;
-		Add<UICarouselArrowSpin>(Add<UIButton>(Obj("ArrowLeft", carousel.transform.parent.gameObject)).gameObject);
+		// The arrow turns the carousel through the hinge on its body.
+		Add<Rigidbody>(carousel);
+		Add<UICarouselArrowSpin>(Add<UIButton>(Obj("ArrowLeft", carousel.transform.parent.gameObject)).gameObject).hinge = Add<HingeJoint>(carousel);
 		Add<UISliderColors>(Add<UISlider>(Obj("progressBar", windows.transform.Find("BonusImpulse").gameObject)).gameObject);
 		GameObject coinGlow = Obj("coinGlow", hud.transform.parent.Find("CoinStacks").gameObject);
 		Add<FreezeRotation>(coinGlow);
@@ -498,7 +500,10 @@ public static class SceneBuilder
 		Add<EquipItems>(equipment.gameObject);
 		Add<UIButton>(equipment.gameObject);
 		Add<EquipRandomItem>(equipment.gameObject).equipment = equipment;
-		Add<UIEquipmentSlot>(Obj("Slot", equipment.gameObject)).equipment = equipment;
+		Add<InvDatabase>(equipment.gameObject).items.Add(new InvBaseItem { name = "Sword", slot = InvBaseItem.Slot.Weapon });
+		UIEquipmentSlot slot = Add<UIEquipmentSlot>(Obj("Slot", equipment.gameObject));
+		slot.equipment = equipment;
+		slot.slot = InvBaseItem.Slot.Weapon;
 	}
 
 	/// <summary>The update prompt, and the settings window with a notification switch per type.</summary>

@@ -17,5 +17,6 @@ public class CouponCheater : MonoBehaviour {
                 { "kind", "credits" }
             });
 		CouponsHandler.Instance.ForceCoupon();
+		NotificationCenter.DefaultCenter.PostNotification(this, "DoRenderLabels");
 	}
 }

@@ -356,7 +356,11 @@ public class GameController : MonoBehaviour {
     private void NotEnoughCreditsStore(Notification note = null)
     {
         storePurchaseWindow.context = GeneralPurchaseWindow.CALLER_CONTEXT.OutOfCredits;
-        OpenStore(note);
+        // The flow shows a buyer the store or a coupon, and anyone a coupon held: the store opens
+        // here only for a player who never bought and holds none.
+        if (player.MaxItemPurchased == " " && CouponsHandler.Instance.GetBestCoupon() == null) {
+            OpenStore(note);
+        }
         player.JustOOC = true;
         OOCFlow.Show();
     }

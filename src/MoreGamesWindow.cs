@@ -15,12 +15,14 @@ public class MoreGamesWindow : MonoBehaviour
 
 	private List<Dictionary<string, object>> data;
 	
-	// Use this for initialization
-	void Start ()
+	// Fills the grid at the first opening that finds the server's campaigns in (the first sync brings them)
+	void OnEnable ()
 	{
 		// Expects the nested path otherCampaigns["promotions"]["data"]. Every promotion shares the
 		// asset given by the first entry.
 		Dictionary<string, object> finalData = (Dictionary<string, object>)StoreConfig.otherCampaigns;
+		if (data != null || !finalData.ContainsKey ("promotions"))
+			return;
 
 		Dictionary<string, object> dataPromise = (Dictionary<string, object>)finalData ["promotions"];
 

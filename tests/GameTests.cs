@@ -48,7 +48,7 @@ public class GameTests : SceneTest
 	}
 
 	[Fact]
-	public void SpaceDealsAFreshHandAndQuittingMidHandCostsABetACardHeld()
+	public void SpaceGoesBackToAFreshHandAndQuittingMidHandCostsABetACardHeld()
 	{
 		RunUntil(() => Obj("Table/GameController/dealButton").GetComponent<UIButtonMessage>() != null);
 		Do("click Table/GameController/dealButton", "wait 2");

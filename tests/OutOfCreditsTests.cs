@@ -30,7 +30,7 @@ public class OutOfCreditsTests : SceneTest
 		Assert.True(FB.IsLoggedIn);
 		Do("click UIRoot/Windows/FacebookLoginReceipt/Collect", "frames 2");
 		Assert.Equal(510, App.Player.credits);
-		Assert.Equal("510", Text("UIRoot/HUD/creditsLabel"));
+		WaitFor(() => Text("UIRoot/HUD/creditsLabel") == "510");
 		Assert.False(Active("UIRoot/Windows/FacebookLoginReceipt"));
 		Assert.Equal(1, PlayerPrefs.GetInt("facebook_has_connected"));
 	}
@@ -70,9 +70,11 @@ public class OutOfCreditsTests : SceneTest
 		App.Player.MaxItemPurchased = "big_two_credits2";
 		Coupon coupon = CouponsHandler.Instance.ForceCoupon();
 		Assert.Equal(OOCFlow.NonWhaleFlow, OOCFlow.FlowToShow());
-		OOCFlow.Show();
-		Do("frames 2", "wait 5", "frames 2");
+		// The coupon replaces the store.
+		RunOut();
+		Do("wait 5", "frames 2");
 		Assert.True(Active("UIRoot/Windows/BonusCollect"));
+		Assert.DoesNotContain("Store", AbstractWindowsManager.Instance.DebugGetQueuedWindowsList());
 		Assert.Equal("42,000", Text("UIRoot/Windows/BonusCollect/amountLabel"));
 		decimal before = App.Player.credits;
 		Billing.Store.AnswerPaidForTest();
@@ -80,8 +82,25 @@ public class OutOfCreditsTests : SceneTest
 		Assert.Equal(before + 42000, App.Player.credits);
 		Assert.DoesNotContain(coupon, App.Player.coupons);
 
-		// A whale: the first count and every tenth.
+		// A whale on a tenth time: the reward, then "Want more credits?" and the store, once.
 		App.Player.TotalPurchase = 100f;
+		PlayerPrefs.SetInt("times_ooc", 19);
+		RunOut();
+		before = App.Player.credits;
+		Do("wait 5", "frames 2");
+		Assert.Equal("+1000", Text("UIRoot/Windows/OOCWhaleReward/creditsLabel"));
+		Assert.DoesNotContain("Store", AbstractWindowsManager.Instance.DebugGetQueuedWindowsList());
+		Do("click UIRoot/Windows/OOCWhaleReward/Collect", "wait 1");
+		Assert.Equal(before + 1000, App.Player.credits);
+		Assert.True(Active("UIRoot/Windows/OutOfCreditsMessage"));
+		Assert.Equal("Want more credits?", Text("UIRoot/Windows/OutOfCreditsMessage/header"));
+		Do("wait 5");
+		Assert.True(Active("UIRoot/Windows/Store"));
+		Do("click UIRoot/Windows/Store/Close", "frames 2");
+		Assert.Equal("None", AbstractWindowsManager.Instance.DebugGetCurrentWindowName());
+
+		// The whale flow comes the first time and every tenth.
+		PlayerPrefs.DeleteKey("times_ooc");
 		App.Player.JustOOC = true;
 		Assert.Equal(OOCFlow.WhaleFlow, OOCFlow.FlowToShow());
 		for (int i = 1; i < 9; i++)
@@ -89,18 +108,6 @@ public class OutOfCreditsTests : SceneTest
 		// The end of a flow sets the count where the next one is the tenth.
 		OOCFlow.Instance.SendMessage("BreakAllFlow");
 		Assert.Equal(OOCFlow.WhaleFlow, OOCFlow.FlowToShow());
-
-		PlayerPrefs.SetInt("times_ooc", 19);
-		before = App.Player.credits;
-		OOCFlow.Show();
-		Do("frames 2", "wait 5", "frames 2");
-		Assert.Equal("+1000", Text("UIRoot/Windows/OOCWhaleReward/creditsLabel"));
-		Do("click UIRoot/Windows/OOCWhaleReward/Collect", "wait 1");
-		Assert.Equal(before + 1000, App.Player.credits);
-		Assert.True(Active("UIRoot/Windows/OutOfCreditsMessage"));
-		Assert.Equal("Want more credits?", Text("UIRoot/Windows/OutOfCreditsMessage/header"));
-		Do("wait 5");
-		Assert.True(Active("UIRoot/Windows/Store"));
 	}
 
 	[Fact]

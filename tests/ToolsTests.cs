@@ -25,7 +25,12 @@ public class ToolsTests : SceneTest
 	[Fact]
 	public void TheCrossPromotionLoadsItsAssetFromTheServerAndItsItemOpensItsPage()
 	{
+		// Opened before the server's campaigns are in, it shows them once a sync brought them.
 		WaitFor(() => App.Player.Properties.keys == 25);
+		StoreConfig.otherCampaigns = new System.Collections.Generic.Dictionary<string, object>();
+		Assert.DoesNotContain("Exception", Logged("click UIRoot/HUD/CrossPromoButton", "click UIRoot/Windows/CrossPromo/Close"));
+		Do("pause", "resume");
+		WaitFor(() => StoreConfig.otherCampaigns.ContainsKey("promotions"));
 		Do("click UIRoot/HUD/CrossPromoButton");
 		WaitFor(() => Active("UIRoot/Windows/CrossPromo/grid/CrosspromoItem(Clone)"));
 		Assert.Equal("Solitaire", Text("UIRoot/Windows/CrossPromo/grid/CrosspromoItem(Clone)/label"));
@@ -54,6 +59,7 @@ public class ToolsTests : SceneTest
 		int coupons = App.Player.coupons.Count;
 		Do("click UIRoot/HUD/DebugTrigger/DebugPanel/couponCheater");
 		Assert.Equal(coupons + 1, App.Player.coupons.Count);
+		Assert.Equal((coupons + 1).ToString(), Text("UIRoot/HUD/Coupons/amountLabel"));
 
 		Assert.False(AdsWrapper.AdsHacked());
 		App.Player.TotalPurchase = 5f;
@@ -81,6 +87,16 @@ public class ToolsTests : SceneTest
 		Assert.Contains("redeemHandGameobject", AbstractWindowsManager.Instance.DebugGetQueuedWindowsList());
 		Assert.Equal(App.Player.level.ToString(), UIDataBinding.BindData(DefaultDataType.PLAYER_LEVEL));
 		Assert.Equal("support@bigtwo.example", UIDataBinding.BindData(DefaultDataType.EMAIL));
+	}
+
+	[Fact]
+	public void TheCarouselArrowTurnsTheCarouselAndTheInventoryEquipsAnItemInItsSlot()
+	{
+		Do("click UIRoot/HUD/PlayerIcon");
+		string log = Logged("click UIRoot/Windows/AvatarSelection/ArrowLeft", "click UIRoot/Inventory", "frames 1");
+		Assert.Contains("AddRelativeTorque (0.0, 100.0, 0.0)", log);
+		Assert.DoesNotContain("Exception", log);
+		Assert.Equal("Sword", Text("UIRoot/Inventory/Slot/label"));
 	}
 
 	[Fact]

@@ -1,5 +1,6 @@
 // Stand-in for NGUI's example inventory (InvBaseItem, InvGameItem, InvEquipment, InvDatabase,
-// UIItemSlot), used by the demo scripts: items in databases by id, equipped one per slot.
+// UIItemSlot), used by the demo scripts: items in databases by id, equipped one per slot, a slot's
+// label naming its item.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -72,6 +73,15 @@ public class InvEquipment : MonoBehaviour
 
 public abstract class UIItemSlot : MonoBehaviour
 {
+	public UILabel label;
+
 	protected abstract InvGameItem observedItem { get; }
 	protected abstract InvGameItem Replace(InvGameItem item);
+
+	/// <summary>The label names the item the slot holds.</summary>
+	void Update()
+	{
+		InvGameItem item = observedItem;
+		if (label != null) label.text = item != null ? item.baseItem.name : "";
+	}
 }
