@@ -500,10 +500,8 @@ public static class SceneBuilder
 		Add<EquipItems>(equipment.gameObject);
 		Add<UIButton>(equipment.gameObject);
 		Add<EquipRandomItem>(equipment.gameObject).equipment = equipment;
-		Add<InvDatabase>(equipment.gameObject).items.Add(new InvBaseItem { name = "Sword", slot = InvBaseItem.Slot.Weapon });
-		UIEquipmentSlot slot = Add<UIEquipmentSlot>(Obj("Slot", equipment.gameObject));
-		slot.equipment = equipment;
-		slot.slot = InvBaseItem.Slot.Weapon;
+		Add<InvDatabase>(equipment.gameObject).items.Add(new InvBaseItem { name = "Sword" });
+		Add<UIEquipmentSlot>(Obj("Slot", equipment.gameObject)).equipment = equipment;
 	}
 
 	/// <summary>The update prompt, and the settings window with a notification switch per type.</summary>

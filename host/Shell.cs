@@ -58,11 +58,6 @@ public class Shell
 					if (!Enabled(go)) return args[1] + " is disabled";
 					Input(go, "OnDoubleClick", null);
 					break;
-				case "press":
-					Input(go, "OnPress", true);
-					Step.Frame();
-					Input(go, "OnPress", false);
-					break;
 				case "drag":
 					Input(go, "OnPress", true);
 					Input(go, "OnDrag", new Vector2(Number(args[2]), Number(args[3])));

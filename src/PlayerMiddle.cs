@@ -1,9 +1,8 @@
-using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// The pile in the middle of the table: the set on top (its cards stay raised, as played) and the
-/// history of played cards, with the 2s kept apart for the AI's reading.
+/// The pile in the middle of the table: the set on top (its cards stay raised, as played), and the
+/// 2s played kept apart for the AI's reading.
 /// </summary>
 public class PlayerMiddle : BigTwoPlayer
 {
@@ -11,13 +10,8 @@ public class PlayerMiddle : BigTwoPlayer
 	public int numOfTwos = 4;
 	public PokerHand cardsOfTwos = new PokerHand();
 
-	private List<PokerCard> _discardedCards = new List<PokerCard>();
-
-	public List<PokerCard> discardedCards { get { return _discardedCards; } }
-
 	public void addDiscardedCard(PokerCard card)
 	{
-		_discardedCards.Add(card);
 		if (card.faceValueBig2 == 15)
 		{
 			cardsOfTwos.addCard(card);
@@ -27,7 +21,6 @@ public class PlayerMiddle : BigTwoPlayer
 
 	public void resetDiscardedCards()
 	{
-		_discardedCards.Clear();
 		cardsOfTwos = new PokerHand();
 		numOfTwos = 4;
 	}

@@ -30,11 +30,13 @@ public class Purchases
 
 	/// <summary>
 	/// Each package the billing restores reaches the purchase listeners and is reported to the
-	/// restore buttons as "Purchased".
+	/// restore buttons shown as "Purchased"; a restored no-ads upgrade is kept, as when bought.
 	/// </summary>
 	public void RestorePreviousPurchases()
 	{
 		Billing.Store.Restore(sku => {
+			if (sku == App.Config.Key("noAdsUpgrade"))
+				PlayerPrefs.SetInt("player_no_ads", 2);
 			NotifyCompleted(sku);
 			foreach (ButtonRestoreTransactions button in UnityEngine.Object.FindObjectsOfType(typeof(ButtonRestoreTransactions)))
 				button.SendMessage("Purchased", sku);

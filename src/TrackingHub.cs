@@ -11,11 +11,6 @@ public class TrackingHub
 
 	public List<Tracker> Trackers { get { return _trackers; } }
 
-	public void track(string eventName)
-	{
-		track(eventName, null, null);
-	}
-
 	public void track(string eventName, string propertyName)
 	{
 		track(eventName, propertyName, null);
@@ -33,8 +28,6 @@ public class TrackingHub
 
 	public void track(string eventName, Dictionary<string, object> data, bool once = false)
 	{
-		if (once && !firstTime(eventName))
-			return;
 		foreach (Tracker tracker in _trackers.ToArray())
 		{
 			if (tracker.Takes(eventName, null))

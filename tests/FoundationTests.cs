@@ -63,11 +63,18 @@ public class FoundationTests : SceneTest
 	}
 
 	[Fact]
-	public void SoundToggleMutesAndUnmutes()
+	public void SoundToggleMutesAndUnmutesAndAMuteIsKeptAcrossARestart()
 	{
 		Do("click UIRoot/HUD/SoundButton");
 		Assert.Equal(0f, AudioListener.volume);
 		Do("click UIRoot/HUD/SoundButton");
 		Assert.Equal(1f, AudioListener.volume);
+		Do("click UIRoot/HUD/SoundButton", "quit");
+		PlayerPrefs.Save();
+		AudioListener.volume = 1f;
+		Restart();
+		Do("frames 2");
+		Assert.Equal(0f, AudioListener.volume);
+		Assert.False(Obj("UIRoot/HUD/SoundButton").GetComponent<UIToggle>().value);
 	}
 }

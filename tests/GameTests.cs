@@ -159,48 +159,6 @@ public class GameTests : SceneTest
 	}
 
 	[Fact]
-	public void TooFewCreditsOpenTheStoreAndChargeNothing()
-	{
-		RunUntil(() => Obj("Table/GameController/dealButton").GetComponent<UIButtonMessage>() != null);
-		App.Player.credits = 10;
-		Do("click Table/GameController/dealButton", "frames 1");
-		Assert.Equal(10, App.Player.credits);
-		Do("wait 5");
-		Assert.True(Active("UIRoot/Windows/Store"));
-		Do("click UIRoot/Windows/Store/Close");
-		Assert.False(Active("UIRoot/Windows/Store"));
-	}
-
-	[Fact]
-	public void APurchaseAnswersUnpaidUnlessPaidThenGrantsCountsAndPostsTheCredits()
-	{
-		PlayerPrefs.SetString("CurrencyTrackerLastUpdate", DateTime.UtcNow.AddMinutes(-10).ToString());
-		PlayerPrefs.Save();
-		Restart();
-		decimal before = App.Player.credits;
-		App.Purchases.Purchase("big_two_credits1");
-		Assert.Equal(before, App.Player.credits);
-		Assert.False(AdsWrapper.IsPurchaser());
-
-		Billing.Store.AnswerPaidForTest();
-		App.Purchases.Purchase("big_two_credits1");
-		int amount = PackagesManager.GetTotalAmountByPackage(PackagesManager.GetPackageById("big_two_credits1"));
-		Assert.Equal(before + amount, App.Player.credits);
-		Assert.True(pririto.gameadapter.AdsWrapper.IsPurchaser());
-		Assert.Equal(DateTime.UtcNow.Date, App.Player.last_purchase.Date);
-		WaitFor(() => server.Events.Count == 1);
-		Assert.Equal((long)amount, ((IDictionary<string, object>)server.Events[0]["data"])[Events.PURCHASE_CREDITS]);
-
-		// A coupon is bought through its own package and leaves the player once redeemed.
-		Coupon coupon = CouponsHandler.Instance.ForceCoupon();
-		Assert.Equal("big_two_first_time_coupon1", coupon.PurchaseId);
-		Billing.Store.AnswerPaidForTest();
-		CouponsHandler.Instance.PurchaseCoupon(coupon);
-		Assert.Equal(before + amount + 42000, App.Player.credits);
-		Assert.Empty(App.Player.coupons);
-	}
-
-	[Fact]
 	public void CouponsAreSpacedAndKeptWithThePlayer()
 	{
 		Step.Frames(3);
@@ -224,16 +182,15 @@ public class GameTests : SceneTest
 	public void TheLeaderboardsRankTheCreditsWonAndAnEndedWeekWithThePlayerOnItIsWon()
 	{
 		Step.Frames(3);
-		App.Player.AddCredits(1000);
+		// More credits won than any rival has: the player tops the hour.
+		App.Player.AddCredits(100000000);
 		Do("frames 1", "click UIRoot/HUD/Leaderboard", "click UIRoot/Windows/Leaderboard/Hourly");
 		LeaderboardData hourly = LeaderboardLogic.GetLeaderboard("hourly");
-		Assert.Equal(1000, hourly.userCredits);
+		Assert.Equal(100000000, hourly.userCredits);
 		List<LeaderboardPlayer> leaders = hourly.getLeaders();
 		Assert.Equal(20, leaders.Count);
-		Assert.True(leaders[0].credits >= leaders[19].credits);
-		int rank = leaders.FindIndex(l => l.credits <= 1000) + 1;
-		if (rank > 0)
-			Assert.Equal(App.Player.Properties.profile_name, Obj("UIRoot/Windows/Leaderboard/Grid/" + rank.ToString("00") + "_RankPlate/playerName").GetComponent<UILabel>().text);
+		Assert.True(leaders[0].credits >= leaders[19].credits && leaders[0].credits < 100000000);
+		Assert.Equal(App.Player.Properties.profile_name, Text("UIRoot/Windows/Leaderboard/Grid/01_RankPlate/playerName"));
 
 		long week = long.Parse(PlayerPrefs.GetString("leaderboard_weekly_period"));
 		PlayerPrefs.SetString("leaderboard_weekly_period", (week - 1).ToString());

@@ -16,6 +16,7 @@ public class OutOfCreditsTests : SceneTest
 	public void ANonBuyerSeesTheMessageTheStoreTheVideoAndAFacebookConnectThatPaysOnce()
 	{
 		RunOut();
+		Assert.Equal(10, App.Player.credits);
 		Assert.Equal("You're out of credits!", Text("UIRoot/Windows/OutOfCreditsMessage/header"));
 		Do("wait 5");
 		Assert.False(Active("UIRoot/Windows/OutOfCreditsMessage"));

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
-using GooglePlayGames;
 using pririto.plugins;
 using UnityEngine;
 using Xunit;
@@ -100,18 +99,15 @@ public class PlatformTests : SceneTest
 	public void GooglePlaySignsInOnceAskedAndSilentlyAfterAndTakesTheAchievements()
 	{
 		Do("frames 3");
-		PlayGamesPlatform.Instance.Achievements.Clear();
-		AchievementsManager.UnlockAchievement(AchievementsManager.BIG_TWO_PLAY_TEN_HANDS);
-		Assert.Empty(PlayGamesPlatform.Instance.Achievements);
+		string unlock = "achievement " + AchievementsManager.BIG_TWO_PLAY_TEN_HANDS + " 100";
+		Assert.DoesNotContain(unlock, Logged(() => AchievementsManager.UnlockAchievement(AchievementsManager.BIG_TWO_PLAY_TEN_HANDS)));
 		GameServicesPlugin.DisplayAchievements();
 		Assert.Equal(1, PlayerPrefs.GetInt("google_play_auth"));
 		GameServicesPlugin.SignOut();
 		PlayerPrefs.Save();
 		Restart();
-		AchievementsManager.UnlockAchievement(AchievementsManager.BIG_TWO_PLAY_TEN_HANDS);
-		Assert.Equal(100, PlayGamesPlatform.Instance.Achievements[AchievementsManager.BIG_TWO_PLAY_TEN_HANDS]);
-		GameServicesPlugin.PostLeaderboardScore(1234, "weekly");
-		Assert.Equal(1234, PlayGamesPlatform.Instance.Scores["weekly"]);
+		Assert.Contains(unlock, Logged(() => AchievementsManager.UnlockAchievement(AchievementsManager.BIG_TWO_PLAY_TEN_HANDS)));
+		Assert.Contains("score 1234 on weekly", Logged(() => GameServicesPlugin.PostLeaderboardScore(1234, "weekly")));
 	}
 
 	[Fact]

@@ -63,12 +63,14 @@ public class RewardsTests : SceneTest
 	[Fact]
 	public void TheCoinStacksFlyToTheCreditsAndTheFirstArrivalIsTold()
 	{
-		Do("frames 3");
-		Do("send UIRoot/CoinStacks PlayStackAnimation 5");
-		GeneralCoinStack stack = Obj("UIRoot/CoinStacks/Stack0").GetComponent<GeneralCoinStack>();
-		Assert.True(stack.coins.Length > 0);
-		Assert.Contains("FirstCoinHasReachedDestination", Logged("wait 3"));
-		Assert.Equal(Obj("UIRoot/HUD/creditsLabel").transform.position, stack.coins[0].transform.position);
+		WaitFor(() => App.Player.Properties.keys == 25);
+		// Credits granted behind the stacks show when the first coin lands on the label.
+		string shown = Text("UIRoot/HUD/creditsLabel");
+		App.Player.credits += 500;
+		Do("send UIRoot/CoinStacks PlayStackAnimation 5", "frames 10");
+		Assert.Equal(shown, Text("UIRoot/HUD/creditsLabel"));
+		Do("wait 3");
+		WaitFor(() => Text("UIRoot/HUD/creditsLabel") == App.Player.credits.ToString());
 	}
 
 	[Fact]

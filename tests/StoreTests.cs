@@ -1,11 +1,16 @@
+using System;
+using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
 public class StoreTests : SceneTest
 {
 	[Fact]
-	public void TheStoreSellsThreePackagesScaledToTheBiggestPurchaseAndAPaidOneShowsItsReceipt()
+	public void TheStoreSellsThreePackagesScaledToTheBiggestPurchaseAndAPaidOneIsGrantedCountedAndPosted()
 	{
+		PlayerPrefs.SetString("CurrencyTrackerLastUpdate", DateTime.UtcNow.AddMinutes(-10).ToString());
+		PlayerPrefs.Save();
+		Restart();
 		Do("frames 3", "click UIRoot/HUD/StoreButton", "frames 1");
 		Assert.Equal("17,500", Text("UIRoot/Windows/Store/Packages/Package1/itemValueLabel"));
 		Assert.Equal("$4.99", Text("UIRoot/Windows/Store/Packages/Package3/priceLabel"));
@@ -16,11 +21,16 @@ public class StoreTests : SceneTest
 		Do("click UIRoot/Windows/Store/Packages/Package1");
 		Assert.Equal("unpaid", failed);
 		Assert.Equal(before, App.Player.credits);
+		Assert.False(AdsWrapper.IsPurchaser());
 
 		Billing.Store.AnswerPaidForTest();
 		Do("click UIRoot/Windows/Store/Packages/Package1", "frames 2");
 		Assert.Equal(before + 17500, App.Player.credits);
 		Assert.Equal("big_two_credits4", App.Player.MaxItemPurchased);
+		Assert.True(pririto.gameadapter.AdsWrapper.IsPurchaser());
+		Assert.Equal(DateTime.UtcNow.Date, App.Player.last_purchase.Date);
+		WaitFor(() => server.Events.Count == 1);
+		Assert.Equal(17500L, ((IDictionary<string, object>)server.Events[0]["data"])[Events.PURCHASE_CREDITS]);
 		Do("click UIRoot/Windows/Store/Close", "frames 2");
 		Assert.True(Active("UIRoot/Windows/PurchaseComplete"));
 		Assert.Equal("+14,000", Text("UIRoot/Windows/PurchaseComplete/amountLabel"));
@@ -31,6 +41,14 @@ public class StoreTests : SceneTest
 		Do("click UIRoot/HUD/StoreButton", "frames 1");
 		Assert.Equal("60,000", Text("UIRoot/Windows/Store/Packages/Package3/itemValueLabel"));
 		Assert.Equal("340,000", Text("UIRoot/Windows/Store/Packages/Package1/itemValueLabel"));
+
+		// A coupon is bought through its own package and leaves the player once redeemed.
+		Coupon coupon = CouponsHandler.Instance.ForceCoupon();
+		Assert.Equal("big_two_first_time_coupon1", coupon.PurchaseId);
+		Billing.Store.AnswerPaidForTest();
+		CouponsHandler.Instance.PurchaseCoupon(coupon);
+		Assert.Equal(before + 17500 + 42000, App.Player.credits);
+		Assert.Empty(App.Player.coupons);
 	}
 
 	[Fact]
@@ -50,14 +68,14 @@ public class StoreTests : SceneTest
 		Assert.False(Active("UIRoot/HUD/NoAds"));
 		Assert.False(Active("UIRoot/HUD/RemoveAdsTag"));
 
-		// Lost on this device: the restore button brings it back.
+		// Lost on this device: a restore brings it back.
 		PlayerPrefs.DeleteKey("player_no_ads");
 		PlayerPrefs.Save();
 		Restart();
-		Do("frames 3", "click UIRoot/HUD/StoreButton", "frames 1");
+		Do("frames 3");
 		Assert.True(Active("UIRoot/HUD/NoAds"));
-		Obj("UIRoot/Windows/Store/Restore").SetActive(true);
-		Do("click UIRoot/Windows/Store/Restore", "click UIRoot/Windows/Store/Close", "frames 1");
+		App.Purchases.RestorePreviousPurchases();
+		Do("click UIRoot/HUD/StoreButton", "click UIRoot/Windows/Store/Close", "frames 1");
 		Assert.False(Active("UIRoot/HUD/NoAds"));
 		Assert.Equal(2, PlayerPrefs.GetInt("player_no_ads"));
 	}

@@ -74,10 +74,14 @@ public class TableTests : SceneTest
 	{
 		PokerDeck deck = new PokerDeck();
 		PokerHand human = new PokerHand();
+		HashSet<string> seen = new HashSet<string>();
 		for (int i = 0; i < 13; i++)
 		{
-			human.addCard(deck.drawCard(1));
-			for (int j = 0; j < 3; j++) Assert.NotEqual(0, deck.drawCard().faceValue);
+			PokerCard card = deck.drawCard(1);
+			human.addCard(card);
+			Assert.True(seen.Add(card.ToString()));
+			// The other seats never draw a card of the cheat hand.
+			for (int j = 0; j < 3; j++) Assert.True(seen.Add(deck.drawCard().ToString()));
 		}
 		human.sortCardsInNumbers();
 		Assert.True(human.checkForInstantWin());

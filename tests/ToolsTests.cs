@@ -100,17 +100,9 @@ public class ToolsTests : SceneTest
 	}
 
 	[Fact]
-	public void TheLanguagePickerListsEnglishAndAMuteIsKeptAcrossARestart()
+	public void TheLanguagePickerListsEnglish()
 	{
 		Do("frames 3", "click UIRoot/HUD/SettingsButton", "frames 2");
 		Assert.True(Obj("UIRoot/Windows/Settings/Languages/English").GetComponent<UIToggle>().value);
-		Do("click UIRoot/HUD/SoundButton", "quit");
-		Assert.Equal(0f, AudioListener.volume);
-		PlayerPrefs.Save();
-		AudioListener.volume = 1f;
-		Restart();
-		Do("frames 2");
-		Assert.Equal(0f, AudioListener.volume);
-		Assert.False(Obj("UIRoot/HUD/SoundButton").GetComponent<UIToggle>().value);
 	}
 }

@@ -1,7 +1,6 @@
 // Stand-in for Google Play Games' PlayGamesPlatform: sign-in succeeds as a local test user;
-// achievements and scores are kept in memory and logged, and the UIs close at once.
+// achievements and scores are logged, and the UIs close at once.
 using System;
-using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SocialPlatforms;
 
@@ -18,8 +17,6 @@ namespace GooglePlayGames
 		public static bool DebugLogEnabled { get { return OurUtils.Logger.DebugLogEnabled; } set { OurUtils.Logger.DebugLogEnabled = value; } }
 		public static PlayGamesPlatform Instance = new PlayGamesPlatform();
 
-		public Dictionary<string, double> Achievements = new Dictionary<string, double>();
-		public Dictionary<string, long> Scores = new Dictionary<string, long>();
 		private LocalUser _user = new LocalUser();
 
 		public static PlayGamesPlatform Activate()
@@ -35,14 +32,12 @@ namespace GooglePlayGames
 		public void ReportProgress(string achievementID, double progress, Action<bool> callback)
 		{
 			OurUtils.Logger.d("achievement " + achievementID + " " + progress);
-			if (_user.authenticated) Achievements[achievementID] = progress;
 			callback(_user.authenticated);
 		}
 
 		public void ReportScore(long score, string board, Action<bool> callback)
 		{
 			OurUtils.Logger.d("score " + score + " on " + board);
-			if (_user.authenticated) Scores[board] = score;
 			callback(_user.authenticated);
 		}
 

@@ -70,14 +70,12 @@ public class UIButtonMessage : MonoBehaviour
 {
 	public GameObject target;
 	public string functionName;
-	public bool includeChildren = false;
 
 	void OnClick()
 	{
 		if (string.IsNullOrEmpty(functionName)) return;
 		GameObject to = target != null ? target : gameObject;
-		if (includeChildren) to.BroadcastMessage(functionName, gameObject, SendMessageOptions.DontRequireReceiver);
-		else to.SendMessage(functionName, gameObject, SendMessageOptions.DontRequireReceiver);
+		to.SendMessage(functionName, gameObject, SendMessageOptions.DontRequireReceiver);
 	}
 }
 
@@ -92,17 +90,10 @@ public class UIButtonActivate : MonoBehaviour
 public class UIEventListener : MonoBehaviour
 {
 	public delegate void VoidDelegate(GameObject go);
-	public delegate void BoolDelegate(GameObject go, bool state);
-	public delegate void VectorDelegate(GameObject go, Vector2 delta);
 
-	public VoidDelegate onClick, onDoubleClick;
-	public BoolDelegate onPress;
-	public VectorDelegate onDrag;
+	public VoidDelegate onClick;
 
 	void OnClick() { if (onClick != null) onClick(gameObject); }
-	void OnDoubleClick() { if (onDoubleClick != null) onDoubleClick(gameObject); }
-	void OnPress(bool isPressed) { if (onPress != null) onPress(gameObject, isPressed); }
-	void OnDrag(Vector2 delta) { if (onDrag != null) onDrag(gameObject, delta); }
 
 	public static UIEventListener Get(GameObject go)
 	{

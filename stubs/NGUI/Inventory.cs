@@ -8,7 +8,7 @@ using UnityEngine;
 [Serializable]
 public class InvBaseItem
 {
-	public enum Slot { None, Weapon, Shield, Body, Shoulders, Bracers, Boots, Trinket }
+	public enum Slot { None }
 
 	public int id16;
 	public string name;
@@ -20,14 +20,13 @@ public class InvBaseItem
 [Serializable]
 public class InvGameItem
 {
-	public enum Quality { Broken, Cursed, Damaged, Worn, Sturdy, Polished, Improved, Crafted, Superior, Enchanted, Magical, Glowing, Blessed, Heroic, Epic, Legendary }
+	public enum Quality { }
 
-	public Quality quality = Quality.Sturdy;
+	public Quality quality;
 	public int itemLevel = 1;
-	public readonly int baseItemID;
 	public readonly InvBaseItem baseItem;
 
-	public InvGameItem(int id, InvBaseItem bi) { baseItemID = id; baseItem = bi; }
+	public InvGameItem(int id, InvBaseItem bi) { baseItem = bi; }
 }
 
 public class InvDatabase : MonoBehaviour

@@ -1,22 +1,18 @@
 // Stand-in for NGUI's tweens (UITweener and TweenAlpha/Position/Scale/Rotation): they run over the
 // frames after their delay, sample the eased factor, and when done disable themselves and call their
-// finish callbacks (onFinished, eventReceiver + callWhenFinished).
-using System.Collections.Generic;
+// finish callback (eventReceiver + callWhenFinished).
 using UnityEngine;
 
 public abstract class UITweener : MonoBehaviour
 {
-	public enum Method { Linear, EaseIn, EaseOut, EaseInOut, BounceIn, BounceOut }
-	public enum Style { Once, Loop, PingPong }
+	public enum Method { Linear, EaseIn }
 
 	public Method method = Method.Linear;
-	public Style style = Style.Once;
 	public float delay = 0f;
 	public float duration = 1f;
 	public int tweenGroup = 0;
 	public GameObject eventReceiver;
 	public string callWhenFinished;
-	public List<EventDelegate> onFinished = new List<EventDelegate>();
 
 	bool mStarted;
 	float mStartTime, mDuration, mAmountPerDelta = 1000f, mFactor;
@@ -39,18 +35,11 @@ public abstract class UITweener : MonoBehaviour
 		if (!mStarted) { mStarted = true; mStartTime = Time.time + delay; }
 		if (Time.time < mStartTime) return;
 		mFactor += amountPerDelta * Time.deltaTime;
-		if (style == Style.Loop && mFactor > 1f) mFactor -= Mathf.Floor(mFactor);
-		else if (style == Style.PingPong && (mFactor > 1f || mFactor < 0f))
-		{
-			mFactor = mFactor > 1f ? 2f - mFactor : -mFactor;
-			mAmountPerDelta = -mAmountPerDelta;
-		}
-		if (style == Style.Once && (duration == 0f || mFactor > 1f || mFactor < 0f))
+		if (duration == 0f || mFactor > 1f || mFactor < 0f)
 		{
 			mFactor = Mathf.Clamp01(mFactor);
 			Sample(mFactor, true);
 			enabled = false;
-			EventDelegate.Execute(onFinished);
 			if (eventReceiver != null && !string.IsNullOrEmpty(callWhenFinished))
 				eventReceiver.SendMessage(callWhenFinished, this, SendMessageOptions.DontRequireReceiver);
 		}
@@ -61,8 +50,6 @@ public abstract class UITweener : MonoBehaviour
 	{
 		float val = Mathf.Clamp01(factor);
 		if (method == Method.EaseIn) val = 1f - Mathf.Sin(0.5f * Mathf.PI * (1f - val));
-		else if (method == Method.EaseOut) val = Mathf.Sin(0.5f * Mathf.PI * val);
-		else if (method == Method.EaseInOut) val = val - Mathf.Sin(val * 2f * Mathf.PI) / (2f * Mathf.PI);
 		OnUpdate(val, isFinished);
 	}
 
@@ -90,7 +77,6 @@ public abstract class UITweener : MonoBehaviour
 		comp.duration = duration;
 		comp.mFactor = 0f;
 		comp.mAmountPerDelta = Mathf.Abs(comp.amountPerDelta);
-		comp.style = Style.Once;
 		comp.enabled = true;
 		if (duration <= 0f) { comp.Sample(1f, true); comp.enabled = false; }
 		return comp;

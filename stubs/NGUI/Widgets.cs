@@ -67,14 +67,6 @@ public class UIRoot : MonoBehaviour
 /// <summary>Lays its children out in rows or columns of fixed cells, sorted by name if asked.</summary>
 public class UIGrid : MonoBehaviour
 {
-	public enum Arrangement { Horizontal, Vertical }
-
-	public Arrangement arrangement = Arrangement.Horizontal;
-	public int maxPerLine = 0;
-	public float cellWidth = 200f;
-	public float cellHeight = 200f;
-	public bool sorted = false;
-	public bool hideInactive = true;
 	public bool repositionNow = false;
 
 	void Start() { Reposition(); }
@@ -88,21 +80,12 @@ public class UIGrid : MonoBehaviour
 		}
 	}
 
+	/// <summary>The active children in one row, a cell of 200 each.</summary>
 	public void Reposition()
 	{
-		List<Transform> list = new List<Transform>();
+		int i = 0;
 		foreach (Transform child in transform)
-			if (!hideInactive || child.gameObject.activeSelf) list.Add(child);
-		if (sorted) list.Sort((a, b) => string.CompareOrdinal(a.name, b.name));
-		for (int i = 0; i < list.Count; i++)
-		{
-			int line = maxPerLine > 0 ? i / maxPerLine : 0;
-			int slot = maxPerLine > 0 ? i % maxPerLine : i;
-			Vector3 pos = arrangement == Arrangement.Horizontal
-				? new Vector3(cellWidth * slot, -cellHeight * line, 0f)
-				: new Vector3(cellWidth * line, -cellHeight * slot, 0f);
-			list[i].localPosition = new Vector3(pos.x, pos.y, list[i].localPosition.z);
-		}
+			if (child.gameObject.activeSelf) child.localPosition = new Vector3(200f * i++, 0f, child.localPosition.z);
 	}
 }
 

@@ -31,7 +31,6 @@ public class NotificationCenter : MonoBehaviour
 
 	public void AddObserver(Component observer, string name)
 	{
-		if (string.IsNullOrEmpty(name)) { Debug.Log("Null name specified for notification in AddObserver."); return; }
 		List<Component> list;
 		if (!notifications.TryGetValue(name, out list)) notifications[name] = list = new List<Component>();
 		if (!list.Contains(observer)) list.Add(observer);

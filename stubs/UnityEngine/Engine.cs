@@ -13,7 +13,6 @@ namespace UnityEngine
 		public static int frameCount { get; internal set; }
 		public static float time { get { return frameCount / 60f; } }
 		public static float deltaTime { get { return 1f / 60f; } }
-		public static float timeScale = 1f;
 	}
 
 	public static class Debug
@@ -74,7 +73,7 @@ namespace UnityEngine
 		}
 	}
 
-	public enum RuntimePlatform { OSXEditor, WindowsEditor, IPhonePlayer, Android }
+	public enum RuntimePlatform { Android }
 
 	public static class Application
 	{
@@ -110,7 +109,7 @@ namespace UnityEngine
 
 	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
 
-	public enum KeyCode { None, Space, Escape, Return, Backspace }
+	public enum KeyCode { Space }
 
 	public static class Input
 	{

@@ -30,7 +30,6 @@ namespace UnityEngine
 		public static implicit operator bool(Object o) { return !IsNull(o); }
 
 		public static void Destroy(Object o) { if (!IsNull(o)) Runtime.destroyQueue.Add(o); }
-		public static void Destroy(Object o, float t) { if (!IsNull(o)) Runtime.timedDestroys.Add(new KeyValuePair<Object, float>(o, Time.time + t)); }
 		public static void DestroyImmediate(Object o) { Runtime.DestroyNow(o); }
 		public static void DontDestroyOnLoad(Object o) { }
 
@@ -73,7 +72,6 @@ namespace UnityEngine
 		public GameObject gameObject { get { return this; } }
 		public Animation animation { get { return GetComponent<Animation>(); } }
 		public bool activeSelf { get { return activeSelfField; } }
-		public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
 		public bool activeInHierarchy
 		{
 			get
@@ -102,7 +100,6 @@ namespace UnityEngine
 			return null;
 		}
 		public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
-		public Component GetComponent(string className) { return GetComponent(Runtime.TypeByName(className)); }
 		public T[] GetComponents<T>()
 		{
 			List<T> list = new List<T>();
@@ -147,7 +144,6 @@ namespace UnityEngine
 			foreach (Transform t in transform.SelfAndDescendants()) tree.Add(t.gameObject);
 			Runtime.Send(tree, methodName, value, options);
 		}
-		public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
 
 		public static GameObject Find(string name)
 		{
@@ -174,7 +170,6 @@ namespace UnityEngine
 
 		public Component GetComponent(Type type) { return owner.GetComponent(type); }
 		public T GetComponent<T>() { return owner.GetComponent<T>(); }
-		public Component GetComponent(string className) { return owner.GetComponent(className); }
 		public T[] GetComponents<T>() { return owner.GetComponents<T>(); }
 		public T GetComponentInChildren<T>() { return owner.GetComponentInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>() { return owner.GetComponentsInChildren<T>(); }
@@ -185,7 +180,6 @@ namespace UnityEngine
 		public void SendMessage(string methodName, SendMessageOptions options) { owner.SendMessage(methodName, options); }
 		public void SendMessage(string methodName, object value, SendMessageOptions options) { owner.SendMessage(methodName, value, options); }
 		public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { owner.SendMessageUpwards(methodName, value, options); }
-		public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { owner.BroadcastMessage(methodName, value, options); }
 	}
 
 	public class Behaviour : Component
@@ -207,23 +201,13 @@ namespace UnityEngine
 
 	public class MonoBehaviour : Behaviour
 	{
-		public bool useGUILayout = true;
-
 		public static void print(object message) { Debug.Log(message); }
 
 		public void Invoke(string methodName, float time) { Runtime.AddInvoke(this, methodName, time, -1f); }
 		public void InvokeRepeating(string methodName, float time, float repeatRate) { Runtime.AddInvoke(this, methodName, time, repeatRate); }
 		public void CancelInvoke() { Runtime.invokes.RemoveAll(i => i.target == this); }
-		public void CancelInvoke(string methodName) { Runtime.invokes.RemoveAll(i => i.target == this && i.method == methodName); }
 
-		public Coroutine StartCoroutine(IEnumerator routine) { return Runtime.StartCoroutine(this, routine, null); }
-		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
-		public Coroutine StartCoroutine(string methodName, object value)
-		{
-			object routine = Runtime.Invoke(this, methodName, value, value != null);
-			return routine is IEnumerator ? Runtime.StartCoroutine(this, (IEnumerator)routine, methodName) : null;
-		}
-		public void StopAllCoroutines() { Runtime.coroutines.RemoveAll(c => c.owner == this); }
+		public Coroutine StartCoroutine(IEnumerator routine) { return Runtime.StartCoroutine(this, routine); }
 	}
 
 	public class YieldInstruction { }
@@ -231,7 +215,6 @@ namespace UnityEngine
 	public sealed class Coroutine : YieldInstruction
 	{
 		internal MonoBehaviour owner;
-		internal string methodName;
 		internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
 		internal object waitFor;
 		internal int resumeFrame;

@@ -20,7 +20,6 @@ namespace UnityEngine
 	{
 		internal static readonly List<GameObject> all = new List<GameObject>();
 		internal static readonly List<Object> destroyQueue = new List<Object>();
-		internal static readonly List<KeyValuePair<Object, float>> timedDestroys = new List<KeyValuePair<Object, float>>();
 		internal static readonly List<Invocation> invokes = new List<Invocation>();
 		internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
 		static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
@@ -123,7 +122,7 @@ namespace UnityEngine
 			{
 				object result = m.Invoke(target, args);
 				if (result is IEnumerator && target is MonoBehaviour && name != "GetEnumerator")
-					StartCoroutine((MonoBehaviour)target, (IEnumerator)result, name);
+					StartCoroutine((MonoBehaviour)target, (IEnumerator)result);
 				return result;
 			}
 			catch (TargetInvocationException e)
@@ -131,11 +130,6 @@ namespace UnityEngine
 				Debug.LogException(e.InnerException);
 				return null;
 			}
-		}
-
-		internal static bool HasMethod(object target, string name)
-		{
-			return FindMethod(target.GetType(), name, false) != null;
 		}
 
 		internal static void Message(Behaviour b, string name)
@@ -207,14 +201,14 @@ namespace UnityEngine
 			invokes.Add(new Invocation { target = target, method = method, due = Time.time + time, rate = rate, frame = Time.frameCount });
 		}
 
-		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
 		{
 			if (!owner.gameObject.activeInHierarchy)
 			{
 				Debug.LogError("Coroutine couldn't be started because the game object '" + owner.name + "' is inactive!");
 				return null;
 			}
-			Coroutine c = new Coroutine { owner = owner, methodName = methodName };
+			Coroutine c = new Coroutine { owner = owner };
 			c.stack.Push(routine);
 			coroutines.Add(c);
 			Advance(c);
@@ -309,8 +303,6 @@ namespace UnityEngine
 			Each(Running(), "OnGUI");
 			GUI.clicked.Clear();
 			RunCoroutines(true);
-			foreach (KeyValuePair<Object, float> d in timedDestroys.ToArray())
-				if (Time.time >= d.Value) { timedDestroys.Remove(d); destroyQueue.Add(d.Key); }
 			foreach (Object o in destroyQueue.ToArray()) DestroyNow(o);
 			destroyQueue.Clear();
 			PlayerPrefs.Save();
@@ -449,7 +441,6 @@ namespace UnityEngine
 			}
 			all.Clear();
 			destroyQueue.Clear();
-			timedDestroys.Clear();
 			invokes.Clear();
 			coroutines.Clear();
 			Time.frameCount = 0;

@@ -68,7 +68,6 @@ namespace UnityEngine
 			get { return parentField == null ? localRotationField : parentField.rotation * localRotationField; }
 			set { localRotation = parentField == null ? value : Quaternion.Inverse(parentField.rotation) * value; }
 		}
-		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
 
 		public Vector3 lossyScale
 		{

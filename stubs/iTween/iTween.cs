@@ -6,8 +6,8 @@ using UnityEngine;
 
 public class iTween : MonoBehaviour
 {
-	public enum EaseType { linear, easeInQuad, easeOutQuad, easeInOutQuad, easeInCubic, easeOutCubic, easeInOutCubic, easeInExpo, easeOutExpo, easeInOutExpo }
-	public enum LoopType { none, loop, pingPong }
+	public enum EaseType { linear, easeInOutQuad, easeInExpo, easeOutExpo }
+	public enum LoopType { none, pingPong }
 
 	enum Kind { Value, Move, ShakePosition, ShakeRotation }
 
@@ -97,15 +97,9 @@ public class iTween : MonoBehaviour
 		switch (ease)
 		{
 			case EaseType.linear: return t;
-			case EaseType.easeInQuad: return t * t;
-			case EaseType.easeOutQuad: return -t * (t - 2f);
 			case EaseType.easeInOutQuad: return t < 0.5f ? 2f * t * t : -1f + (4f - 2f * t) * t;
-			case EaseType.easeInCubic: return t * t * t;
-			case EaseType.easeOutCubic: return (t - 1f) * (t - 1f) * (t - 1f) + 1f;
-			case EaseType.easeInOutCubic: return t < 0.5f ? 4f * t * t * t : (t - 1f) * (2f * t - 2f) * (2f * t - 2f) + 1f;
 			case EaseType.easeInExpo: return t <= 0f ? 0f : Mathf.Pow(2f, 10f * (t - 1f));
-			case EaseType.easeOutExpo: return t >= 1f ? 1f : 1f - Mathf.Pow(2f, -10f * t);
-			default: return t <= 0f ? 0f : t >= 1f ? 1f : t < 0.5f ? Mathf.Pow(2f, 20f * t - 10f) / 2f : (2f - Mathf.Pow(2f, -20f * t + 10f)) / 2f;
+			default: return t >= 1f ? 1f : 1f - Mathf.Pow(2f, -10f * t);
 		}
 	}
 
