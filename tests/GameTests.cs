@@ -192,14 +192,21 @@ public class GameTests : SceneTest
 		Assert.True(leaders[0].credits >= leaders[19].credits && leaders[0].credits < 100000000);
 		Assert.Equal(App.Player.Properties.profile_name, Text("UIRoot/Windows/Leaderboard/Grid/01_RankPlate/playerName"));
 
+		// No prize plate until a period ends with the player ranked; Collect pays the plate's prize.
+		Assert.Null(Shell.Find("UIRoot/Windows/Leaderboard/RankWin/rankPlates2/Collect"));
 		long week = long.Parse(PlayerPrefs.GetString("leaderboard_weekly_period"));
 		PlayerPrefs.SetString("leaderboard_weekly_period", (week - 1).ToString());
 		PlayerPrefs.SetInt("leaderboard_weekly", 50000000);
 		Do("frames 1");
 		Assert.True(Obj("UIRoot/Windows/Leaderboard/RankWin/rankPlates2").activeSelf);
 		Assert.False(Obj("UIRoot/Windows/Leaderboard/RankWin/rankPlates0").activeSelf);
-		Assert.Equal("1", Obj("UIRoot/Windows/Leaderboard/RankWin/rankPlates2/rankLabel").GetComponent<UILabel>().text);
+		Assert.Equal("1", Text("UIRoot/Windows/Leaderboard/RankWin/rankPlates2/rankLabel"));
 		Assert.Equal(0, LeaderboardLogic.GetLeaderboard("weekly").userCredits);
+		decimal before = App.Player.credits;
+		Do("click UIRoot/Windows/Leaderboard/RankWin/rankPlates2/Collect");
+		Assert.Equal(before + 5000, App.Player.credits);
+		Assert.False(Obj("UIRoot/Windows/Leaderboard/RankWin/rankPlates2").activeSelf);
+		WaitFor(() => Text("UIRoot/HUD/creditsLabel") == (before + 5000).ToString());
 	}
 
 	[Fact]

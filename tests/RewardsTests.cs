@@ -74,25 +74,6 @@ public class RewardsTests : SceneTest
 	}
 
 	[Fact]
-	public void ALeaderboardPrizeIsPaidOnCollect()
-	{
-		Do("frames 3");
-		App.Player.AddCredits(1000);
-		Do("frames 1", "click UIRoot/HUD/Leaderboard", "click UIRoot/Windows/Leaderboard/Hourly");
-		// No plate until a period ends with the player ranked.
-		Assert.Null(Shell.Find("UIRoot/Windows/Leaderboard/RankWin/rankPlates0/Collect"));
-		long week = long.Parse(PlayerPrefs.GetString("leaderboard_weekly_period"));
-		PlayerPrefs.SetString("leaderboard_weekly_period", (week - 1).ToString());
-		PlayerPrefs.SetInt("leaderboard_weekly", 50000000);
-		Do("frames 1");
-		decimal before = App.Player.credits;
-		Do("click UIRoot/Windows/Leaderboard/RankWin/rankPlates2/Collect");
-		Assert.Equal(before + 5000, App.Player.credits);
-		Assert.False(Obj("UIRoot/Windows/Leaderboard/RankWin/rankPlates2").activeSelf);
-		WaitFor(() => Text("UIRoot/HUD/creditsLabel") == (before + 5000).ToString());
-	}
-
-	[Fact]
 	public void TheSecretGiftPaysAtLevelFiveAndNamesTheNextGiftLevel()
 	{
 		PlayerPrefs.SetInt("player_level", 4);
