@@ -370,7 +370,10 @@ public static class SceneBuilder
 				.SetValue(items, Add<UILabel>(Obj(label, Obj(label.Substring(1, label.Length - 6) + "Group", Obj("Groups", granted)))));
 		// Nothing granted: every group hides, and the window with them.
 		Add<DeactivateParentWhenAllChildrenAreInactive>(Obj("Groups", granted));
-		typeof(ItemsGrantedWithDescription).GetField("GroupPositions", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(items, new Vector3[groups.Length]);
+		// The granted groups stand in rows, from the top.
+		Vector3[] rows = new Vector3[groups.Length];
+		for (int i = 0; i < rows.Length; i++) rows[i] = new Vector3(0, -60 * i, 0);
+		typeof(ItemsGrantedWithDescription).GetField("GroupPositions", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(items, rows);
 		Bind(Message(Obj("Collect", granted), granted, "CollectButtonPressed"), granted, false);
 
 		GameObject feedback = Window("VipFeedback", windows, false);

@@ -93,7 +93,7 @@ public class AuditTracker : MonoBehaviour
 			
 				GUI.color = Color.white;
 				// Only the first four trackers keep their scroll position across frames; a fifth
-				// or later tracker reaches EndScrollView without a matching BeginScrollView.
+				// or later tracker scrolls from the top each frame.
 				switch(i.ToString())
 				{
 					case "0":														
@@ -108,6 +108,9 @@ public class AuditTracker : MonoBehaviour
 					case "3":
 						scrollPosition3 = GUILayout.BeginScrollView(scrollPosition3);
 						break;	
+					default:
+						GUILayout.BeginScrollView(Vector2.zero);
+						break;
 				}
 				
 				Dictionary<string, int>	counter = trackers[i].EventCounter;

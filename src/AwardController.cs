@@ -3,6 +3,7 @@ using pririto.storage.io;
 using pririto.view.core;
 using System.Collections.Generic;
 using System;
+using System.Linq;
 
 public class AwardController : OnDataReadySubscriber
 {
@@ -38,18 +39,18 @@ public class AwardController : OnDataReadySubscriber
 
 	public void ShowStoreReceipts(List<ConsumableAmountPair> receipts)
 	{
-		int addCredits = 0;
+		int[] added = new int[Enum.GetValues(typeof(Consumable)).Length];
 		foreach(ConsumableAmountPair pair in receipts)
 		{
 			Debug.LogError(pair.Value);
-			// Every pair is summed as credits whatever its kind; a fractional value throws
+			// Every pair is summed under its own kind; a fractional value throws
 			// OverflowException only past the int range and is otherwise truncated.
-			addCredits += Decimal.ToInt32(pair.Value);
+			added[(int)pair.Key] += Decimal.ToInt32(pair.Value);
 		}
 		// Nothing is shown when awards add up to zero or less.
-		if(addCredits > 0)
+		if(added.Sum() > 0)
 		{
-			ItemsGrantedWithDescription.Show("A GIFT!", addCredits, 0, 0, 0, 0, false, false, "BIG TWO\nHAS GIVEN YOU");
+			ItemsGrantedWithDescription.Show("A GIFT!", added[(int)Consumable.credits], added[(int)Consumable.keys], added[(int)Consumable.eggs], added[(int)Consumable.powerups], 0, false, false, "BIG TWO\nHAS GIVEN YOU");
 		}
 	}
 

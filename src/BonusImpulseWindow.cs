@@ -66,8 +66,11 @@ public class BonusImpulseWindow : MonoBehaviour {
 			if( currentItem > availableItems - 2 ) {
 				currentItem = availableItems - 2;
 			}
+			if( currentItem < 2 ) {
+				currentItem = 2;
+			}
 			
-			// A purchase ending in 2 gives slots 1, 2, 3. One ending in 0 gives 0, 0, 1.
+			// A purchase ending in 2 gives slots 1, 2, 3. One ending in 0 or 1 gives 0, 1, 2.
 			itemsPositionIndex[0] = currentItem - 2 > 0 ? currentItem - 2 : 0;
 			itemsPositionIndex[1] = currentItem - 1 > 0 ? currentItem - 1 : 0;
 			itemsPositionIndex[2] = currentItem ;

@@ -554,9 +554,8 @@ public class CouponsHandler : DefaultHandler
 		
 		Debug.LogWarning("nextCouponIndex:"+nextCouponIndex);
 		// An index of 0 means no coupon is offered, which only GetNextIndexOfCoupon returns for a
-		// first-time coupon once all three were granted. Forced calls go on with the index even
-		// when it is 0.
-		if(nextCouponIndex > 0 || force)
+		// first-time coupon once all three were granted; forced calls get none then either.
+		if(nextCouponIndex > 0)
 		{
 			string theType = EnumToString(couponType) + "_coupon" + nextCouponIndex;
 			// Writing these keys is what advances the first-time coupon stages read by

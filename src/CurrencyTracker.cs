@@ -50,6 +50,7 @@ public class CurrencyTracker : Tracker
 		// together. Weighted data is not affected.
 		if (lastEconomyVersion != ECONOMY_VERSION) {
 			tracking.Clear();
+			dataStoring.SaveData(tracking, fileName);
 			saveEconomyVersion();
 		}
 	}
@@ -275,14 +276,16 @@ public class CurrencyTracker : Tracker
 		Dictionary<string, object> content = new Dictionary<string, object>();
 		content.Add("user_public_id", App.Player.id);
 		content.Add("data", tracking);
+		// The sent totals are detached too, so events tracked before the response stay for the next
+		// sync.
+		tracking = new Dictionary<string, object>();
         content.Add("bucket", App.Player.playerBucket);
 		if (ECONOMY_VERSION != "0.0") {
 			content.Add ("economy", ECONOMY_VERSION);
 		}
 		if (weightedEvents != null) {
 			content.Add ("weighted_data", weightedEvents);
-			// Weighted data is detached when sent, while plain totals are cleared only in cleanup
-			// once a response arrives.
+			// Weighted data is detached when sent, like the plain totals.
 			weightedEvents = null;
 		}
 		App.ApiRequester.DoPost("/api/events", content, onRequestResponse, 10, false);
@@ -291,8 +294,8 @@ public class CurrencyTracker : Tracker
 
 	private void onRequestResponse(string method, Dictionary<string, object> response)
 	{
-		// Runs for whatever response arrives. Totals are cleared and the timer restarts either
-		// way.
+		// Runs for whatever response arrives. The sent totals are gone and the timer restarts
+		// either way.
 		synching = false;
 		cleanup();
 	}
@@ -302,7 +305,6 @@ public class CurrencyTracker : Tracker
 		count = 0;
 		lastUpdate = DateTime.UtcNow;
 		PlayerPrefs.SetString("CurrencyTrackerLastUpdate", lastUpdate.ToString());
-		tracking.Clear();
 		try
 		{
 			dataStoring.SaveData(tracking, fileName);

@@ -40,6 +40,9 @@ public class DeeplinkComponent : AppComponent {
         }
             
         Dictionary<string, object> actionDict = Json.Deserialize(action) as Dictionary<string, object>;
+        if(actionDict == null) {
+            return;
+        }
 
         foreach(KeyValuePair<string, object> item in actionDict) {
             Debug.Log("DEEPLINK ACTION DATA: " + item.Key + " : " + item.Value.ToString());
@@ -69,7 +72,7 @@ public class DeeplinkComponent : AppComponent {
             string onetimekeys = PlayerPrefs.GetString("onetimekeys", string.Empty);
             Debug.Log("DEEPLINK ALL ONETIMEKEYS: " + onetimekeys);
 
-            if(onetimekeys.Contains(onetimeused)) {
+            if(Array.IndexOf(onetimekeys.Split(','), onetimeused) >= 0) {
                 
                 Debug.Log("DEEPLINK ONETIMEKEY ALREADY USED: " + onetimeused);
                 return;

@@ -4,8 +4,8 @@ public class DisableObjectOnPlatform : MonoBehaviour
 {
 
 	/// <summary>
-	/// Of these values, only ANDROID triggers the SetActive call; the others are matched and then
-	/// ignored.
+	/// Of these values, ANDROID and IOS trigger the SetActive call on their own platform; the others
+	/// are matched and then ignored.
 	/// </summary>
 	public enum Platform  
 	{
@@ -28,11 +28,12 @@ public class DisableObjectOnPlatform : MonoBehaviour
 		{
 			switch (p) {
 				case Platform.IOS:
+					if (Application.platform == RuntimePlatform.IPhonePlayer)
+						NGUITools.SetActive(this.gameObject, setToValue);
 					break;
 				case Platform.ANDROID:
-					// This applies setToValue on every platform whenever the list contains
-					// ANDROID.
-					NGUITools.SetActive(this.gameObject, setToValue);
+					if (Application.platform == RuntimePlatform.Android)
+						NGUITools.SetActive(this.gameObject, setToValue);
 					break;
 				case Platform.KINDLE:
 					break;

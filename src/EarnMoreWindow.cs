@@ -47,10 +47,14 @@ public class EarnMoreWindow : MonoBehaviour {
 
 	void OnDisable()
 	{
-		// Stays true once set. Later closes also skip the interstitial, and the context is not
-		// reset.
+		// Cleared at this close, so later closes show the interstitial again; the context is reset
+		// either way.
 		if( watchedVideoWhileThisWasLastOpen )
+		{
+			watchedVideoWhileThisWasLastOpen = false;
+			SetContext(Context.None);
 			return;	// Do not send shunt interstitial after watching one.
+		}
 		
 		if( callerContext == Context.None )
 		{

@@ -286,6 +286,7 @@ public class GameController : MonoBehaviour {
                 App.Tracker.track(Events.FREE_CREDITS_COLLECTED, "FreeCredits",
                     PlayerPrefs.GetInt ("Total_Free_Credits", 0));
                 PlayerPrefs.SetInt ("Total_Free_Credits", 0);
+                PlayerPrefs.SetString ("Date_Free_Credits", System.DateTime.Today.Date.ToString ("d"));
             }
         } else {
             PlayerPrefs.SetString ("Date_Free_Credits", System.DateTime.Today.Date.ToString ("d"));
@@ -962,12 +963,12 @@ public class GameController : MonoBehaviour {
             updateCouponCounter();
             newCouponWindow.Invoke ("Show", 3f);
         }
-        // After a loss leaves too few credits, the bet is reduced. Below MIN_BET credits, the bet
-        // drops to the minimum and the store opens.
-        if (currentBet > player.credits){
+        // After a loss leaves too few credits for the stake, the bet is reduced to what they
+        // cover. Below the minimum stake, the bet drops to the minimum and the store opens.
+        if (totalCreditsRequired > player.credits){
             ConsolationAward.GrantLowCreditAward();
-            if (player.credits >= MIN_BET) {
-                setCurrentBet((int)player.credits);
+            if (player.credits >= NO_OF_CARDS * MIN_BET) {
+                setCurrentBet(decimal.Truncate(player.credits / NO_OF_CARDS));
             } else {
                 setCurrentBet(MIN_BET);
                 NotEnoughCreditsStore();
@@ -1939,7 +1940,7 @@ public class GameController : MonoBehaviour {
 
     void OnApplicationQuit(){
         // Credits are taken only while a hand is in play.
-        if(state.currentState != StateMachine.SetFreshHand && state.currentState != StateMachine.AwaitingBet) {
+        if(state != null && state.currentState != StateMachine.SetFreshHand && state.currentState != StateMachine.AwaitingBet) {
             // Leaving during a hand costs one bet for each card still held. Between hands, only
             // the save is done.
             player.AddCredits(-gamePlayer.getHand().getNumCards() * currentBet);

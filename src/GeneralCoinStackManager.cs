@@ -113,7 +113,7 @@ public class GeneralCoinStackManager : MonoBehaviour
 			{
 				this.coinStackGroundHitDelay = this.coinStacks[i].cashOutDelay + this.coinStacks[i].fallTime;
 			}
-			if (this.coinStackLastCoinDelay < this.coinStacks[i].cashOutDelay + this.coinStacks[i].fallTime)
+			if (this.coinStackLastCoinDelay < this.coinStacks[i].cashOutDelay + this.coinStacks[i].fallTime + 0.02f * (float)num2 - 0.2f)
 			{
 				// The stop time adds 0.02s per coin and subtracts 0.2s.
 				this.coinStackLastCoinDelay = this.coinStacks[i].cashOutDelay + this.coinStacks[i].fallTime + 0.02f * (float)num2 - 0.2f;
@@ -178,7 +178,7 @@ public class GeneralCoinStackManager : MonoBehaviour
 		for (int i = 0; i < this.coinStacks.Length; i++)
 		{
 			// Tracks the longest flyTime plus 0.25s. The panel is disabled 1s after that.
-			if (this.coinStacks[i].flyTime > num)
+			if (this.coinStacks[i].flyTime + 0.25f > num)
 			{
 				num = this.coinStacks[i].flyTime + 0.25f;
 			}

@@ -145,9 +145,7 @@ public class ItemsGrantedWithDescription : MonoBehaviour
             {
                 NGUITools.SetActive(_ClubsLabel.transform.parent.gameObject, true);
                 _ClubsLabel.text = "+" + _ClubsAmount;
-                // Uses the same order index as powerups. When both are granted, clubs take the
-                // same slot as powerups.
-                _ClubsLabel.transform.parent.localPosition = GroupPositions[GetFirstUnoccupiedIndex(3)];
+                _ClubsLabel.transform.parent.localPosition = GroupPositions[GetFirstUnoccupiedIndex(4)];
             }
         }
     }

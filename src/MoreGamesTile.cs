@@ -38,11 +38,13 @@ public class MoreGamesTile : MonoBehaviour {
 
 	public void Refresh()
 	{
-		// The label is only ever set to "PLAY". A reused tile keeps "PLAY" after its game becomes
-		// uninstalled.
 		if(isInstalled)
 		{
 			buttonLabel.text = "PLAY";
+		}
+		else
+		{
+			buttonLabel.text = "GET IT";
 		}
 	}
 	

@@ -201,10 +201,11 @@ public class OOCFlow : MonoBehaviour
 	{
 		if(!App.ApiRequester.Reachable() || Application.internetReachability == NetworkReachability.NotReachable)
 		{
-			// Gives back the show counted in ShowNonPurchaserFlow so a failed attempt without a
-			// connection does not use up a show.
+			// Gives back the show counted in ShowNonPurchaserFlow (counted only when just out of
+			// credits) so a failed attempt without a connection does not use up a show.
 			int numberOfShows			= PlayerPrefs.GetInt("facebook_invite_shown");
-			PlayerPrefs.SetInt("facebook_invite_shown",--numberOfShows);
+			if(justOOC)
+				PlayerPrefs.SetInt("facebook_invite_shown",--numberOfShows);
 			
 			ConnectionlessPopupManager.EnableWindow<NoInternetConnectionMessage>(WindowPriority, true);
 		}
@@ -220,7 +221,8 @@ public class OOCFlow : MonoBehaviour
 		{
 			// Same give-back as in DoInvite, for the connect counter.
 			int numberOfShows			= PlayerPrefs.GetInt("facebook_connect_shown");
-			PlayerPrefs.SetInt("facebook_connect_shown",--numberOfShows);
+			if(justOOC)
+				PlayerPrefs.SetInt("facebook_connect_shown",--numberOfShows);
 			
 			ConnectionlessPopupManager.EnableWindow<NoInternetConnectionMessage>(WindowPriority, true);
 		}

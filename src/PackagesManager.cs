@@ -458,8 +458,8 @@ public class PackagesManager
 	{
 		List<Dictionary<string, object>> listToUseForGame = PackagesManager.GetListToUseForGame("credits");
 		JsonDictionary jsonDictionary = new JsonDictionary(listToUseForGame[0]);
-		float single = jsonDictionary.getFloat("sale_price", 0f);
-		int single1 = jsonDictionary.getInt("credits", 0);
+		float single = jsonDictionary.getFloat("price", 0f);
+		int single1 = jsonDictionary.getInt("amount", 0);
 		return (float)single1 / single;
 	}
 
@@ -495,21 +495,21 @@ public class PackagesManager
 	}
 
 	/// <summary>
-	/// Only credits and unrecognised types get a list. Keys, powerups, eggs and bundles yield null,
-	/// and "special" or any other string falls through to the credits list.
+	/// Each type gets its own list, and "special" or any other string falls through to the credits
+	/// list.
 	/// </summary>
 	private static List<Dictionary<string, object>> GetListToUseForGame(string packageType)
 	{
 		switch (packageType)
 		{
 			case KEYS:
-				return null;
+				return PackagesManager.KeyPackages;
 			case POWERUPS:
-				return null;
+				return PackagesManager.PowerupPackages;
 			case EGGS:
-				return null;
+				return PackagesManager.EggPackages;
 			case BUNDLES:
-				return null;
+				return PackagesManager.Bundles;
 			case CREDITS:
 			default:
 				return PackagesManager.CreditPackages;
@@ -647,12 +647,19 @@ public class PackagesManager
 		List<Dictionary<string, object>> listToUseForGame = PackagesManager.GetListToUseForGame(str);
 		foreach (Dictionary<string, object> dictionaries in listToUseForGame)
 		{
-			// Exact, case-sensitive match on "tag". No match logs an error and returns null.
+			// Exact, case-sensitive match on "tag". No match, not even a bundle's "id", logs an error
+			// and returns null.
 			if (dictionaries["tag"].ToString() != packageId)
 			{
 				continue;
 			}
 			return new JsonDictionary(dictionaries);
+		}
+		// Bundle ids name their credits, not "bundle", so they are looked for among the bundles too.
+		JsonDictionary bundle = PackagesManager.GetBundleById(packageId);
+		if (bundle != null)
+		{
+			return bundle;
 		}
 		Debug.LogError(string.Concat("No package found for id ", packageId));
 		return null;

@@ -424,9 +424,10 @@ public class PlayerProperties {
 
 	private void SetLastMoreGamesFromDiff(IDictionary diff) {
 		EditorLog(">> SETTING LAST MORE GAMES FROM DIFF...");
-		// A MinValue time is the only value this replaces. When the diff has a time, that time is
-		// used. Otherwise the time is set to one day ago. Any other value is left as it is.
-		if (last_more_games_bonus == DateTime.MinValue) {
+		// An unset time (the Unix epoch) is the only value this replaces. When the diff has a time,
+		// that time is used. Otherwise the time is set to one day ago. Any other value is left as
+		// it is.
+		if (last_more_games_bonus == JsonDictionary.UnixTimeZero) {
 			if (diff.Contains(last_more_games_key)) {
 				EditorLog(diff[last_more_games_key].ToString());
 				last_more_games_bonus = DateTime.Parse(diff[last_more_games_key].ToString());

@@ -712,6 +712,7 @@ public class PokerHand
                             _cardsStraight[backIndexStraight].cards[0].faceValueBig2 > hand.cards[0].faceValueBig2 ||
                             (_cardsStraight[backIndexStraight].cards[0].faceValueBig2 == hand.cards[0].faceValueBig2 &&
                             (int)_cardsStraight[backIndexStraight].cards[0].suit > (int)hand.cards[0].suit) ||
+                            (_cardsStraight[backIndexStraight].cards[0].faceValueBig2 != 14 && hand.cards[0].faceValueBig2 == 14) ||
                             (_cardsStraight[backIndexStraight].cards[0].faceValueBig2 == 15 && hand.cards[0].faceValueBig2 != 15))
                         {
                             return 4;
@@ -761,6 +762,7 @@ public class PokerHand
                         _cardsStraightFlush[backIndexStraightFlush].cards[0].faceValueBig2 > hand.cards[0].faceValueBig2 ||
                         (_cardsStraightFlush[backIndexStraightFlush].cards[0].faceValueBig2 == hand.cards[0].faceValueBig2 &&
                         (int)_cardsStraightFlush[backIndexStraightFlush].cards[0].suit > (int)hand.cards[0].suit) ||
+                        (_cardsStraightFlush[backIndexStraightFlush].cards[0].faceValueBig2 != 14 && hand.cards[0].faceValueBig2 == 14) ||
                         (_cardsStraightFlush[backIndexStraightFlush].cards[0].faceValueBig2 == 15 && hand.cards[0].faceValueBig2 != 15))
                     {
                         return 8;

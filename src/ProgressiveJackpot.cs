@@ -56,9 +56,9 @@ public static class ProgressiveJackpot
 				
 				_currentJackpotStart = DateTime.UtcNow.AddSeconds(_lastCalculationSeconds * -1.0);
 				
-				_jackpotTotal = 0;
-				// One rate draw per elapsed second, so the total after 30 seconds is the sum of 30
-				// draws.
+				_jackpotTotal = INITIAL;
+				// One rate draw per elapsed second, so the total after 30 seconds is the initial
+				// value and the sum of 30 draws.
 				for(int i = 0; i < _lastCalculationSeconds; i++)
 				{
 					_jackpotTotal += _random.Next(RATE[0], RATE[1] + 1);
@@ -72,7 +72,7 @@ public static class ProgressiveJackpot
 				if(ts.TotalSeconds >= _jackpotInterval)
 				{
 					// Interval expired: forcing a full recalculation starts the next cycle from
-					// zero.
+					// the initial value.
 					_firstCalculation = true;
 					return CurrentJackpot;
 				}
@@ -80,7 +80,7 @@ public static class ProgressiveJackpot
 				// Only whole new seconds add draws; the fractional part carries over in
 				// _lastCalculationSeconds.
 				double nextCalculationSeconds = Math.Floor(ts.TotalSeconds - _lastCalculationSeconds);
-				_lastCalculationSeconds = ts.TotalSeconds;
+				_lastCalculationSeconds += nextCalculationSeconds;
 	
 				for(int i = 0; i < nextCalculationSeconds; i++)
 				{
@@ -135,7 +135,7 @@ public static class ProgressiveJackpot
 	private static int _jackpotTotal;
 	private static int _jackpotIndex;
 	private static UILabel _jackpotLabel;
-	private static DateTime DAWN_OF_TIME = DateTime.Parse("06/01/2013 12:00:00");
+	private static DateTime DAWN_OF_TIME = DateTime.Parse("06/01/2013 12:00:00", System.Globalization.CultureInfo.InvariantCulture);
 	private static int INITIAL;
 	private static System.Collections.Generic.List<int> RATE;
 	private static System.Collections.Generic.List<int> RESET;

@@ -94,6 +94,7 @@ public class ShareViralPopup : MonoBehaviour
 		
 		_downloadTexture		= t;
 		imageSuccess			= true;
+		texture.mainTexture		= _downloadTexture;
 	}
 	
 	private void DoShare()

@@ -19,8 +19,10 @@ public static class UIButtonLogManager {
 		
 		foreach(UIButtonLog button in _preRegistrationButtons)
 		{
-			RegisterEvent(button);
+			if(button != null)
+				RegisterEvent(button);
 		}
+		_preRegistrationButtons.Clear();
 	}
 	
 	/// <summary>

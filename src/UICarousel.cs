@@ -49,9 +49,10 @@ public class UICarousel : MonoBehaviour {
 
         for (int i = 0; i < list.Count; i++)
         {
-            // Each child is turned by an equal step and then pushed outward along its own facing.
-            // Reposition clears the list and rebuilds it from the current children.
+            // Each child is turned by an equal step and then pushed outward from the centre along
+            // its own facing. Reposition clears the list and rebuilds it from the current children.
             list[i].localRotation = Quaternion.Euler(0, -(stepAngleDegrees * i), 0);
+            list[i].localPosition = Vector3.zero;
             list[i].Translate(0, 0, -radius);
         }
     }

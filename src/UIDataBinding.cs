@@ -27,12 +27,11 @@ public class UIDataBinding
 			bindedData = DeviceIdPlugin.GetClientVersion();
 			break;
 		case DefaultDataType.EMAIL:
-			// Throws FormatException when the total has a fractional part, since int.Parse rejects
-			// "12.5".
-			bindedData = App.Config.GetSupportEmail(int.Parse(App.Player.ActualTotalPurchase.ToString()));
+			// The total is cut to whole dollars: 12.5 counts as 12.
+			bindedData = App.Config.GetSupportEmail((int)App.Player.ActualTotalPurchase);
 			break;
 		case DefaultDataType.PLAYER_CREDITS:
-			// Same limit: credits must format as a whole number within the int range.
+			// Credits must format as a whole number within the int range.
 			bindedData = int.Parse(App.Player.credits.ToString()).ToString();
 			break;
 		case DefaultDataType.PLAYER_LEVEL:

@@ -38,6 +38,8 @@ public class AppTests : SceneTest
 		Assert.Equal(40, App.Player.Properties.coins);
 		Assert.Equal(25, PlayerPrefs.GetInt("player_keys"));
 		Assert.Equal(2, App.Player.Properties.lifetimeTournaments);
+		// A diff with no more-games time sets it to a day ago.
+		Assert.InRange(App.Player.Properties.last_more_games_bonus, DateTime.UtcNow.AddDays(-2), DateTime.UtcNow);
 	}
 
 	[Fact]
@@ -56,6 +58,9 @@ public class AppTests : SceneTest
 		Do("click UIRoot/Windows/ItemsGranted/Collect");
 		WaitFor(() => Text("UIRoot/HUD/creditsLabel") == (before + 700).ToString());
 		Assert.False(Active("UIRoot/Windows/ItemsGranted"));
+		// Each kind granted has its own row.
+		ItemsGrantedWithDescription.Show("A GIFT!", 0, 0, 0, 2, 3);
+		Assert.NotEqual(Obj("UIRoot/Windows/ItemsGranted/Groups/PowerupsGroup").transform.localPosition, Obj("UIRoot/Windows/ItemsGranted/Groups/ClubsGroup").transform.localPosition);
 
 		// Kept by the player, held no more by the server: a new run brings no gift back.
 		App.Player.Properties.keys = 30;
@@ -78,11 +83,16 @@ public class AppTests : SceneTest
 		Restart();
 		App.Tracker.track(Events.HAND_SPEND, "Amount", 20);
 		App.Tracker.track(Events.LEVEL_UP_2_FTUX, "Amount", 1);
+		// Tracked while the post is in flight.
+		App.Tracker.track(Events.HAND_SPEND, "Amount", 5);
 		WaitFor(() => server.Events.Count == 1);
 		IDictionary<string, object> data = (IDictionary<string, object>)server.Events[0]["data"];
 		Assert.Equal(70L, data[Events.HAND_SPEND]);
 		Assert.False(data.ContainsKey(Events.LEVEL_UP_2_FTUX));
 		Assert.Equal(App.Player.id, server.Events[0]["user_public_id"]);
+		// What was tracked while the post was in flight stays for the next sync.
+		WaitFor(() => DateTime.Parse(PlayerPrefs.GetString("CurrencyTrackerLastUpdate")) > DateTime.UtcNow.AddMinutes(-1));
+		Assert.Equal(5L, ((IDictionary<string, object>)new DataStoring().LoadData("CurrencyTracker", null))[Events.HAND_SPEND]);
 	}
 
 	[Fact]

@@ -117,6 +117,14 @@ public class GameTests : SceneTest
 		Assert.Equal(App.Player.credits.ToString(), Text("Table/scoresPanel/amtAfterLabels0"));
 		Do("click Table/scoresPanel/Continue");
 		Assert.Equal(App.Player.credits.ToString(), PlayerPrefs.GetString("player_credits"));
+
+		// A hand that leaves less than the stake lowers the bet to what the credits cover.
+		RunUntil(() => Active("Table/GameController/dealButton"));
+		Do("click Table/GameController/adjustBetParent/betFlyoutButton", "click Table/GameController/adjustBetParent/BetFlyout/Bet25", "click Table/GameController/dealButton", "wait 2");
+		App.Player.credits = 1200;
+		Do("send Table/GameController endOfRound", "click Table/scoresPanel/Continue", "frames 10");
+		Assert.Equal(225, App.Player.credits);
+		Assert.Equal("221", Text("Table/GameController/currentBetLabel"));
 	}
 
 	[Fact]

@@ -133,6 +133,11 @@ public class OutOfCreditsTests : SceneTest
 		ShareViralPopup.Mode = "facebook";
 		Do("send Managers/WindowsManager AddToQueue UIRoot/Windows/ShareViral", "frames 2");
 		Assert.True(Active("UIRoot/Windows/ShareViral/FacebookButton"));
+		// An image that arrives after the popup started shows in it.
+		ShareViralPopup popup = Obj("UIRoot/Windows/ShareViral").GetComponent<ShareViralPopup>();
+		Texture2D image = new Texture2D(1, 1);
+		popup.onImageLoaded(image);
+		Assert.Same(image, popup.texture.mainTexture);
 		Assert.Contains("FacebookPlugin.shareDialog", Logged("click UIRoot/Windows/ShareViral/FacebookButton"));
 		Assert.False(Active("UIRoot/Windows/ShareViral"));
 		ShareViralPopup.Mode = "pinterest";

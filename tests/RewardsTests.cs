@@ -105,6 +105,7 @@ public class RewardsTests : SceneTest
 	{
 		Do("frames 3");
 		int jackpot = int.Parse(Text("Table/GameController/progressiveJackpotLabel"));
+		Assert.True(jackpot >= 250000);
 		Do("wait 2");
 		Assert.True(int.Parse(Text("Table/GameController/progressiveJackpotLabel")) > jackpot);
 
@@ -141,8 +142,8 @@ public class RewardsTests : SceneTest
 		App.Purchases.Purchase("big_two_credits1");
 		Do("frames 2", "click UIRoot/Windows/PurchaseComplete/Close", "click Table/GameController/dealButton", "wait 2");
 		// The hand ends with all seats holding their cards (39 bets of 10 lost): the player's
-		// credits are below a card's bet, not below the minimum.
-		App.Player.credits = 397;
+		// credits are below the stake, not below the minimum.
+		App.Player.credits = 490;
 		Do("send Table/GameController endOfRound", "frames 3");
 		Assert.True(Active("UIRoot/Windows/ConsolationAward"));
 		Assert.Equal("250", Text("UIRoot/Windows/ConsolationAward/creditsGrantedLabel"));

@@ -49,6 +49,13 @@ public class StoreTests : SceneTest
 		CouponsHandler.Instance.PurchaseCoupon(coupon);
 		Assert.Equal(before + 17500 + 42000, App.Player.credits);
 		Assert.Empty(App.Player.coupons);
+		// All three first-time coupons granted: a forced one gives none.
+		PlayerPrefs.SetString("ftb_granted3", "first_time_coupon3");
+		Assert.Null(CouponsHandler.Instance.ForceCoupon());
+
+		// Every kind of package has its list; the rate is the first package's credits a dollar.
+		Assert.Equal(5, BundlesHandler.Instance.GetBundlesCount());
+		Assert.Equal(1000 / 1.99f, PackagesManager.GetAmountPerUnitSpent());
 	}
 
 	[Fact]

@@ -115,6 +115,11 @@ public class TableTests : SceneTest
 		hand.sortCardsInSuits();
 		Assert.Equal(1, hand.checkForAvailability(1, Led("KD")));
 		Assert.Equal(-1, hand.checkForAvailability(2, Led("KD KS")));
+		// A straight led from the ace (suit order puts it first) ranks below an ordinary one.
+		PokerHand aceLed = Led("AD 2S 3S 4S 5H");
+		aceLed.sortCardsInSuits();
+		Assert.True(Hand("6D 7C 8D 9H 10S").comparePlayedHandIsBigger(5, aceLed));
+		Assert.Equal(4, Hand("6D 7C 8D 9H 10S").checkForAvailability(5, aceLed));
 	}
 
 	[Fact]

@@ -86,6 +86,7 @@ public class ToolsTests : SceneTest
 		Assert.Equal("+500", Text("UIRoot/FeedbackOverlay/amountLabel"));
 		Assert.Contains("redeemHandGameobject", AbstractWindowsManager.Instance.DebugGetQueuedWindowsList());
 		Assert.Equal(App.Player.level.ToString(), UIDataBinding.BindData(DefaultDataType.PLAYER_LEVEL));
+		App.Player.TotalPurchase = 4.99f;
 		Assert.Equal("support@bigtwo.example", UIDataBinding.BindData(DefaultDataType.EMAIL));
 	}
 

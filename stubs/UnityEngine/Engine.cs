@@ -73,7 +73,7 @@ namespace UnityEngine
 		}
 	}
 
-	public enum RuntimePlatform { Android }
+	public enum RuntimePlatform { Android, IPhonePlayer }
 
 	public static class Application
 	{

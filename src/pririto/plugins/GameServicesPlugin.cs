@@ -54,6 +54,7 @@ namespace pririto.plugins
 			if (!_auth) {
 				_afterAuth = DisplayAchievements;
 				Auth();
+				return;
 			}
 			Social.ShowAchievementsUI();
 		}
@@ -75,6 +76,7 @@ namespace pririto.plugins
 			if (!_auth) {
 				_afterAuth = () => DisplayLeaderboards(leaderboardId);
 				Auth();
+				return;
 			}
 			((PlayGamesPlatform)Social.Active).ShowLeaderboardUI(leaderboardId);
 		}
