@@ -1939,8 +1939,8 @@ public class GameController : MonoBehaviour {
     }
 
     void OnApplicationQuit(){
-        // Credits are taken only while a hand is in play.
-        if(state != null && state.currentState != StateMachine.SetFreshHand && state.currentState != StateMachine.AwaitingBet) {
+        // Credits are taken only while a hand is in play; a settled hand's cards were paid at its end.
+        if(state != null && state.currentState != StateMachine.SetFreshHand && state.currentState != StateMachine.AwaitingBet && state.currentState != StateMachine.EndOfRound) {
             // Leaving during a hand costs one bet for each card still held. Between hands, only
             // the save is done.
             player.AddCredits(-gamePlayer.getHand().getNumCards() * currentBet);

@@ -39,6 +39,9 @@ public class GameTests : SceneTest
 		Assert.Single(App.Player.coupons);
 		decimal settled = App.Player.credits;
 		Assert.NotEqual(5000 - 130, settled);
+		// Leaving on the score screen costs nothing more: the cards held were paid.
+		Do("send Table/GameController OnApplicationQuit");
+		Assert.Equal(settled.ToString(), PlayerPrefs.GetString("player_credits"));
 
 		Do("click Table/scoresPanel/Continue");
 		Assert.False(Active("Table/scoresPanel"));

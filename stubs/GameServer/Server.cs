@@ -26,6 +26,7 @@ namespace GameServer
 		readonly Dictionary<string, List<Dictionary<string, object>>> awards = new Dictionary<string, List<Dictionary<string, object>>>();
 		readonly List<Dictionary<string, object>> events = new List<Dictionary<string, object>>();
 		readonly string file;
+		bool stopped;
 
 		Server(int port, string dataDir, string seedFile)
 		{
@@ -51,7 +52,8 @@ namespace GameServer
 			return new Server(port, dataDir, seedFile ?? Path.Combine(AppContext.BaseDirectory, "GameServer", "seed.json"));
 		}
 
-		public void Stop() { listener.Close(); }
+		/// <summary>Once stopped, a request still in hand writes nothing, so a new server on the same folder reads whole data.</summary>
+		public void Stop() { lock (sync) { stopped = true; listener.Close(); } }
 
 		/// <summary>The bodies posted to /api/events so far.</summary>
 		public List<Dictionary<string, object>> Events
@@ -71,6 +73,7 @@ namespace GameServer
 
 		void Save()
 		{
+			if (stopped) return;
 			Directory.CreateDirectory(Path.GetDirectoryName(file));
 			File.WriteAllText(file, MiniJSON.Json.Serialize(new Dictionary<string, object> { { "players", players }, { "awards", awards } }));
 		}
