@@ -969,6 +969,8 @@ public class GameController : MonoBehaviour {
             ConsolationAward.GrantLowCreditAward();
             if (player.credits >= NO_OF_CARDS * MIN_BET) {
                 setCurrentBet(decimal.Truncate(player.credits / NO_OF_CARDS));
+                // A later render sets the stake from betNum: step it down to one the credits cover.
+                while (betNum > 0 && betSetpoints[betNum] > player.credits) betNum--;
             } else {
                 setCurrentBet(MIN_BET);
                 NotEnoughCreditsStore();

@@ -128,6 +128,9 @@ public class GameTests : SceneTest
 		Do("send Table/GameController endOfRound", "click Table/scoresPanel/Continue", "frames 10");
 		Assert.Equal(225, App.Player.credits);
 		Assert.Equal("221", Text("Table/GameController/currentBetLabel"));
+		// A later render at the next bet (a reward collected) keeps a stake the credits cover.
+		Do("key space", "frames 2", "send Table/GameController DoRenderLabels");
+		Assert.True(int.Parse(Text("Table/GameController/currentBetLabel")) <= 225);
 	}
 
 	[Fact]
