@@ -47,7 +47,7 @@ public class PackagesManager
 	{
 		// These entries are matched by "id" and priced from "sale_price" in
 		// GetPriceForSpecialPurchase.
-		List<Dictionary<string, object>> dictionaries = new List<Dictionary<string, object>>()
+		List<Dictionary<string, object>> specialPackages = new List<Dictionary<string, object>>()
 		{
 			new Dictionary<string, object>()
 			{
@@ -72,21 +72,21 @@ public class PackagesManager
 				{ "sale_price", "0.99" }
 			}
 		};
-		PackagesManager.SpecialPackages = dictionaries;
+		PackagesManager.SpecialPackages = specialPackages;
 		// Bonus is a whole percent from 0 to 99 added on top of amount. For example, 14000 with 25
 		// gives 17500.
-		List<Dictionary<string, object>> dictionaries1 = new List<Dictionary<string, object>>()
+		List<Dictionary<string, object>> creditPackages = new List<Dictionary<string, object>>()
 		{
 			new Dictionary<string, object>()
 			{
 				{ "tag", "big_two_credits1" },
 				{
 					"amount",
-					(object)1000
+					1000
 				},
 				{
 					"bonus",
-					(object)0
+					0
 				},
 				{ "price", "1.99" }
 			},
@@ -95,11 +95,11 @@ public class PackagesManager
 				{ "tag", "big_two_credits2" },
 				{
 					"amount",
-					(object)2500
+					2500
 				},
 				{
 					"bonus",
-					(object)0
+					0
 				},
 				{ "price", "4.99" }
 			},
@@ -108,11 +108,11 @@ public class PackagesManager
 				{ "tag", "big_two_credits3" },
 				{
 					"amount",
-					(object)5000
+					5000
 				},
 				{
 					"bonus",
-					(object)20
+					20
 				},
 				{ "price", "9.99" }
 			},
@@ -121,11 +121,11 @@ public class PackagesManager
 				{ "tag", "big_two_credits4" },
 				{
 					"amount",
-					(object)14000
+					14000
 				},
 				{
 					"bonus",
-					(object)25
+					25
 				},
 				{ "price", "19.99" }
 			},
@@ -134,11 +134,11 @@ public class PackagesManager
 				{ "tag", "big_two_credits5" },
 				{
 					"amount",
-					(object)50000
+					50000
 				},
 				{
 					"bonus",
-					(object)20
+					20
 				},
 				{ "price", "49.99" }
 			},
@@ -147,11 +147,11 @@ public class PackagesManager
 				{ "tag", "big_two_credits6" },
 				{
 					"amount",
-					(object)125000
+					125000
 				},
 				{
 					"bonus",
-					(object)20
+					20
 				},
 				{ "price", "99.99" }
 			},
@@ -160,26 +160,26 @@ public class PackagesManager
 				{ "tag", "big_two_credits7" },
 				{
 					"amount",
-					(object)272000
+					272000
 				},
 				{
 					"bonus",
-					(object)25
+					25
 				},
 				{ "price", "199.99" }
 			}
 		};
-		PackagesManager.CreditPackages = dictionaries1;
+		PackagesManager.CreditPackages = creditPackages;
 		// Bundle entries carry "id" rather than "tag", and their price is a number rather than a
 		// string.
-		List<Dictionary<string, object>> dictionaries2 = new List<Dictionary<string, object>>()
+		List<Dictionary<string, object>> bundles = new List<Dictionary<string, object>>()
 		{
 			new Dictionary<string, object>()
 			{
 				{ "id", "slots_credits1" },
 				{
 					"reward",
-					(object)new Dictionary<string, int>()
+					new Dictionary<string, int>()
 					{
 						{ "credits", 1000 },
 						{ "keys", 1 },
@@ -194,7 +194,7 @@ public class PackagesManager
 				{ "id", "slots_credits2" },
 				{
 					"reward",
-					(object)new Dictionary<string, int>()
+					new Dictionary<string, int>()
 					{
 						{ "credits", 3000 },
 						{ "keys", 3 },
@@ -209,7 +209,7 @@ public class PackagesManager
 				{ "id", "slots_credits3" },
 				{
 					"reward",
-					(object)new Dictionary<string, int>()
+					new Dictionary<string, int>()
 					{
 						{ "credits", 10000 },
 						{ "keys", 6 },
@@ -224,7 +224,7 @@ public class PackagesManager
 				{ "id", "slots_credits4" },
 				{
 					"reward",
-					(object)new Dictionary<string, int>()
+					new Dictionary<string, int>()
 					{
 						{ "credits", 25000 },
 						{ "keys", 12 },
@@ -239,7 +239,7 @@ public class PackagesManager
 				{ "id", "slots_credits5" },
 				{
 					"reward",
-					(object)new Dictionary<string, int>()
+					new Dictionary<string, int>()
 					{
 						{ "credits", 70000 },
 						{ "keys", 24 },
@@ -250,19 +250,19 @@ public class PackagesManager
 				{ "price", 49.99 }
 			}
 		};
-		PackagesManager.Bundles = dictionaries2;
-		List<Dictionary<string, object>> dictionaries3 = new List<Dictionary<string, object>>()
+		PackagesManager.Bundles = bundles;
+		List<Dictionary<string, object>> keyPackages = new List<Dictionary<string, object>>()
 		{
 			new Dictionary<string, object>()
 			{
 				{ "tag", "slots_keys1" },
 				{
 					"amount",
-					(object)3
+					3
 				},
 				{
 					"bonus",
-					(object)0
+					0
 				},
 				{ "price", "0.99" }
 			},
@@ -271,11 +271,11 @@ public class PackagesManager
 				{ "tag", "slots_keys2" },
 				{
 					"amount",
-					(object)16
+					16
 				},
 				{
 					"bonus",
-					(object)0
+					0
 				},
 				{ "price", "4.99" }
 			},
@@ -284,11 +284,11 @@ public class PackagesManager
 				{ "tag", "slots_keys3" },
 				{
 					"amount",
-					(object)30
+					30
 				},
 				{
 					"bonus",
-					(object)18
+					18
 				},
 				{ "price", "9.99" }
 			},
@@ -297,11 +297,11 @@ public class PackagesManager
 				{ "tag", "slots_keys4" },
 				{
 					"amount",
-					(object)80
+					80
 				},
 				{
 					"bonus",
-					(object)25
+					25
 				},
 				{ "price", "19.99" }
 			},
@@ -310,28 +310,28 @@ public class PackagesManager
 				{ "tag", "slots_keys5" },
 				{
 					"amount",
-					(object)240
+					240
 				},
 				{
 					"bonus",
-					(object)25
+					25
 				},
 				{ "price", "49.99" }
 			}
 		};
-		PackagesManager.KeyPackages = dictionaries3;
-		List<Dictionary<string, object>> dictionaries4 = new List<Dictionary<string, object>>()
+		PackagesManager.KeyPackages = keyPackages;
+		List<Dictionary<string, object>> eggPackages = new List<Dictionary<string, object>>()
 		{
 			new Dictionary<string, object>()
 			{
 				{ "tag", "slots_eggs2" },
 				{
 					"amount",
-					(object)3
+					3
 				},
 				{
 					"bonus",
-					(object)0
+					0
 				},
 				{ "price", "4.99" }
 			},
@@ -340,11 +340,11 @@ public class PackagesManager
 				{ "tag", "slots_eggs3" },
 				{
 					"amount",
-					(object)6
+					6
 				},
 				{
 					"bonus",
-					(object)0
+					0
 				},
 				{ "price", "9.99" }
 			},
@@ -353,11 +353,11 @@ public class PackagesManager
 				{ "tag", "slots_eggs4" },
 				{
 					"amount",
-					(object)13
+					13
 				},
 				{
 					"bonus",
-					(object)15
+					15
 				},
 				{ "price", "19.99" }
 			},
@@ -366,28 +366,28 @@ public class PackagesManager
 				{ "tag", "slots_eggs5" },
 				{
 					"amount",
-					(object)40
+					40
 				},
 				{
 					"bonus",
-					(object)25
+					25
 				},
 				{ "price", "49.99" }
 			}
 		};
-		PackagesManager.EggPackages = dictionaries4;
-		List<Dictionary<string, object>> dictionaries5 = new List<Dictionary<string, object>>()
+		PackagesManager.EggPackages = eggPackages;
+		List<Dictionary<string, object>> powerupPackages = new List<Dictionary<string, object>>()
 		{
 			new Dictionary<string, object>()
 			{
 				{ "tag", "slots_powerups1" },
 				{
 					"amount",
-					(object)10
+					10
 				},
 				{
 					"bonus",
-					(object)0
+					0
 				},
 				{ "price", "1.99" }
 			},
@@ -396,11 +396,11 @@ public class PackagesManager
 				{ "tag", "slots_powerups2" },
 				{
 					"amount",
-					(object)55
+					55
 				},
 				{
 					"bonus",
-					(object)0
+					0
 				},
 				{ "price", "9.99" }
 			},
@@ -409,11 +409,11 @@ public class PackagesManager
 				{ "tag", "slots_powerups3" },
 				{
 					"amount",
-					(object)100
+					100
 				},
 				{
 					"bonus",
-					(object)15
+					15
 				},
 				{ "price", "19.99" }
 			},
@@ -422,11 +422,11 @@ public class PackagesManager
 				{ "tag", "slots_powerups4" },
 				{
 					"amount",
-					(object)240
+					240
 				},
 				{
 					"bonus",
-					(object)25
+					25
 				},
 				{ "price", "49.99" }
 			},
@@ -435,16 +435,16 @@ public class PackagesManager
 				{ "tag", "slots_powerups5" },
 				{
 					"amount",
-					(object)480
+					480
 				},
 				{
 					"bonus",
-					(object)25
+					25
 				},
 				{ "price", "99.99" }
 			}
 		};
-		PackagesManager.PowerupPackages = dictionaries5;
+		PackagesManager.PowerupPackages = powerupPackages;
 	}
 
 	public PackagesManager()
@@ -458,9 +458,9 @@ public class PackagesManager
 	{
 		List<Dictionary<string, object>> listToUseForGame = PackagesManager.GetListToUseForGame("credits");
 		JsonDictionary jsonDictionary = new JsonDictionary(listToUseForGame[0]);
-		float single = jsonDictionary.getFloat("price", 0f);
-		int single1 = jsonDictionary.getInt("amount", 0);
-		return (float)single1 / single;
+		float price = jsonDictionary.getFloat("price", 0f);
+		int amount = jsonDictionary.getInt("amount", 0);
+		return amount / price;
 	}
 
 	public static JsonDictionary GetBundleByIndex(int index)
@@ -563,17 +563,17 @@ public class PackagesManager
 	/// </summary>
 	public static int GetTotalAmountByPackage(JsonDictionary thePack)
 	{
-		string str = thePack.getString("bonus", "0");
-		if (str.Length == 1)
+		string bonus = thePack.getString("bonus", "0");
+		if (bonus.Length == 1)
 		{
-			str = string.Concat("0", str);
+			bonus = string.Concat("0", bonus);
 		}
 		// Invariant culture keeps "." as the decimal separator on devices whose locale uses a
 		// comma. A sign or letter in bonus makes float.Parse throw FormatException.
-		float single = float.Parse(string.Concat("1.", str), CultureInfo.InvariantCulture);
+		float multiplier = float.Parse(string.Concat("1.", bonus), CultureInfo.InvariantCulture);
 		// Math.Round absorbs float error in the multiplier: 5000 × 1.20f lands just above 6000 and
 		// rounds to exactly 6000. Exact halves round to even.
-		return (int)Math.Round((double)((float)thePack.getInt("amount", 100) * single));
+		return (int)Math.Round((double)(thePack.getInt("amount", 100) * multiplier));
 	}
 
 	/// <summary>
@@ -581,13 +581,13 @@ public class PackagesManager
 	/// </summary>
 	public static int GetTotalAmountByPackage(JsonDictionary thePack, string currencyType)
 	{
-		string str = thePack.getString("bonus", "0");
-		if (str.Length == 1)
+		string bonus = thePack.getString("bonus", "0");
+		if (bonus.Length == 1)
 		{
-			str = string.Concat("0", str);
+			bonus = string.Concat("0", bonus);
 		}
-		float single = float.Parse(string.Concat("1.", str), CultureInfo.InvariantCulture);
-		return (int)Math.Round((double)((float)thePack.getInt("amount", 100) * single));
+		float multiplier = float.Parse(string.Concat("1.", bonus), CultureInfo.InvariantCulture);
+		return (int)Math.Round((double)(thePack.getInt("amount", 100) * multiplier));
 	}
 
 	/// <summary>
@@ -643,17 +643,16 @@ public class PackagesManager
 
 	public static JsonDictionary GetPackageById(string packageId)
 	{
-		string str = PackagesManager.InferPackageKind(packageId);
-		List<Dictionary<string, object>> listToUseForGame = PackagesManager.GetListToUseForGame(str);
-		foreach (Dictionary<string, object> dictionaries in listToUseForGame)
+		string packageKind = PackagesManager.InferPackageKind(packageId);
+		List<Dictionary<string, object>> listToUseForGame = PackagesManager.GetListToUseForGame(packageKind);
+		foreach (Dictionary<string, object> package in listToUseForGame)
 		{
-			// Exact, case-sensitive match on "tag". No match, not even a bundle's "id", logs an error
-			// and returns null.
-			if (dictionaries["tag"].ToString() != packageId)
+			// Exact, case-sensitive match on "tag".
+			if (package["tag"].ToString() != packageId)
 			{
 				continue;
 			}
-			return new JsonDictionary(dictionaries);
+			return new JsonDictionary(package);
 		}
 		// Bundle ids name their credits, not "bundle", so they are looked for among the bundles too.
 		JsonDictionary bundle = PackagesManager.GetBundleById(packageId);
