@@ -62,7 +62,7 @@ public class GeneralCoinStackManager : MonoBehaviour
 		UnityEngine.Debug.Log("play stack animation " + amt);
 		// Must come before the Invoke below, because BuildStacks cancels every pending Invoke on
 		// this component.
-		this.BuildStacks((float)amt, 1f);
+		this.BuildStacks(amt, 1f);
 		base.Invoke("CashOutStacks", 1.2f);
 	}
 
@@ -89,34 +89,34 @@ public class GeneralCoinStackManager : MonoBehaviour
 	private void BuildStacks(float amt, float glowStrength)
 	{
 		base.CancelInvoke();
-		float num = 0.04f;
-		amt *= num;
-		amt = Mathf.Max(amt, (float)this.minAmt) * num;
+		float scale = 0.04f;
+		amt *= scale;
+		amt = Mathf.Max(amt, this.minAmt) * scale;
 		this.coinStackGroundHitDelay = 320f;
 		this.coinStackLastCoinDelay = 0f;
 		// Earlier stacks get a larger share. f runs from 1 for the first stack down to 1/count for
 		// the last.
 		for (int i = 0; i < this.coinStacks.Length; i++)
 		{
-			float f = (float)(this.coinStacks.Length - i) / (0f + (float)this.coinStacks.Length);
-			int num2 = (int)(amt * (f * this.stackVariance));
-			if (num2 > this.maxAmt)
+			float f = (float)(this.coinStacks.Length - i) / this.coinStacks.Length;
+			int coins = (int)(amt * (f * this.stackVariance));
+			if (coins > this.maxAmt)
 			{
 				// Stacks over maxAmt are cut to between maxAmt-5 and maxAmt, so full stacks are
 				// not all the same height.
-				num2 = Mathf.Min(num2, this.maxAmt - UnityEngine.Random.Range(0, 6));
+				coins = Mathf.Min(coins, this.maxAmt - UnityEngine.Random.Range(0, 6));
 			}
-			this.coinStacks[i].numberOfCoins = num2;
+			this.coinStacks[i].numberOfCoins = coins;
 			// The ground-hit sound starts when the earliest stack lands: the smallest
 			// cashOutDelay+fallTime.
 			if (this.coinStackGroundHitDelay > this.coinStacks[i].cashOutDelay + this.coinStacks[i].fallTime)
 			{
 				this.coinStackGroundHitDelay = this.coinStacks[i].cashOutDelay + this.coinStacks[i].fallTime;
 			}
-			if (this.coinStackLastCoinDelay < this.coinStacks[i].cashOutDelay + this.coinStacks[i].fallTime + 0.02f * (float)num2 - 0.2f)
+			if (this.coinStackLastCoinDelay < this.coinStacks[i].cashOutDelay + this.coinStacks[i].fallTime + 0.02f * coins - 0.2f)
 			{
 				// The stop time adds 0.02s per coin and subtracts 0.2s.
-				this.coinStackLastCoinDelay = this.coinStacks[i].cashOutDelay + this.coinStacks[i].fallTime + 0.02f * (float)num2 - 0.2f;
+				this.coinStackLastCoinDelay = this.coinStacks[i].cashOutDelay + this.coinStacks[i].fallTime + 0.02f * coins - 0.2f;
 			}
 			this.coinStacks[i].Init();
 		}
@@ -174,20 +174,20 @@ public class GeneralCoinStackManager : MonoBehaviour
 
 	public void CashOutStacks()
 	{
-		float num = 0f;
+		float longestFlyTime = 0f;
 		for (int i = 0; i < this.coinStacks.Length; i++)
 		{
 			// Tracks the longest flyTime plus 0.25s. The panel is disabled 1s after that.
-			if (this.coinStacks[i].flyTime + 0.25f > num)
+			if (this.coinStacks[i].flyTime + 0.25f > longestFlyTime)
 			{
-				num = this.coinStacks[i].flyTime + 0.25f;
+				longestFlyTime = this.coinStacks[i].flyTime + 0.25f;
 			}
 			this.coinStacks[i].CashOut();
 		}
 		if (this.disableParentPanelWhenFinished)
 		{
-			UnityEngine.Debug.Log("Disable panel when finished - time: " + num + 4f);
-			base.Invoke("DisableParentPanel", num + 1f);
+			UnityEngine.Debug.Log("Disable panel when finished - time: " + longestFlyTime + 4f);
+			base.Invoke("DisableParentPanel", longestFlyTime + 1f);
 		}
 		if (this.coinGlow)
 		{
