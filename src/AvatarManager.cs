@@ -7,15 +7,15 @@ public class AvatarManager : MonoBehaviour {
 	/// The instance is cached after the first scene search; it stays null and is searched for again
 	/// until an AvatarManager exists.
 	/// </summary>
-	private static AvatarManager mIntance = null;
+	private static AvatarManager mInstance = null;
 	public static AvatarManager Instance {
 		get
 		{
-			if (mIntance == null) 
+			if (mInstance == null) 
 			{
-				mIntance = (AvatarManager)FindObjectOfType(typeof(AvatarManager));
+				mInstance = (AvatarManager)FindObjectOfType(typeof(AvatarManager));
 			}
-			return mIntance;
+			return mInstance;
 		}
 	}
 	

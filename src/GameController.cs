@@ -134,7 +134,7 @@ public class GameController : MonoBehaviour {
 
     private decimal         totalCreditsRequired;
     private StateMachine    state;
-    private float           timerWait = 9f;
+    private float           timerWait = TIMER_WAIT_TIME;
     private Player          player;
     private PokerDeck       deck;
     private decimal         currentBet = MIN_BET;
