@@ -103,11 +103,10 @@ public class CurrencyTracker : Tracker
 		} else if (eventName.Contains("Spin Win") || eventName.Contains("Hand Win")) {
 			if (_lastSpend != -1) {
 				if (!eventName.Contains("Free Spin") && !eventName.Contains("Bonus Spin")) {
-					decimal lastspend = (decimal)_lastSpend;
 					decimal win = decimal.Parse(propertyValue);
 					// Return ratio for the last paid play: a spend of 200 and a win of 500 give
 					// 2.5. A zero spend throws DivideByZeroException.
-					decimal percent = win / lastspend;
+					decimal percent = win / _lastSpend;
 					trackWeighted(eventName.Replace("Spin Win", "Weighted Spin RTP").Replace("Hand Win", "Weighted Hand RTP"), 1, 0, percent, false, true);
 				}
 			}

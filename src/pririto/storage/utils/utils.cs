@@ -1,4 +1,4 @@
-// pririto.storage.utils: imported by the game's files; none of its types is used yet.
+// pririto.storage.utils: imported by the game's files; none of its types is used.
 namespace pririto.storage.utils
 {
 }
