@@ -61,7 +61,7 @@ public class StoreEggs : MonoBehaviour {
 
     public void createEgg()
     {
-        GameObject egg = (GameObject)Instantiate((Object)eggPrefab, spawnPoint.transform.position, spawnPoint.transform.rotation);
+        GameObject egg = (GameObject)Instantiate(eggPrefab, spawnPoint.transform.position, spawnPoint.transform.rotation);
 
         ChangeEggMass(egg);
 
