@@ -20,7 +20,7 @@ public class MoreGamesWindow : MonoBehaviour
 	{
 		// Expects the nested path otherCampaigns["promotions"]["data"]. Every promotion shares the
 		// asset given by the first entry.
-		Dictionary<string, object> finalData = (Dictionary<string, object>)StoreConfig.otherCampaigns;
+		Dictionary<string, object> finalData = StoreConfig.otherCampaigns;
 		if (data != null || !finalData.ContainsKey ("promotions"))
 			return;
 
