@@ -325,7 +325,7 @@ public class OOCFlow : MonoBehaviour
 	/// </summary>
 	public static string FlowToShow()
 	{
-		bool ShowWhaleFlow					= false;
+		bool showWhaleFlow					= false;
 		Instance.justOOC					= App.Player.JustOOC;
 
 		// //////////////////////////////////////////////////////////////
@@ -338,9 +338,9 @@ public class OOCFlow : MonoBehaviour
 		
 		// If total player purchases are greater than 90 the Whale flow is considered
 		if(App.Player.TotalPurchase > 90f)
-			ShowWhaleFlow			= true;
+			showWhaleFlow			= true;
 		
-		if(!ShowWhaleFlow)
+		if(!showWhaleFlow)
 		{
 			return NonWhaleFlow;
 		}
