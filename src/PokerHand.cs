@@ -335,9 +335,9 @@ public class PokerHand
     {
         foreach (PokerCard card in _cards)
         {
-            // Suit value 0 with faceValue 3 is the card tested here. Its holder is identified
-            // through this method.
-            if (card.faceValue == 3 && (int)card.suit == 0)
+            // The 3 of Diamonds is the card tested here. Its holder is identified through this
+            // method.
+            if (card.faceValue == 3 && card.suit == PokerCard.Suit.Diamond)
                 return (true);
         }
         return (false);
@@ -1381,7 +1381,7 @@ public class PokerHand
             for (int i = 0; i < cardsToCheck.Count; i++)
             {
                 // The same card as checkForSmallest, but looked for only among the raised cards.
-                if ((int)cardsToCheck[i].suit == 0 && cardsToCheck[i].faceValueBig2 == 3)
+                if (cardsToCheck[i].suit == PokerCard.Suit.Diamond && cardsToCheck[i].faceValueBig2 == 3)
                 {
                     return true;
                 }
